@@ -1,0 +1,52 @@
+using System;
+ 
+namespace Bradanor.SA.Gui
+{ 
+	/// <summary>
+	/// Flags controlling the appearance of the dialog.
+	/// </summary>
+	[Flags]
+	internal enum DOCHOSTUIFLAG
+	{
+		/// <summary>
+		/// Each member is a single bit, so several can be combined with OR. The value 0x00008000
+		/// has no member here.
+		/// </summary>
+		DOCHOSTUIFLAG_DIALOG                    = 0x00000001,
+		DOCHOSTUIFLAG_DISABLE_HELP_MENU         = 0x00000002,
+		DOCHOSTUIFLAG_NO3DBORDER                = 0x00000004,
+		DOCHOSTUIFLAG_SCROLL_NO                 = 0x00000008,
+		DOCHOSTUIFLAG_DISABLE_SCRIPT_INACTIVE   = 0x00000010,
+		DOCHOSTUIFLAG_OPENNEWWIN                = 0x00000020,
+		DOCHOSTUIFLAG_DISABLE_OFFSCREEN         = 0x00000040,
+		DOCHOSTUIFLAG_FLAT_SCROLLBAR            = 0x00000080,
+		DOCHOSTUIFLAG_DIV_BLOCKDEFAULT          = 0x00000100,
+		DOCHOSTUIFLAG_ACTIVATE_CLIENTHIT_ONLY   = 0x00000200,
+		DOCHOSTUIFLAG_OVERRIDEBEHAVIORFACTORY   = 0x00000400,
+		DOCHOSTUIFLAG_CODEPAGELINKEDFONTS       = 0x00000800,
+		DOCHOSTUIFLAG_URL_ENCODING_DISABLE_UTF8 = 0x00001000,
+		DOCHOSTUIFLAG_URL_ENCODING_ENABLE_UTF8  = 0x00002000,
+		DOCHOSTUIFLAG_ENABLE_FORMS_AUTOCOMPLETE = 0x00004000,
+		DOCHOSTUIFLAG_ENABLE_INPLACE_NAVIGATION = 0x00010000,
+		DOCHOSTUIFLAG_IME_ENABLE_RECONVERSION   = 0x00020000,
+		DOCHOSTUIFLAG_THEME                     = 0x00040000,
+		DOCHOSTUIFLAG_NOTHEME                   = 0x00080000,
+		DOCHOSTUIFLAG_NOPICS                    = 0x00100000,
+		DOCHOSTUIFLAG_NO3DOUTERBORDER           = 0x00200000,
+		DOCHOSTUIFLAG_DELEGATESIDOFDISPATCH     = 0x00400000,
+	}
+
+	/// <summary>
+	/// Double-Click behaviors.
+	/// </summary>
+	internal enum DOCHOSTUIDBLCLK
+	{
+		/// <summary>
+		/// Only DEFAULT has an explicit value. SHOWPROPERTIES and SHOWCODE take 1 and 2 by
+		/// position, so inserting a member before them changes their values.
+		/// </summary>
+		DOCHOSTUIDBLCLK_DEFAULT      = 0x00000000,
+		DOCHOSTUIDBLCLK_SHOWPROPERTIES,
+		DOCHOSTUIDBLCLK_SHOWCODE
+	}
+}
