@@ -1247,10 +1247,9 @@ namespace Bradanor.SA.Core
 				matrix = DrawHelper.SetContrast(matrix,
 					m_layerInfo.m_nContrast / 100.0f);
             
-				// Saturation 0 gives (0 + 127) / 128, about 0.992, not exactly 1. Hue 128 gives
-				// 180 degrees.
+				// Saturation 0 gives (0 + 128) / 128 = 1, unchanged. Hue 128 gives 180 degrees.
 				matrix = DrawHelper.Saturate(matrix,
-					(m_layerInfo.m_nShiftSat + 127.0f) / 128.0f);
+					(m_layerInfo.m_nShiftSat + 128.0f) / 128.0f);
                 
 				matrix = DrawHelper.SimpleHueRotate(matrix,
 					m_layerInfo.m_nShiftHue * 180.0f / 128.0f);

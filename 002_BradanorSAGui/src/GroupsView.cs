@@ -286,6 +286,41 @@ namespace Bradanor.SA.Gui
 			}
 		}
 		
+		/// <summary>Where an item's text sits relative to its icon.</summary>
+		public enum IconTextAlignment
+		{
+			IconTextAlignBottom,
+			IconTextAlignTop
+		}
+
+		IconTextAlignment m_textAlign = IconTextAlignment.IconTextAlignBottom;
+		public IconTextAlignment TextAlign
+		{
+			get { return m_textAlign; }
+			set { m_textAlign = value; Invalidate(true); }
+		}
+
+		bool m_bUseTransparency = false;
+		/// <summary>Draws the item icons with the opacity TransparentAlpha (0-255).</summary>
+		public bool UseTransparency
+		{
+			get { return m_bUseTransparency; }
+			set { m_bUseTransparency = value; Invalidate(true); }
+		}
+
+		int m_nTransparentAlpha = 255;
+		public int TransparentAlpha
+		{
+			get { return m_nTransparentAlpha; }
+			set { m_nTransparentAlpha = value; Invalidate(true); }
+		}
+
+		/// <summary>Position of item among the list items, in the order they were added.</summary>
+		internal int ItemIndex(Control item)
+		{
+			return m_items.IndexOf(item);
+		}
+
 		public GroupsView() 
 		{
 			SetStyle(ControlStyles.UserPaint |
@@ -352,8 +387,8 @@ namespace Bradanor.SA.Gui
 				ItemIndex=Index;
 			}
 		}
-		public delegate void ItemClickHandler(object sender,ItemClickEventArgs args);
-		public event ItemClickHandler ItemClick;
+		public delegate void ItemClickEventHandler(object sender,ItemClickEventArgs args);
+		public event ItemClickEventHandler ItemClick;
 
 		public virtual void OnItemClickEvent(ItemClickEventArgs args)
 		{

@@ -246,7 +246,7 @@ namespace Bradanor.SA.Gui
 				return res;
 			}
 		}
-		protected int VisibleRows
+		public int VisibleRows
 		{
 			get
 			{

@@ -209,7 +209,7 @@ namespace Bradanor.SA.Gui
                 {
                     // This samples the control one pixel below the bottom edge, so whatever the
                     // hinter uncovered when it shrank gets repainted.
-                    Point pt = new Point((this.Left + this.Width) >> 1, this.Bottom + 1);
+                    Point pt = new Point(this.Left + (this.Width >> 1), this.Bottom + 1);
                     Control ctl = DrawHelper.ControlFromPoint(pt);
                     if (ctl != null)
                     {
@@ -368,7 +368,7 @@ namespace Bradanor.SA.Gui
                 Height += 5;
             else
             {
-                ForeColor = Expanded ? this.m_foreColor : Color.Transparent;
+                base.ForeColor = Expanded ? this.m_foreColor : Color.Transparent;
                 animationTimer.Stop();
                 // After an animated expand that ShowHint asked for, the display period starts, and
                 // when it ends the hint collapses again.

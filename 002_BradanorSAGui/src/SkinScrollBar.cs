@@ -624,8 +624,8 @@ namespace Bradanor.SA.Gui
             Rectangle r = Rectangle.Empty;
             if (Orientation == ScrollBarOrientation.Vertical)
             {
-                // Operator precedence makes this (Left + Width) >> 1, in parent coordinates.
-                Point testP = new Point(Left + Width >> 1, Top);
+                // The middle of the bar's top edge, in parent coordinates.
+                Point testP = new Point(Left + (Width >> 1), Top);
                 Control ctrl = DrawHelper.ControlFromPoint(testP);
                 if (ctrl != null)
                 {

@@ -9,7 +9,9 @@ namespace Bradanor.SA.Gui
 {
  public class ThumbItem : SkinLabel
  {
-  public enum ThumbState{Normal,Active,Pressed,Pushed,Invalid};
+  public enum ThumbState{Normal,Active,Pressed,Pushed,Invalid,
+   // Names used by the layers manager: HOT marks a selected layer and stays through hover.
+   THUMB_STATE_DEFAULT = Normal, THUMB_STATE_SELECTED = Normal, THUMB_STATE_HOT = Pushed, THUMB_STATE_FOCUSED = Invalid};
         private ThumbState m_eState;
         private Rectangle m_paintRectangle;
         private object m_objPath;

@@ -664,13 +664,13 @@ namespace Bradanor.SA.IO
 				
 					if(layerInfo!=null)
 					{
-						Type tp = layerInfo.GetType();
+						System.Type tp = layerInfo.GetType();
 						FieldInfo reflectionPartInfo = tp.GetField("m_PartInfo");
 						object refPartInfo = reflectionPartInfo.GetValue(layerInfo);
 				
 						if(refPartInfo!=null)
 						{
-							Type stp = refPartInfo.GetType();
+							System.Type stp = refPartInfo.GetType();
 							
 							int type = (int)stp.GetField("type").GetValue(refPartInfo);
 							int[] subtype = (int[])stp.GetField("subtype").GetValue(refPartInfo);
@@ -776,7 +776,7 @@ namespace Bradanor.SA.IO
 								}
 								else if(layerInfo!=null)
 								{
-									Type tp = layerInfo.GetType();
+									System.Type tp = layerInfo.GetType();
 									FieldInfo reflectionPartInfo = tp.GetField("m_pPaintImage");
 									img = (Image)reflectionPartInfo.GetValue(layerInfo);
 								}
@@ -906,8 +906,8 @@ namespace Bradanor.SA.IO
 
         private const int HM_FILE_PART_VERSION_100 = 100;
         private const int HM_FILE_PART_VERSION_101 = 101;
-		private SHMFPHeader100				m_FileHeader100;
-		private SHMFPHeader101				m_FileHeader101;
+		private SHMFPHeader100				m_FileHeader100 = new SHMFPHeader100(0);
+		private SHMFPHeader101				m_FileHeader101 = new SHMFPHeader101(0);
 
 		private System.IO.FileStream				m_File;
 		private VersionInfo			m_eVersionInfo;

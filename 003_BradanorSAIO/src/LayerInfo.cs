@@ -296,6 +296,7 @@ namespace Bradanor.SA.IO
 			{
 
 				case SerializationFlags.Snapshot:
+				case SerializationFlags.None:
 					info.AddValue("InitialImage", m_pInitialImage, typeof(Image));
 					// In snapshot mode the alpha entries are still written as null, so the
 					// reader's GetValue calls find every key it asks for.
@@ -309,6 +310,7 @@ namespace Bradanor.SA.IO
 					break;
 				case SerializationFlags.Layer:
 				case SerializationFlags.WorkArea:
+				case SerializationFlags.Part:
 					SerializeWithAlpha(info, "InitialImage", "InitialAlphaImage", m_pInitialImage);
 					SerializeWithAlpha(info, "BaseImage", "BaseAlphaImage", m_pBaseImage);
 					SerializeWithAlpha(info, "PaintImage", "PaintAlphaImage", m_pPaintImage);

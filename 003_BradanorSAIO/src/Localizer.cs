@@ -70,26 +70,12 @@ namespace Bradanor.SA.IO
 		/// Retrive color attributes.
 		/// </summary>
 		/// <param name="node">XML node name (see XmlNodes enumeration)</param>
-		/// <param name="attr">XML attribute to get color. One of:
-		/// XmlAttributes.GradientStartColor,
-		/// XmlAttributes.GradientEndColor,
-		/// XmlAttributes.Color,
-		/// XmlAttributes.ActiveColor,
-		/// XmlAttributes.NormalColor,
-		/// XmlAttributes.TextColor.
-		/// </param>
+		/// <param name="attr">XML attribute holding the colour as "R;G;B"</param>
 		/// <returns></returns>
 		public Color GetColor(Object node, Object attr)
 		{
 			Color val = Color.Empty;
-			// Only the listed colour attributes are read; any other attribute gives Color.Empty.
-			if (attr.Equals(XmlAttributes.GradientStartColor) ||
-				attr.Equals(XmlAttributes.GradientEndColor) ||
-				attr.Equals(XmlAttributes.Color) ||
-				attr.Equals(XmlAttributes.ActiveColor) ||
-				attr.Equals(XmlAttributes.NormalColor) ||
-				attr.Equals(XmlAttributes.TextColor)
-				)
+			if (attr != null)
 			{
 				Object attrColor = GetAttribute(node, attr);
 				string[] colorValues = null;
@@ -161,7 +147,7 @@ namespace Bradanor.SA.IO
 
 			try
 			{
-				Icon val = new Icon(strImagesDir + attrImagesLoc.ToString() + attrImagesId.ToString());
+				Icon val = new Icon((strImagesDir + attrImagesLoc.ToString() + attrImagesId.ToString()).Replace('\\', Path.DirectorySeparatorChar));
 				return val;
 			}
 			catch (Exception err)
@@ -173,13 +159,7 @@ namespace Bradanor.SA.IO
         
         public Image GetImage(Object node, Object attr)
 		{
-			if (attr.Equals(XmlAttributes.ActiveBitmap) ||
-				attr.Equals(XmlAttributes.NormalBitmap) ||
-				attr.Equals(XmlAttributes.PressedBitmap) ||
-				attr.Equals(XmlAttributes.DisabledBitmap) ||
-				attr.Equals(XmlAttributes.SelectedBitmap) ||
-				attr.Equals(XmlAttributes.BackgroundBitmap)
-				)
+			if (attr != null)
 			{
 				Object attrImagesLoc = GetAttribute(XmlNodes.Images, XmlAttributes.Location);
 				Object attrImagesId = GetAttribute(node, attr);
@@ -200,7 +180,7 @@ namespace Bradanor.SA.IO
 				try
 				{
 					// Image.FromFile keeps the file locked until the image is disposed.
-					Image img = Image.FromFile(strImagesDir + attrImagesLoc.ToString() + attrImagesId.ToString());
+					Image img = Image.FromFile((strImagesDir + attrImagesLoc.ToString() + attrImagesId.ToString()).Replace('\\', Path.DirectorySeparatorChar));
 					return img;
 				}
 				catch (Exception err)

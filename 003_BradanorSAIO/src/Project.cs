@@ -23,6 +23,14 @@ namespace Bradanor.SA.IO
 		/// Serialization of preview info only
 		/// </summary>
 		OnlyPreview,
+		/// <summary>
+		/// Snapshot tile's temporary file: images kept whole
+		/// </summary>
+		None,
+		/// <summary>
+		/// Part file (.hmp) of one layer
+		/// </summary>
+		Part,
 	};
 
 	/// <summary>

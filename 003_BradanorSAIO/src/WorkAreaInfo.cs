@@ -438,6 +438,31 @@ namespace Bradanor.SA.IO
 			info.AddValue( "HairStyle",  m_strHairStyle );
 		}
 		
+		protected WorkAreaInfo( SerializationInfo info, StreamingContext context ) : this()
+		{
+			m_nVersion = info.GetInt32( "Version" );
+			if( FindValueFromInfo( info, "PreviewImage" ) )
+				m_previewImage = (Image)info.GetValue( "PreviewImage", typeof(Image) );
+			m_dZoom = info.GetDouble( "Zoom" );
+			m_nXOffset = info.GetInt32( "XOffset" );
+			m_nYOffset = info.GetInt32( "YOffset" );
+			m_nXLEyes = info.GetSingle( "XLEyes" );
+			m_nXREyes = info.GetSingle( "XREyes" );
+			m_nXLLips = info.GetSingle( "XLLips" );
+			m_nXRLips = info.GetSingle( "XRLips" );
+			m_nYEyes = info.GetSingle( "YEyes" );
+			m_nYLips = info.GetSingle( "YLips" );
+			m_ptLEar = (PointF)info.GetValue( "LEar", typeof(PointF) );
+			m_ptREar = (PointF)info.GetValue( "REar", typeof(PointF) );
+			m_rgbBackground = (Color)info.GetValue( "BackgroundColor", typeof(Color) );
+			for( int i = 0; FindValueFromInfo( info, "Layer" + i.ToString() ); i ++ )
+				m_arrLayInfos.Add( info.GetValue( "Layer" + i.ToString(), typeof(LayerInfo) ) );
+			for( int i = 0; FindValueFromInfo( info, "Snapshot" + i.ToString() ); i ++ )
+				m_arrSnapShots.Add( info.GetValue( "Snapshot" + i.ToString(), typeof(WorkAreaInfo) ) );
+			m_arrViews = (Hashtable)info.GetValue( "Views", typeof(Hashtable) );
+			m_strHairStyle = info.GetString( "HairStyle" );
+		}
+
 		protected bool CheckDSerialHookProgress(int max, int current)
 		{
 			SerializeProgressEventArgs serializeArgs = new SerializeProgressEventArgs(max, current);

@@ -530,8 +530,8 @@ namespace Bradanor.SA.Panels
 				DialogResult result1 = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.saveWarning));
 				if(result1==DialogResult.Yes)
 				{
-					// Save-as runs synchronously. The new project is created only if a ProgressDlg
-					// is still owned by the parent form afterwards, or if there is no parent form.
+					// Save-as runs synchronously. The new project is created only if the project
+					// was saved (the save closes its ProgressDlg), or if there is no parent form.
 					// Otherwise the command stops and the current project stays.
 					saveAsBtn.InvokeClick();
 					ProgressDlg progressDlg = null;
@@ -544,7 +544,7 @@ namespace Bradanor.SA.Panels
 								progressDlg = ownedform as ProgressDlg;
 							}
 						}
-						if(progressDlg==null)
+						if(workArea.IsModified)
 						{
 							return;
 						}
@@ -574,8 +574,7 @@ namespace Bradanor.SA.Panels
 				DialogResult result1 = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.saveWarning));
 				if(result1==DialogResult.Yes)
 				{
-					// Same rule as for New: opening continues only if a ProgressDlg remains owned
-					// by the parent form after the save.
+					// Same rule as for New: opening continues only if the project was saved.
 					SaveProject();
 					ProgressDlg progressDlg = null;
 					Form parent = FindForm();
@@ -588,7 +587,7 @@ namespace Bradanor.SA.Panels
 								progressDlg = ownedform as ProgressDlg;
 							}
 						}
-						if(progressDlg==null)
+						if(workArea.IsModified)
 						{
 							return;
 						}

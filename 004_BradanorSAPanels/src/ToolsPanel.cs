@@ -552,7 +552,7 @@ namespace Bradanor.SA.Panels
 								colorizer.Palette[i].R,
 								colorizer.Palette[i].G,
 								colorizer.Palette[i].B);
-							thumbView.AddItem(colorizer.Thumbnails[i], string.Empty, size, tip);
+							thumbView.AddItem((Image)colorizer.Thumbnails[i], string.Empty, size, tip);
 						}
 						thumbView.FirstVisibleRow = firstVisibleRow;
 					}
@@ -623,7 +623,7 @@ namespace Bradanor.SA.Panels
 								bcTool.Palette[i].R,
 								bcTool.Palette[i].G,
 								bcTool.Palette[i].B);
-							thumbView.AddItem(bcTool.Thumbnails[i], string.Empty, size, tip);
+							thumbView.AddItem((Image)bcTool.Thumbnails[i], string.Empty, size, tip);
 						}
 					}
 					catch (Exception exc)
@@ -1351,7 +1351,7 @@ namespace Bradanor.SA.Panels
 						bcTool.Palette[i].R,
 						bcTool.Palette[i].G,
 						bcTool.Palette[i].B);
-					thumbView.AddItem(bcTool.Thumbnails[i], string.Empty, size, tip);
+					thumbView.AddItem((Image)bcTool.Thumbnails[i], string.Empty, size, tip);
 				}
 			}
 			catch (Exception exc)
@@ -1652,7 +1652,7 @@ namespace Bradanor.SA.Panels
 						bcTool.Palette[i].R,
 						bcTool.Palette[i].G,
 						bcTool.Palette[i].B);
-					thumbView.AddItem(bcTool.Thumbnails[i], string.Empty, size, tip);
+					thumbView.AddItem((Image)bcTool.Thumbnails[i], string.Empty, size, tip);
 				}
 			}
 			catch (Exception exc)

@@ -811,8 +811,16 @@ namespace Bradanor.SA.Print
 		private void RunPrinterInstallProc()
 		{
 			m_bInstallPrnStarted = true;
-			installPrnProc.Start();
-			installPrnProc.WaitForExit();
+			try
+			{
+				installPrnProc.Start();
+				installPrnProc.WaitForExit();
+			}
+			catch (Exception ex)
+			{
+				// The add-printer tool exists only on Windows; the list below is refreshed anyway.
+				Console.WriteLine(ex.Message);
+			}
 			m_bInstallPrnStarted = false;
 
 			printersCombo.Items.Clear();

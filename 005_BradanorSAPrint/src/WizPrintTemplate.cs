@@ -469,6 +469,8 @@ namespace Bradanor.SA.Print
 					m_nCurCopy = 0;
 					printPreview.Tag = printPreview.Document.PrinterSettings.Copies;
 					printPreview.Document.DocumentName = Localizer.Instance.GetString(XmlNodes.DefaultPrintDocumentName);
+					// Mono's preview leaves its preview controller on the document; print to the printer.
+					printPreview.Document.PrintController = new StandardPrintController();
 					printPreview.Document.Print();
 				}
 			}
@@ -593,24 +595,24 @@ namespace Bradanor.SA.Print
 			this.numOfCopies.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.numOfCopies.LabelForeColor = System.Drawing.Color.FromArgb(((System.Byte)(74)), ((System.Byte)(96)), ((System.Byte)(35)));
 			this.numOfCopies.Location = new System.Drawing.Point(368, 472);
-			this.numOfCopies.MaxValue = ((System.UInt32)(100));
-			this.numOfCopies.MinValue = ((System.UInt32)(1));
+			this.numOfCopies.MaxValue = 100;
+			this.numOfCopies.MinValue = 1;
 			this.numOfCopies.Name = "numOfCopies";
 			this.numOfCopies.Size = new System.Drawing.Size(80, 24);
 			this.numOfCopies.TabIndex = 2;
 			this.numOfCopies.UpSkin = ((System.Drawing.Image)(resources.GetObject("numOfCopies.UpSkin")));
-			this.numOfCopies.Value = ((System.UInt32)(1));
-			this.numOfCopies.ValueChanged += new System.EventHandler(this.numOfCopies_ValueChanged);
+			this.numOfCopies.Value = 1;
+			this.numOfCopies.ValueChanged += new Bradanor.SA.Gui.SkinSpinEdit.ValueChangedHandler(this.numOfCopies_ValueChanged);
 			this.numOfCopies.MouseLeave += new System.EventHandler(this.numOfCopies_MouseLeave);
 			this.numOfCopies.MouseDown += new System.Windows.Forms.MouseEventHandler(this.numOfCopies_MouseDown);
 			this.numOfCopies.MouseEnter += new System.EventHandler(this.numOfCopies_MouseEnter);
 			// 
 			// templatesView
 			// 
-			this.templatesView.CurrentLineIndex = 0;
+			this.templatesView.FirstVisibleRow = 0;
 			this.templatesView.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Bold);
 			this.templatesView.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(77)), ((System.Byte)(99)), ((System.Byte)(33)));
-			this.templatesView.ImageList = this.normalImageList;
+			this.templatesView.NormalImageList = this.normalImageList;
 			this.templatesView.Location = new System.Drawing.Point(8, 8);
 			this.templatesView.Name = "templatesView";
 			this.templatesView.TextAlign = Bradanor.SA.Gui.GroupsView.IconTextAlignment.IconTextAlignTop;
@@ -674,14 +676,14 @@ namespace Bradanor.SA.Print
 			this.curPage.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
 			this.curPage.LabelForeColor = System.Drawing.Color.FromArgb(((System.Byte)(74)), ((System.Byte)(96)), ((System.Byte)(35)));
 			this.curPage.Location = new System.Drawing.Point(648, 472);
-			this.curPage.MaxValue = ((System.UInt32)(100));
-			this.curPage.MinValue = ((System.UInt32)(1));
+			this.curPage.MaxValue = 100;
+			this.curPage.MinValue = 1;
 			this.curPage.Name = "curPage";
 			this.curPage.Size = new System.Drawing.Size(80, 24);
 			this.curPage.TabIndex = 8;
 			this.curPage.UpSkin = ((System.Drawing.Image)(resources.GetObject("curPage.UpSkin")));
-			this.curPage.Value = ((System.UInt32)(1));
-			this.curPage.ValueChanged += new System.EventHandler(this.curPage_ValueChanged);
+			this.curPage.Value = 1;
+			this.curPage.ValueChanged += new Bradanor.SA.Gui.SkinSpinEdit.ValueChangedHandler(this.curPage_ValueChanged);
 			// 
 			// WizPrintTemplate
 			// 

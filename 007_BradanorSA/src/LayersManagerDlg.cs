@@ -15,7 +15,7 @@ namespace Bradanor.SA
 	/// Tool window listing the work area's layers as thumbnails, topmost first, with delete and
 	/// reorder buttons acting on all selected or focused layers.
 	/// </summary>
-	public class LayersManagerDlg : System.Windows.Forms.Form, ILocalizable
+	public class LayersManagerDlg : Bradanor.SA.MarshalDialogs.ExCommonDialog, ILocalizable
 	{
 		Localizer m_localizer = null;
 

@@ -11,10 +11,8 @@ using System.Xml;
 
 using Bradanor.SA.Core;
 using Bradanor.SA.Gui;
-using Bradanor.SA.Groups;
 using Bradanor.SA.IO;
 using Bradanor.SA.Panels;
-using Bradanor.SA.Renderers;
 using Bradanor.SA.Tools;
 using Bradanor.SA.MarshalDialogs;
 
@@ -111,7 +109,7 @@ namespace Bradanor.SA
 				// A missing attribute makes fileName null, ToString then throws, and the catch
 				// shows the error and exits.
 				object fileName = lzr.GetAttribute(XmlNodes.CONTMT_LocalizationFileName, XmlAttributes.General_Value);
-				localizer = new Localizer(fileName.ToString());
+				localizer = new Localizer(programDir + "\\" + fileName.ToString());
 
                 // The static instance is set before InitializeComponent, so anything that reads
                 // Localizer.Instance during it gets this localizer.
@@ -1597,7 +1595,8 @@ namespace Bradanor.SA
 						// name has been set by an earlier Start.
 						if (helpProcess.StartInfo.FileName == String.Empty || helpProcess.HasExited)
 						{
-							helpProcess.StartInfo.FileName = fName;
+							// The shell gets the path as it is, so it needs the native separators.
+							helpProcess.StartInfo.FileName = fName.Replace('\\', Path.DirectorySeparatorChar);
 							helpProcess.Start();
 						}
 						else if (!helpProcess.HasExited)
@@ -1615,6 +1614,9 @@ namespace Bradanor.SA
 			}
 			catch(Exception exc)
 			{
+				// A Start that failed (no program opens the file) must not leave a file name
+				// behind, or HasExited throws here and in Closed from then on.
+				helpProcess.StartInfo.FileName = String.Empty;
 				Console.WriteLine(exc.Message);
 			}
 		}

@@ -175,7 +175,7 @@ namespace Bradanor.SA.Effects
 			get
 			{
 				// The scrollbar stores ten steps per cycle, so position 0 gives 1 cycle and
-				// position 30 gives 4; the setter writes value*10, so setting 3 reads back as 4.
+				// position 30 gives 4.
 				return cycleScrollBar.Position/10 + 1;
 			}
 			set
@@ -183,7 +183,7 @@ namespace Bradanor.SA.Effects
 				// Zero or negative counts are forced to 1 so the position never goes below the
 				// one-cycle mark.
 				if (value <= 0) value = 1;
-				cycleScrollBar.Position = value*10;
+				cycleScrollBar.Position = (value - 1) * 10;
 				palettePanel.Invalidate();
 			}
 		}

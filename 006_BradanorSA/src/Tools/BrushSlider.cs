@@ -10,7 +10,7 @@ namespace Bradanor.SA.Tools
 	/// <summary>
 	/// Brush settings panel: size, intensity, transparency and color.
 	/// </summary>
-	public class BrushSlider : Bradanor.SA.Gui.Slider, Bradanor.SA.IO.ILocalizable
+	public class BrushSlider : Bradanor.SA.Tools.Slider, Bradanor.SA.IO.ILocalizable
 	{
 		#region Twining
 

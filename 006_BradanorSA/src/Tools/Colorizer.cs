@@ -287,6 +287,14 @@ namespace Bradanor.SA.Tools
 			m_circleRegion.Dispose();
 			if (m_backImage!=null)
 				m_backImage.Dispose();
+			Bradanor.SA.Core.WorkArea w = Bradanor.SA.Core.WorkArea.Instance;
+			if (w != null)
+			{
+				// The strokes become the base image, as with the other painting tools.
+				if (w.HasActiveLayer)
+					w.ActiveLayer.BaseImage = w.ActiveLayer.OriginalImage;
+				w.ResetCapturedLayers();
+			}
 		}
 		#endregion
 	}

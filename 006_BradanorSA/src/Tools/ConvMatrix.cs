@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 
 using Bradanor.SA.IO;
 using Bradanor.SA.Gui;
-using Bradanor.SA.Image;
 
 namespace Bradanor.SA.Tools
 {

@@ -125,8 +125,7 @@ namespace Bradanor.SA.Tools
 		public void Update() 
 		{
 			WorkArea WA = WorkArea.Instance;
-			// The test uses m_toolCenter against PaintImage size, so window coordinates are read
-			// as if they were image pixels.
+			// m_toolCenter is in PaintImage pixels, so it is tested against PaintImage's size.
 			if (WA.HasActiveLayer && this.m_toolOwner != null && 
 				this.m_toolCenter.X >= 0 && this.m_toolCenter.X < WA.ActiveLayer.PaintImage.Width &&
 				this.m_toolCenter.Y >= 0 && this.m_toolCenter.Y < WA.ActiveLayer.PaintImage.Height) 

@@ -17,7 +17,9 @@ namespace Bradanor.SA.Tools
 		None,
 		Eyes,
 		Lips,
-		Ears
+		Ears,
+		Eye = Eyes,
+		Face = Ears
 	}
 
 	public struct FloatPoint
@@ -47,6 +49,18 @@ namespace Bradanor.SA.Tools
 		WorkAreaBinder,
 		Dropper,
 		Rotator,
-		None
+		None,
+		// Names the panels and the main window use for the values above.
+		Hand = None,
+		Pointer = None,
+		DyerStoper = None,
+		Zoomer = Zoom,
+		Null = Zoom,
+		Rotate = Rotator,
+		Binder = LayerBind,
+		BrandColorer = HairColor,
+		Scatter = FreeFormer,
+		Scissor = Scissors,
+		LocationChanger = WorkAreaBinder
 	}
 }

@@ -84,7 +84,7 @@ namespace Bradanor.SA.Tools
 		#region Protected Members
 
 		/// <summary>
-		/// Stores current tool's action center in window coordinates.
+		/// Stores current tool's action center in the active layer's image pixels.
 		/// </summary>
 		protected Point m_toolCenter;
 		/// <summary>

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Bradanor.SA.IO;
 using Bradanor.SA.Gui;
-using Bradanor.SA.Core.Filters;
 
 namespace Bradanor.SA.Tools
 {

@@ -246,7 +246,7 @@ namespace Bradanor.SA.Tools
 		{
 			base.ToolMouseDown(sender, e);
 			
-			if(WorkArea.Instance != null) 
+			if(WorkArea.Instance != null && WorkArea.Instance.HasActiveLayer) 
 			{
 				// With prevPoint equal to the center, the first Update paints a single spot and
 				// not a line from an old position.

@@ -195,7 +195,7 @@ namespace Bradanor.SA.Tools
 			{
 				bounds = pe.ClipRectangle;
 			}
-			Brush backBrush = null;
+			System.Drawing.Brush backBrush = null;
 			// A skin image takes precedence over the StartColor/EndColor gradient.
 			if (this.BackgroundImage != null)
 			{

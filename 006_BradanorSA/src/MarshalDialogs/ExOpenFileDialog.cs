@@ -1,0 +1,11 @@
+using System;
+
+namespace Bradanor.SA.MarshalDialogs
+{
+	public class ExOpenFileDialog : ExFileDialog
+	{
+		public ExOpenFileDialog() : base(false)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Bradanor.SA.MarshalDialogs
+{
+	public class ExSaveFileDialog : ExFileDialog
+	{
+		public ExSaveFileDialog() : base(true)
+		{
+		}
+	}
+}

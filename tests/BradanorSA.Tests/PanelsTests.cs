@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Xml;
+using Bradanor.SA.Core;
+using Bradanor.SA.Gui;
+using Bradanor.SA.IO;
+using Bradanor.SA.MarshalDialogs;
+using Bradanor.SA.Panels;
+using Bradanor.SA.Print;
+using Xunit;
+
+/// <summary>
+/// The panels on a form as SAWnd builds them: the work area beside an AnimationPanel that holds
+/// the panels, each localised with the program's localizer. Modal boxes and file dialogs are
+/// answered as a user would, by a timer that runs inside their modal loop.
+/// </summary>
+public class PanelsTests : IDisposable
+{
+	// The program finds Data\ beside Application.ExecutablePath, the first word of the command
+	// line; the test gives it the line of a real start (Mono's embedding API) and puts it back.
+	[DllImport("__Internal")]
+	static extern int mono_runtime_set_main_args(int argc, string[] argv);
+	readonly string[] hostArgs = Environment.GetCommandLineArgs();
+	readonly string AppDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+	readonly Form form = new Form();
+	readonly WorkArea workArea = new WorkArea();
+	readonly AnimationPanel panels = new AnimationPanel();
+	readonly Localizer localizer;
+	readonly OptionsPanel optionsPanel;
+
+	public PanelsTests()
+	{
+		mono_runtime_set_main_args(1, new string[] { AppDir + "/BradanorSA.exe" });
+		Localizer prefs = new Localizer(AppDir + "\\Data\\preferences.dat");
+		object file = prefs.GetAttribute(XmlNodes.CONTMT_LocalizationFileName, XmlAttributes.General_Value);
+		localizer = new Localizer(AppDir + "\\" + file);
+		Localizer.Instance = localizer;
+		new Bradanor.SA.Tools.ToolsManager();
+		form.ClientSize = new Size(1000, 720);
+		panels.SetBounds(0, 0, 232, 720);
+		workArea.SetBounds(240, 0, 760, 720);
+		form.Controls.Add(panels);
+		form.Controls.Add(workArea);
+		form.Show();
+		workArea.Localize(localizer);
+		// Every other panel reads OptionsPanel.Instance, so SAWnd always has one.
+		optionsPanel = (OptionsPanel)Add(new OptionsPanel(workArea));
+		optionsPanel.Visible = false;
+	}
+
+	public void Dispose()
+	{
+		form.Dispose();
+		mono_runtime_set_main_args(hostArgs.Length, hostArgs);
+	}
+
+	Control Add(Control panel)
+	{
+		panels.Controls.Add(panel);
+		panel.Dock = DockStyle.Fill;
+		((ILocalizable)panel).Localize(localizer);
+		return panel;
+	}
+
+	static T Find<T>(Control root, string name) where T : Control
+	{
+		return (T)root.Controls.Find(name, true)[0];
+	}
+
+	static void Click(Control root, string button)
+	{
+		Find<SkinButton>(root, button).InvokeClick();
+	}
+
+	static Bitmap Picture(Color color)
+	{
+		Bitmap bmp = new Bitmap(120, 160);
+		using (Graphics g = Graphics.FromImage(bmp))
+			g.Clear(color);
+		return bmp;
+	}
+
+	static Func<Form, bool> FileDialogAnswer(string path, int typeIndex)
+	{
+		return delegate(Form f)
+		{
+			if (!(f is ExFileDialog))
+				return false;
+			if (typeIndex >= 0)
+				Find<ComboBox>(f, "fileTypeCombo").SelectedIndex = typeIndex;
+			Find<TextBox>(f, "fileNameBox").Text = path;
+			Find<Button>(f, "okBtn").PerformClick();
+			return true;
+		};
+	}
+
+	/// <summary>
+	/// Answers each message box with the button of the given text and records its text, and hands
+	/// the first other modal dialog to the given answer.
+	/// </summary>
+	sealed class User : IDisposable
+	{
+		readonly Timer timer = new Timer();
+		readonly string button;
+		Func<Form, bool> dialog;
+		public readonly List<string> Boxes = new List<string>();
+
+		public User(string button, Func<Form, bool> dialog)
+		{
+			this.button = button;
+			this.dialog = dialog;
+			timer.Interval = 50;
+			timer.Tick += Tick;
+			timer.Start();
+		}
+
+		public bool DialogAnswered
+		{
+			get { return dialog == null; }
+		}
+
+		void Tick(object sender, EventArgs e)
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+			{
+				if (!f.Visible)
+					continue;
+				if (f.GetType().Name == "MessageBoxForm")
+				{
+					// Mono's box keeps its text in a field; the caption is the product name.
+					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+					Boxes.Add(text != null ? (string)text.GetValue(f) : f.Text);
+					f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+					return;
+				}
+				if (dialog != null && f.Modal && dialog(f))
+				{
+					dialog = null;
+					return;
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			timer.Dispose();
+		}
+	}
+
+	[Fact]
+	public void NewProjectSavesTheChangesWhenAskedAndClearsTheWorkArea()
+	{
+		Control project = Add(new ProjectPanel(workArea));
+		string file = Path.Combine(Path.GetTempPath(), "panels-new.hpr");
+		File.Delete(file);
+		workArea.AddLayer(Picture(Color.Red));
+		using (User user = new User("Yes", FileDialogAnswer(file, -1)))
+		{
+			Click(project, "createBtn");
+			Assert.Equal(new[] { localizer.GetString(XmlNodes.saveWarning) }, user.Boxes);
+			Assert.True(user.DialogAnswered);
+		}
+		Assert.True(File.Exists(file));
+		Assert.False(workArea.HasLayers);
+	}
+
+	[Fact]
+	public void SaveAsWritesAProjectThatOpenLoadsBack()
+	{
+		Control project = Add(new ProjectPanel(workArea));
+		string file = Path.Combine(Path.GetTempPath(), "panels-test.hpr");
+		File.Delete(file);
+		workArea.AddLayer(Picture(Color.Red));
+		workArea.AddLayer(Picture(Color.Blue));
+		using (User user = new User("OK", FileDialogAnswer(file, -1)))
+		{
+			Click(project, "saveAsBtn");
+			Assert.True(user.DialogAnswered);
+			Assert.Empty(user.Boxes);
+		}
+		Assert.True(File.Exists(file));
+		workArea.NewProject();
+		Assert.False(workArea.HasLayers);
+		using (User user = new User("OK", FileDialogAnswer(file, -1)))
+		{
+			Click(project, "openBtn");
+			Assert.True(user.DialogAnswered);
+			Assert.Empty(user.Boxes);
+		}
+		Assert.Equal(2, workArea.Layers.Count);
+		Assert.Equal(file, workArea.ProjectFileName);
+	}
+
+	[Fact]
+	public void ExportWritesTheFlatImageInTheChosenFormat()
+	{
+		Control project = Add(new ProjectPanel(workArea));
+		string file = Path.Combine(Path.GetTempPath(), "panels-export.bmp");
+		File.Delete(file);
+		workArea.AddLayer(Picture(Color.Red));
+		// The fifth type of the flat image filter is BMP, flattened on white.
+		using (User user = new User("OK", FileDialogAnswer(file, 4)))
+			Click(project, "exportToFileBtn");
+		using (Image image = Image.FromFile(file))
+		{
+			Assert.Equal(ImageFormat.Bmp, image.RawFormat);
+			Assert.Equal(workArea.CreateFlatImage().Size, image.Size);
+		}
+	}
+
+	[Fact]
+	public void ScannerImportShowsTheFullVersionNotice()
+	{
+		Control project = Add(new ProjectPanel(workArea));
+		// No TWAIN device: the scanner button is off, and its action is only the notice.
+		Assert.False(Find<SkinButton>(project, "importFromTWAINBtn").Enabled);
+		using (User user = new User("OK", null))
+		{
+			Click(project, "importFromTWAINBtn");
+			Assert.Equal(new[] { localizer.GetString(XmlNodes.demoVersion) }, user.Boxes);
+		}
+		Assert.False(workArea.HasLayers);
+	}
+
+	[Fact]
+	public void GroupsShowsTheStylesOfACategoryAndApplyingOneAddsItsParts()
+	{
+		Control groups = Add(new GroupsPanel(workArea));
+		workArea.AddLayer(Picture(Color.Beige));
+		Click(groups, "businessBtn");
+		ThumbView thumbs = Find<ThumbView>(groups, "thumbView");
+		Stopwatch wait = Stopwatch.StartNew();
+		while (thumbs.ThumbsCount < 2 && wait.ElapsedMilliseconds < 10000)
+			Application.DoEvents();
+		Assert.Equal(2, thumbs.ThumbsCount);
+
+		// The style "Business Lady" is female (templates_info) and has a hair and a glasses part.
+		using (User user = new User("OK", null))
+			ClickThumb(thumbs, 0);
+		Assert.Equal(3, workArea.Layers.Count);
+		Assert.Equal(2, workArea.Layers.Cast<Layer>().Count(l => !l.PartInfo.IsUndefined()));
+	}
+
+	static void ClickThumb(ThumbView thumbs, int index)
+	{
+		ThumbItem item = thumbs.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())
+			.OfType<ThumbItem>().First(t => thumbs.GetItemIndex(t) == index);
+		typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+			.Invoke(item, new object[] { EventArgs.Empty });
+	}
+
+	[Fact]
+	public void OptionsSavesAPreferenceToPreferencesDatAndReadsItBack()
+	{
+		string prefs = AppDir + "/Data/preferences.dat";
+		string original = File.ReadAllText(prefs);
+		try
+		{
+			optionsPanel.Visible = true;
+			CheckBox snapshots = Find<CheckBox>(optionsPanel, "saveWithSnapshots");
+			bool chosen = !snapshots.Checked;
+			snapshots.Checked = chosen;
+			optionsPanel.Visible = false;
+			XmlDocument doc = new XmlDocument();
+			doc.Load(prefs);
+			Assert.Equal(chosen ? "Enable" : "Disable",
+				doc.GetElementsByTagName("SaveWithSnapshots")[0].Attributes["Status"].Value);
+
+			snapshots.Checked = !chosen;
+			optionsPanel.Visible = true;
+			Assert.Equal(chosen, snapshots.Checked);
+			Assert.Equal(chosen, optionsPanel.SaveWithSnapshotFlag);
+		}
+		finally
+		{
+			File.WriteAllText(prefs, original);
+		}
+	}
+
+	[Fact]
+	public void AssistantHasItsEightPagesInOrderAndLocalisesThem()
+	{
+		using (User user = new User("OK", null))
+		{
+			AssistantPanel assistant = (AssistantPanel)Add(new AssistantPanel(workArea));
+			Assert.Empty(user.Boxes);
+			System.Type[] order = { typeof(WizAssisStart), typeof(WizAssisPicture), typeof(WizAssisEyesLips),
+				typeof(WizAssisSex), typeof(WizAssisStyleType), typeof(WizAssisHairType),
+				typeof(WizAssisFaceType), typeof(WizAssisFinish) };
+			Assert.Equal(order, assistant.Pages.Cast<object>().Select(p => p.GetType()));
+			Assert.Equal(localizer.GetString(XmlNodes.AssisStartPageHeader),
+				Find<Control>((Control)assistant.Pages[0], "headerLabel").Text);
+		}
+	}
+
+	[Fact]
+	public void PrintWizardPreviewsTheCurrentImageAndPrintsItToPdf()
+	{
+		string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+		Directory.CreateDirectory(pdfDir);
+		DateTime start = DateTime.Now.AddSeconds(-1);
+		Control print = Add(new PrintPanel(workArea));
+		workArea.AddLayer(Picture(Color.Red));
+		print.Visible = true;
+		using (User user = new User("OK", null))
+		{
+			Click(print, "nextBtn");
+			Click(print, "nextBtn");
+			WizPrintTemplate template = Find<WizPrintTemplate>(print, "wizPrintTemplatePage");
+			form.Refresh();
+			Application.DoEvents();
+			Assert.True(template.PagesCount > 0);
+			Click(print, "printBtn");
+			Assert.Empty(user.Boxes);
+		}
+		AssertRedPage(pdfDir, start);
+	}
+
+	[Fact]
+	public void PrintTemplateFillsAPageWithCopiesRowByRowAndGoesOnToTheNext()
+	{
+		Control print = Add(new PrintPanel(workArea));
+		workArea.AddLayer(Picture(Color.Red));
+		print.Visible = true;
+		Click(print, "nextBtn");
+		Click(print, "nextBtn");
+		WizPrintTemplate template = Find<WizPrintTemplate>(print, "wizPrintTemplatePage");
+		GroupsItem passport = Find<GroupsView>(template, "templatesView").Controls.OfType<GroupsItem>().ElementAt(2);
+		typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+			.Invoke(passport, new object[] { EventArgs.Empty });
+		// The passport template is 35 x 45 mm; a page takes as many whole rows and columns of it
+		// as fit in the margins.
+		PageSettings page = template.PrintDocument.DefaultPageSettings;
+		Size cell = PrinterUnitConvert.Convert(new Size(350, 450), PrinterUnit.TenthsOfAMillimeter, PrinterUnit.Display);
+		int perPage = (page.PaperSize.Width - page.Margins.Left - page.Margins.Right) / cell.Width *
+			((page.PaperSize.Height - page.Margins.Top - page.Margins.Bottom) / cell.Height);
+		SkinSpinEdit copies = Find<SkinSpinEdit>(template, "numOfCopies");
+		foreach (int n in new[] { perPage, perPage + 1, 2 * perPage + 1 })
+		{
+			copies.Value = n;
+			template.Refresh();
+			Application.DoEvents();
+			Assert.Equal((n + perPage - 1) / perPage, template.PagesCount);
+		}
+	}
+
+	[Fact]
+	public void InstallPrinterFailsOnItsWorkerThreadWithoutEndingTheProgram()
+	{
+		Control print = Add(new PrintPanel(workArea));
+		print.Visible = true;
+		Click(print, "nextBtn");
+		// rundll32 exists only on Windows; the worker then lists the installed printers again.
+		ComboBox printers = Find<ComboBox>(print, "printersCombo");
+		bool listedAgain = false;
+		printers.SelectedIndexChanged += delegate { listedAgain |= printers.SelectedIndex >= 0; };
+		Click(print, "prnInstallBtn");
+		Stopwatch wait = Stopwatch.StartNew();
+		while (!listedAgain && wait.ElapsedMilliseconds < 10000)
+			Application.DoEvents();
+		Assert.True(listedAgain);
+		Assert.Equal("PDF", printers.SelectedItem);
+	}
+
+	static void AssertRedPage(string pdfDir, DateTime start)
+	{
+		// cups-pdf writes the job into ~/PDF; it can be read once pdftoppm renders it.
+		string png = Path.Combine(Path.GetTempPath(), "panels-print");
+		File.Delete(png + ".png");
+		Stopwatch wait = Stopwatch.StartNew();
+		while (!File.Exists(png + ".png") && wait.ElapsedMilliseconds < 20000)
+		{
+			System.Threading.Thread.Sleep(200);
+			string pdf = Directory.GetFiles(pdfDir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) > start);
+			if (pdf != null)
+				Process.Start("pdftoppm", "-png -r 20 -singlefile \"" + pdf + "\" " + png).WaitForExit();
+		}
+		using (Bitmap page = new Bitmap(png + ".png"))
+		{
+			int red = 0;
+			for (int y = 0; y < page.Height; y++)
+				for (int x = 0; x < page.Width; x++)
+				{
+					Color c = page.GetPixel(x, y);
+					if (c.R > 200 && c.G < 60 && c.B < 60)
+						red++;
+				}
+			Assert.True(red > page.Width * page.Height / 20);
+		}
+	}
+}
