@@ -250,8 +250,8 @@ namespace Bradanor.SA
 
 		/// <summary>
 		/// Deletes hm.log, then reads preferences.dat. A Url is shown only when the Links element's
-		/// Value is "ENABLE", compared case-insensitively after trimming. A missing Value attribute
-		/// throws, is caught, and gives false.
+		/// Status, which the Options panel writes, is "ENABLE", compared case-insensitively after
+		/// trimming. A missing Status attribute throws, is caught, and gives false.
 		/// </summary>
 		private bool ShowPage()
 		{
