@@ -282,7 +282,7 @@ namespace Bradanor.SA
 					XmlNode nd = nodeList[0];
 					if (nd.Attributes != null)
 					{
-						attr = nd.Attributes["Value"];
+						attr = nd.Attributes["Status"];
 					}
 
 					if (attr.Value.Trim().ToUpper() == "ENABLE")
