@@ -46,17 +46,18 @@ namespace System.Data.OleDb
 	public class OleDbCommand : IDisposable
 	{
 		internal SqliteCommand command;
-		private OleDbParameterCollection parameters;
 
 		public OleDbCommand(string cmdText, OleDbConnection connection)
 		{
 			command = new SqliteCommand(cmdText, connection.connection);
-			parameters = new OleDbParameterCollection(command.Parameters);
 		}
 
-		public OleDbParameterCollection Parameters
+		/// <summary>
+		/// "?" placeholders take the parameters by position, as in Jet; the names are not matched.
+		/// </summary>
+		public SqliteParameterCollection Parameters
 		{
-			get { return parameters; }
+			get { return command.Parameters; }
 		}
 
 		public object ExecuteScalar()
@@ -72,24 +73,6 @@ namespace System.Data.OleDb
 		public void Dispose()
 		{
 			command.Dispose();
-		}
-	}
-
-	/// <summary>
-	/// "?" placeholders take the parameters by position, as in Jet; the names are not matched.
-	/// </summary>
-	public class OleDbParameterCollection
-	{
-		private SqliteParameterCollection parameters;
-
-		internal OleDbParameterCollection(SqliteParameterCollection parameters)
-		{
-			this.parameters = parameters;
-		}
-
-		public void AddWithValue(string parameterName, object value)
-		{
-			parameters.AddWithValue(parameterName, value);
 		}
 	}
 

@@ -20,11 +20,6 @@ namespace Bradanor.SA.Core
 			return InnerList.Add(layer);
 		}
 
-		public void Insert(int index, Layer layer)
-		{
-			InnerList.Insert(index, layer);
-		}
-
 		public void Remove(Layer layer)
 		{
 			InnerList.Remove(layer);

@@ -406,10 +406,6 @@ namespace Bradanor.SA.Core
 			{
 				return m_localizer != null ? m_localizer : Localizer.Instance;
 			}
-			set
-			{
-				m_localizer = value;
-			}
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Bradanor.SA.Core;
 
 namespace Bradanor.SA.Gui
 {
@@ -147,30 +148,10 @@ namespace Bradanor.SA.Gui
 
 		#region Painting
 
-		private GraphicsPath RoundRect(Rectangle rc, int radius)
-		{
-			GraphicsPath path = new GraphicsPath();
-			int d = Math.Min(radius * 2, Math.Min(rc.Width, rc.Height));
-			if (d <= 0)
-			{
-				path.AddRectangle(rc);
-				return path;
-			}
-			path.AddArc(rc.X, rc.Y, d, d, 180, 90);
-			path.AddArc(rc.Right - d, rc.Y, d, d, 270, 90);
-			path.AddArc(rc.Right - d, rc.Bottom - d, d, d, 0, 90);
-			path.AddArc(rc.X, rc.Bottom - d, d, d, 90, 90);
-			path.CloseFigure();
-			return path;
-		}
-
 		private void UpdateRegion()
 		{
 			if (m_nCornerRadius > 0 && Width > 0 && Height > 0)
-			{
-				using (GraphicsPath path = RoundRect(new Rectangle(0, 0, Width, Height), m_nCornerRadius))
-					Region = new Region(path);
-			}
+				Region = NativeMethods.CreateRoundRectRgn(new Rectangle(0, 0, Width, Height), m_nCornerRadius * 2, m_nCornerRadius * 2);
 		}
 
 		protected override void OnSizeChanged(EventArgs e)

@@ -83,7 +83,6 @@ namespace Bradanor.SA.Gui
 			{
 				List.Add(value);
 				m_owner.Controls.Add(value);
-				m_owner.PerformLayout();
 			}
 
 			public void AddRange(Control[] controls)

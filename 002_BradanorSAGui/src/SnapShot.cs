@@ -122,8 +122,7 @@ namespace Bradanor.SA.Gui
 
 		private void menu_Popup(object sender, EventArgs e)
 		{
-			string text = Localizer.Instance != null ? Localizer.Instance.GetString(XmlNodes.DeleteSnapshotMenu) : string.Empty;
-			m_deleteMenu.Text = text.Length > 0 ? text : "Delete";
+			m_deleteMenu.Text = Localizer.Instance.GetString(XmlNodes.DeleteSnapshotMenu);
 		}
 
 		private void deleteMenu_Click(object sender, EventArgs e)

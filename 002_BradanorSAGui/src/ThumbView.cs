@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Bradanor.SA.Core;
 using Bradanor.SA.IO;
 
 namespace Bradanor.SA.Gui
@@ -237,8 +238,6 @@ namespace Bradanor.SA.Gui
 
 		private Image CopyThumb(Image img, Size size, string text)
 		{
-			if (img == null)
-				return null;
 			if (size.IsEmpty)
 			{
 				size = new Size(ItemSize.Width - 12, ItemSize.Height - 12);
@@ -246,8 +245,7 @@ namespace Bradanor.SA.Gui
 				if (text != null && text.Length > 0 && m_thumbTextAlign == ContentAlignment.BottomCenter)
 					size.Height -= Font.Height + 2;
 			}
-			float scale = Math.Min((float)size.Width / img.Width, (float)size.Height / img.Height);
-			return new Bitmap(img, Math.Max(1, (int)(img.Width * scale)), Math.Max(1, (int)(img.Height * scale)));
+			return DrawHelper.GetResampleThumb(img, size);
 		}
 
 		private void AddThumb(Image img, string text, string tooltip, string path, SPartInfo info)
@@ -347,8 +345,6 @@ namespace Bradanor.SA.Gui
 
 		public void Localize(Localizer localizer)
 		{
-			if (localizer == null)
-				return;
 			if (localizer.GetAttribute(XmlNodes.ThumbsHeader, XmlAttributes.Font) != null)
 				Font = localizer.GetFont(XmlNodes.ThumbsHeader);
 			Color color = localizer.GetColor(XmlNodes.ThumbsHeader, XmlAttributes.FontColor);

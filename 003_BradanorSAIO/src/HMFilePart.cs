@@ -907,7 +907,7 @@ namespace Bradanor.SA.IO
         private const int HM_FILE_PART_VERSION_100 = 100;
         private const int HM_FILE_PART_VERSION_101 = 101;
 		private SHMFPHeader100				m_FileHeader100 = new SHMFPHeader100(0);
-		private SHMFPHeader101				m_FileHeader101 = new SHMFPHeader101(0);
+		private SHMFPHeader101				m_FileHeader101;
 
 		private System.IO.FileStream				m_File;
 		private VersionInfo			m_eVersionInfo;

@@ -531,23 +531,12 @@ namespace Bradanor.SA.Panels
 				if(result1==DialogResult.Yes)
 				{
 					// Save-as runs synchronously. The new project is created only if the project
-					// was saved (the save closes its ProgressDlg), or if there is no parent form.
-					// Otherwise the command stops and the current project stays.
+					// was saved, or if there is no parent form. Otherwise the command stops and
+					// the current project stays.
 					saveAsBtn.InvokeClick();
-					ProgressDlg progressDlg = null;
-					if(parent!=null)
+					if(parent!=null && workArea.IsModified)
 					{
-						foreach(Form ownedform in parent.OwnedForms)
-						{
-							if(ownedform is ProgressDlg)
-							{
-								progressDlg = ownedform as ProgressDlg;
-							}
-						}
-						if(workArea.IsModified)
-						{
-							return;
-						}
+						return;
 					}
 				}
 				else if(result1==DialogResult.Cancel)
@@ -576,21 +565,9 @@ namespace Bradanor.SA.Panels
 				{
 					// Same rule as for New: opening continues only if the project was saved.
 					SaveProject();
-					ProgressDlg progressDlg = null;
-					Form parent = FindForm();
-					if(parent!=null)
+					if(FindForm()!=null && workArea.IsModified)
 					{
-						foreach(Form ownedform in parent.OwnedForms)
-						{
-							if(ownedform is ProgressDlg)
-							{
-								progressDlg = ownedform as ProgressDlg;
-							}
-						}
-						if(workArea.IsModified)
-						{
-							return;
-						}
+						return;
 					}
 				}
 				else if(result1==DialogResult.Cancel)

@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -77,7 +76,7 @@ namespace Bradanor.SA.Panels
 			BackgroundImage = Parent.Parent.BackgroundImage;
 			symbolPicture.Image = localizer.GetImage(XmlNodes.AssisFinishSymbol);
 			headerLabel.Text = localizer.GetString(XmlNodes.AssisFinishHeader);
-			headerLabel.Font = Font = localizer.GetFont(XmlNodes.WizAssistPanel);
+			Font = localizer.GetFont(XmlNodes.WizAssistPanel);
 			ForeColor = localizer.GetColor(XmlNodes.WizAssistPanel, XmlAttributes.Forecolor);
 		}
 

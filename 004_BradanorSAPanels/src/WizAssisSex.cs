@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -132,7 +131,7 @@ namespace Bradanor.SA.Panels
 			maleBtn.Text = localizer.GetString(XmlNodes.AssisSexPageMale);
 			femaleBtn.Text = localizer.GetString(XmlNodes.AssisSexPageFemale);
 			footerLabel.Text = localizer.GetString(XmlNodes.AssisSexPageFooter);
-			maleBtn.Font = femaleBtn.Font = footerLabel.Font = Font = localizer.GetFont(XmlNodes.WizAssistPanel);
+			Font = localizer.GetFont(XmlNodes.WizAssistPanel);
 			ForeColor = localizer.GetColor(XmlNodes.WizAssistPanel, XmlAttributes.Forecolor);
 		}
 

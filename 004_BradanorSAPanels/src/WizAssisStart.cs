@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -96,7 +95,7 @@ namespace Bradanor.SA.Panels
 			pictureBox.Image = localizer.GetImage(XmlNodes.AssisWizardStartImage);
 			headerLabel.Text = localizer.GetString(XmlNodes.AssisStartPageHeader);
 			infoLabel.Text = localizer.GetString(XmlNodes.AssisStartPageInfo);
-			headerLabel.Font = infoLabel.Font = Font = localizer.GetFont(XmlNodes.WizAssistPanel);
+			Font = localizer.GetFont(XmlNodes.WizAssistPanel);
 			ForeColor = localizer.GetColor(XmlNodes.WizAssistPanel, XmlAttributes.Forecolor);
 		}
 

@@ -1,6 +1,4 @@
-using System;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace Bradanor.SA
 {
@@ -10,26 +8,9 @@ namespace Bradanor.SA
 	/// </summary>
 	public class BigImageDlg : System.Windows.Forms.Form
 	{
-		private System.ComponentModel.Container components = null;
-
 		public BigImageDlg()
 		{
 			InitializeComponent();
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if(components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		/// <summary>

@@ -1,6 +1,3 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
 using Bradanor.SA.IO;
 
 namespace Bradanor.SA
@@ -13,26 +10,10 @@ namespace Bradanor.SA
 	{
 		private System.Windows.Forms.Label titleLabel;
 		private System.Windows.Forms.Label descriptionLabel;
-		private System.ComponentModel.Container components = null;
 
 		public ScreenDlg()
 		{
 			InitializeComponent();
-		}
-
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if(components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		/// <summary>

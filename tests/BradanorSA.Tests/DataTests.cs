@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Bradanor.SA.IO;
 using Xunit;
@@ -10,21 +9,16 @@ using Xunit;
 // program in the test's output folder (where Data\ is copied), and puts the host's line back.
 public static class ProgramPath
 {
-	[DllImport("__Internal")]
-	private static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
 	public static void Run(Action<string> job)
 	{
-		string[] hostArgs = Environment.GetCommandLineArgs();
-		string[] line = new string[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BradanorSA.exe") };
-		mono_runtime_set_main_args(line.Length, line);
+		string[] host = CommandLine.Set();
 		try
 		{
 			job(Path.GetDirectoryName(Application.ExecutablePath));
 		}
 		finally
 		{
-			mono_runtime_set_main_args(hostArgs.Length, hostArgs);
+			CommandLine.Restore(host);
 		}
 	}
 }

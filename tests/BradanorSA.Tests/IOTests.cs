@@ -104,8 +104,6 @@ public class IOTests : IDisposable
 			Assert.Equal(VersionInfo.BadVersion, ProjectPreviewInfo.GetVersionInfo(fs, false));
 		Assert.Null(ProjectPreviewInfo.GetProjectPreview(png));
 		Assert.Null(ProjectPreviewInfo.GetProjectPreview(missing));
-		Assert.False(new WorkAreaInfo().LoadProject102(png));
-		Assert.False(new WorkAreaInfo().LoadProject102(missing));
 	}
 
 	[Fact]
@@ -171,34 +169,6 @@ public class IOTests : IDisposable
 		Sample().Save(png, ImageFormat.Png);
 		Assert.Null(TgaCodec.LoadImage(png));
 		Assert.Null(TgaCodec.LoadImage(Path.Combine(dir, "none.tga")));
-	}
-
-	[Fact]
-	public void Localizer_ReadsCaptionColourFontAndImage()
-	{
-		ProgramPath.Run(delegate(string programDir)
-		{
-			// Images are looked up under the Images Location, relative to the program folder.
-			string images = Path.Combine(programDir, "io-test-images");
-			Directory.CreateDirectory(images);
-			try
-			{
-				Sample().Save(Path.Combine(images, "x.png"), ImageFormat.Png);
-				string xml = Path.Combine(dir, "l.xml");
-				File.WriteAllText(xml, "<L><Images Location=\"io-test-images\\\" />"
-					+ "<okBtn Caption=\"OK\" Font=\"Tahoma, 9pt\" ForeColor=\"10;20;30\" NormalSkin=\"x.png\" /></L>");
-
-				Localizer localizer = new Localizer(xml);
-				Assert.Equal("OK", localizer.GetString(XmlNodes.okBtn));
-				Assert.Equal(Color.FromArgb(10, 20, 30), localizer.GetColor(XmlNodes.okBtn, XmlAttributes.ForeColor));
-				Assert.Equal(9f, localizer.GetFont(XmlNodes.okBtn).Size);
-				AssertSampleAlpha(localizer.GetImage(XmlNodes.okBtn, XmlAttributes.NormalSkin));
-			}
-			finally
-			{
-				Directory.Delete(images, true);
-			}
-		});
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Bradanor.SA;
 using Bradanor.SA.Core;
@@ -10,17 +9,6 @@ using Xunit;
 
 public class MainWindowTests
 {
-	// The program finds Data\ and its argument through its command line (Application.ExecutablePath,
-	// Environment.GetCommandLineArgs). Under the test host that line is the host's, so the test sets
-	// the line a real start has (Mono's embedding API) and puts it back afterwards.
-	[DllImport("__Internal")]
-	private static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
-	private static string ExePath
-	{
-		get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BradanorSA.exe"); }
-	}
-
 	private static T Field<T>(SAWnd wnd, string name)
 	{
 		return (T)typeof(SAWnd).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wnd);
@@ -28,11 +16,7 @@ public class MainWindowTests
 
 	private static void StartMainWindow(Action<SAWnd> check, params string[] args)
 	{
-		string[] hostArgs = Environment.GetCommandLineArgs();
-		string[] line = new string[args.Length + 1];
-		line[0] = ExePath;
-		args.CopyTo(line, 1);
-		mono_runtime_set_main_args(line.Length, line);
+		string[] hostArgs = CommandLine.Set(args);
 		try
 		{
 			// As Main does: the constructor loads preferences and localization, Load (on Show)
@@ -47,7 +31,7 @@ public class MainWindowTests
 		}
 		finally
 		{
-			mono_runtime_set_main_args(hostArgs.Length, hostArgs);
+			CommandLine.Restore(hostArgs);
 		}
 	}
 

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using Bradanor.SA.Core;
@@ -25,11 +24,7 @@ using Xunit;
 /// </summary>
 public class PanelsTests : IDisposable
 {
-	// The program finds Data\ beside Application.ExecutablePath, the first word of the command
-	// line; the test gives it the line of a real start (Mono's embedding API) and puts it back.
-	[DllImport("__Internal")]
-	static extern int mono_runtime_set_main_args(int argc, string[] argv);
-	readonly string[] hostArgs = Environment.GetCommandLineArgs();
+	readonly string[] hostArgs;
 	readonly string AppDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 	readonly Form form = new Form();
 	readonly WorkArea workArea = new WorkArea();
@@ -39,7 +34,7 @@ public class PanelsTests : IDisposable
 
 	public PanelsTests()
 	{
-		mono_runtime_set_main_args(1, new string[] { AppDir + "/BradanorSA.exe" });
+		hostArgs = CommandLine.Set();
 		Localizer prefs = new Localizer(AppDir + "\\Data\\preferences.dat");
 		object file = prefs.GetAttribute(XmlNodes.CONTMT_LocalizationFileName, XmlAttributes.General_Value);
 		localizer = new Localizer(AppDir + "\\" + file);
@@ -60,7 +55,7 @@ public class PanelsTests : IDisposable
 	public void Dispose()
 	{
 		form.Dispose();
-		mono_runtime_set_main_args(hostArgs.Length, hostArgs);
+		CommandLine.Restore(hostArgs);
 	}
 
 	Control Add(Control panel)
@@ -244,16 +239,16 @@ public class PanelsTests : IDisposable
 		Assert.Equal(2, thumbs.ThumbsCount);
 
 		// The style "Business Lady" is female (templates_info) and has a hair and a glasses part.
+		ThumbItem first = thumbs.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())
+			.OfType<ThumbItem>().First(t => thumbs.GetItemIndex(t) == 0);
 		using (User user = new User("OK", null))
-			ClickThumb(thumbs, 0);
+			ClickItem(first);
 		Assert.Equal(3, workArea.Layers.Count);
 		Assert.Equal(2, workArea.Layers.Cast<Layer>().Count(l => !l.PartInfo.IsUndefined()));
 	}
 
-	static void ClickThumb(ThumbView thumbs, int index)
+	static void ClickItem(Control item)
 	{
-		ThumbItem item = thumbs.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())
-			.OfType<ThumbItem>().First(t => thumbs.GetItemIndex(t) == index);
 		typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
 			.Invoke(item, new object[] { EventArgs.Empty });
 	}
@@ -335,8 +330,7 @@ public class PanelsTests : IDisposable
 		Click(print, "nextBtn");
 		WizPrintTemplate template = Find<WizPrintTemplate>(print, "wizPrintTemplatePage");
 		GroupsItem passport = Find<GroupsView>(template, "templatesView").Controls.OfType<GroupsItem>().ElementAt(2);
-		typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-			.Invoke(passport, new object[] { EventArgs.Empty });
+		ClickItem(passport);
 		// The passport template is 35 x 45 mm; a page takes as many whole rows and columns of it
 		// as fit in the margins.
 		PageSettings page = template.PrintDocument.DefaultPageSettings;

@@ -1,5 +1,3 @@
-using System;
-
 namespace Bradanor.SA.MarshalDialogs
 {
 	/// <summary>

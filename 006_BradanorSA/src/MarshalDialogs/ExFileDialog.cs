@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 
 namespace Bradanor.SA.MarshalDialogs
@@ -13,14 +12,11 @@ namespace Bradanor.SA.MarshalDialogs
 	/// </summary>
 	public class ExFileDialog : ExCommonDialog
 	{
-		private Label lookInLabel;
 		private TextBox folderBox;
 		private Button upBtn;
 		private Panel middlePanel;
 		private ListView fileList;
-		private Label fileNameLabel;
 		private TextBox fileNameBox;
-		private Label fileTypeLabel;
 		private ComboBox fileTypeCombo;
 		private Button okBtn;
 		private Button cancelBtn;
@@ -42,14 +38,14 @@ namespace Bradanor.SA.MarshalDialogs
 		protected ExFileDialog(bool save)
 		{
 			m_save = save;
-			lookInLabel = new Label();
+			Label lookInLabel = new Label();
 			folderBox = new TextBox();
 			upBtn = new Button();
 			middlePanel = new Panel();
 			fileList = new ListView();
-			fileNameLabel = new Label();
+			Label fileNameLabel = new Label();
 			fileNameBox = new TextBox();
-			fileTypeLabel = new Label();
+			Label fileTypeLabel = new Label();
 			fileTypeCombo = new ComboBox();
 			okBtn = new Button();
 			cancelBtn = new Button();
@@ -59,7 +55,7 @@ namespace Bradanor.SA.MarshalDialogs
 			folderBox.Name = "folderBox";
 			folderBox.SetBounds(92, 8, 440, 20);
 			folderBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			folderBox.KeyDown += new KeyEventHandler(folderBox_KeyDown);
+			folderBox.ReadOnly = true;
 			upBtn.Name = "upBtn";
 			upBtn.Text = "..";
 			upBtn.SetBounds(540, 7, 44, 22);
@@ -150,16 +146,7 @@ namespace Bradanor.SA.MarshalDialogs
 		public FileDlgControlsCaptions ControlsCaptions
 		{
 			get { return m_captions; }
-			set
-			{
-				m_captions = value;
-				Control[] controls = new Control[] { lookInLabel, fileNameLabel, fileTypeLabel, okBtn, cancelBtn };
-				for (int i = 0; value != null && i < controls.Length; i++)
-				{
-					if (value.Captions[i] != null && value.Captions[i].Length > 0)
-						controls[i].Text = value.Captions[i];
-				}
-			}
+			set { m_captions = value; }
 		}
 
 		/// <summary>
@@ -171,20 +158,10 @@ namespace Bradanor.SA.MarshalDialogs
 			set
 			{
 				m_layout = value;
-				if (m_rightControl != null)
-				{
-					middlePanel.Controls.Remove(m_rightControl);
-					m_rightControl.Dispose();
-					m_rightControl = null;
-				}
-				Type type = value == null ? null : FindType(value.Right);
-				if (type != null)
-				{
-					m_rightControl = (Control)Activator.CreateInstance(type);
-					m_rightControl.Dock = DockStyle.Right;
-					middlePanel.Controls.Add(m_rightControl);
-					Width += m_rightControl.Width;
-				}
+				m_rightControl = (Control)Activator.CreateInstance(Type.GetType(value.Right));
+				m_rightControl.Dock = DockStyle.Right;
+				middlePanel.Controls.Add(m_rightControl);
+				Width += m_rightControl.Width;
 			}
 		}
 
@@ -194,23 +171,9 @@ namespace Bradanor.SA.MarshalDialogs
 		}
 		#endregion
 
-		// Type.GetType alone would search only this assembly and mscorlib.
-		private static Type FindType(string typeName)
-		{
-			if (typeName == null || typeName.Length == 0)
-				return null;
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type type = assembly.GetType(typeName);
-				if (type != null)
-					return type;
-			}
-			return null;
-		}
-
 		private static string ToLocalPath(string path)
 		{
-			return Path.DirectorySeparatorChar == '\\' ? path : path.Replace('\\', Path.DirectorySeparatorChar);
+			return path.Replace('\\', Path.DirectorySeparatorChar);
 		}
 
 		/// <summary>
@@ -223,7 +186,7 @@ namespace Bradanor.SA.MarshalDialogs
 			{
 				string fileName = ToLocalPath(m_fileName);
 				string folder = Path.IsPathRooted(fileName) ? Path.GetDirectoryName(fileName) : ToLocalPath(m_initialDirectory);
-				if (folder == null || !Directory.Exists(folder))
+				if (!Directory.Exists(folder))
 					folder = Directory.Exists(ToLocalPath(m_initialDirectory)) ? ToLocalPath(m_initialDirectory) : Directory.GetCurrentDirectory();
 				fileNameBox.Text = Path.GetFileName(fileName);
 				m_patterns.Clear();
@@ -276,15 +239,6 @@ namespace Bradanor.SA.MarshalDialogs
 				Console.WriteLine(ex.Message);
 			}
 			fileList.EndUpdate();
-		}
-
-		private void folderBox_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.Enter && Directory.Exists(ToLocalPath(folderBox.Text)))
-			{
-				ShowFolder(Path.GetFullPath(ToLocalPath(folderBox.Text)));
-				e.Handled = true;
-			}
 		}
 
 		private void upBtn_Click(object sender, EventArgs e)

@@ -81,27 +81,19 @@ namespace Bradanor.SA.Tools
 			try
 			{
 				int[] k = new int[] { m.TopLeft, m.TopMid, m.TopRight, m.MidLeft, m.Pixel, m.MidRight, m.BottomLeft, m.BottomMid, m.BottomRight };
-				BitmapData d = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-				uint[] src = Copy(d);
-				int w = d.Width, h = d.Height;
-				for (int y = 0; y < h; y++)
+				Rectangle rc = new Rectangle(0, 0, b.Width, b.Height);
+				Bitmap src = b.Clone(rc, PixelFormat.Format32bppArgb);
+				BitmapData s = src.LockBits(rc, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+				BitmapData d = b.LockBits(rc, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+				for (int y = 0; y < d.Height; y++)
 				{
 					uint* row = (uint*)((byte*)d.Scan0 + y * d.Stride);
-					for (int x = 0; x < w; x++)
-					{
-						int r = 0, g = 0, bl = 0;
-						for (int i = 0; i < 9; i++)
-						{
-							uint p = src[Math.Max(0, Math.Min(h - 1, y + i / 3 - 1)) * w + Math.Max(0, Math.Min(w - 1, x + i % 3 - 1))];
-							r += k[i] * (int)((p >> 16) & 0xff);
-							g += k[i] * (int)((p >> 8) & 0xff);
-							bl += k[i] * (int)(p & 0xff);
-						}
-						row[x] = (src[y * w + x] & 0xff000000) | (Clamp(r / m.Factor + m.Offset) << 16) |
-							(Clamp(g / m.Factor + m.Offset) << 8) | Clamp(bl / m.Factor + m.Offset);
-					}
+					for (int x = 0; x < d.Width; x++)
+						row[x] = (row[x] & 0xff000000) | (ToolHelper.Convolve(s, x, y, k, 3, m.Factor, m.Offset) & 0xffffff);
 				}
 				b.UnlockBits(d);
+				src.UnlockBits(s);
+				src.Dispose();
 				return true;
 			}
 			catch (Exception)
@@ -120,11 +112,6 @@ namespace Bradanor.SA.Tools
 					a[y * d.Width + x] = row[x];
 			}
 			return a;
-		}
-
-		private static uint Clamp(int v)
-		{
-			return (uint)(v < 0 ? 0 : (v > 255 ? 255 : v));
 		}
 	}
 }

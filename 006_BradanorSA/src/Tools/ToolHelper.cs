@@ -6,9 +6,8 @@ using System.Drawing.Imaging;
 namespace Bradanor.SA.Tools
 {
 	/// <summary>
-	/// Colour conversions, pixel filters and path helpers shared by the tools.
-	/// An HSL colour is packed into a Color as R = hue, G = saturation, B = lightness, each 0..255
-	/// (hue wraps at 256).
+	/// Colour conversions (through Gui.ColorHelper), pixel filters and path helpers shared by the
+	/// tools.
 	/// </summary>
 	public sealed class ToolHelper
 	{
@@ -25,52 +24,12 @@ namespace Bradanor.SA.Tools
 
 		public static Color RGBtoHSL(byte r, byte g, byte b)
 		{
-			int max = Math.Max(r, Math.Max(g, b));
-			int min = Math.Min(r, Math.Min(g, b));
-			int l = (max + min + 1) / 2;
-			if (max == min)
-				return Color.FromArgb(0, 0, l);
-
-			double d = max - min;
-			double s = (l <= 127) ? d / (max + min) : d / (510 - max - min);
-			double h;
-			if (max == r)
-				h = (g - b) / d;
-			else if (max == g)
-				h = 2 + (b - r) / d;
-			else
-				h = 4 + (r - g) / d;
-			if (h < 0)
-				h += 6;
-			return Color.FromArgb((int)Math.Round(h * 256 / 6) & 0xff, (int)Math.Round(s * 255), l);
+			return Bradanor.SA.Gui.ColorHelper.RGBtoHSL(Color.FromArgb(r, g, b));
 		}
 
 		public static Color HSLtoRGB(byte h, byte s, byte l)
 		{
-			if (s == 0)
-				return Color.FromArgb(l, l, l);
-
-			double ls = l / 255.0, ss = s / 255.0;
-			double q = (ls < 0.5) ? ls * (1 + ss) : ls + ss - ls * ss;
-			double p = 2 * ls - q;
-			double hh = h / 256.0;
-			return Color.FromArgb(HueToChannel(p, q, hh + 1 / 3.0), HueToChannel(p, q, hh), HueToChannel(p, q, hh - 1 / 3.0));
-		}
-
-		private static int HueToChannel(double p, double q, double t)
-		{
-			if (t < 0) t += 1;
-			if (t > 1) t -= 1;
-			double v;
-			if (t < 1 / 6.0)
-				v = p + (q - p) * 6 * t;
-			else if (t < 0.5)
-				v = q;
-			else if (t < 2 / 3.0)
-				v = p + (q - p) * (2 / 3.0 - t) * 6;
-			else
-				v = p;
-			return Math.Max(0, Math.Min(255, (int)Math.Round(v * 255)));
+			return Bradanor.SA.Gui.ColorHelper.HSLtoRGB(h, s, l);
 		}
 
 		#endregion
@@ -79,12 +38,20 @@ namespace Bradanor.SA.Tools
 
 		/// <summary>
 		/// Convolves the pixel (x, y) of a locked 32bpp ARGB bitmap in place, all four channels.
-		/// Neighbours outside the image are taken from the nearest edge pixel.
 		/// </summary>
 		public static unsafe void FilterA(BitmapData d, int x, int y, int[] kernel, int size, int divisor, int offset)
 		{
 			if (x < 0 || y < 0 || x >= d.Width || y >= d.Height || divisor == 0)
 				return;
+			*((uint*)((byte*)d.Scan0 + y * d.Stride) + x) = Convolve(d, x, y, kernel, size, divisor, offset);
+		}
+
+		/// <summary>
+		/// The pixel (x, y) of a locked 32bpp ARGB bitmap convolved, all four channels. Neighbours
+		/// outside the image are taken from the nearest edge pixel.
+		/// </summary>
+		internal static unsafe uint Convolve(BitmapData d, int x, int y, int[] kernel, int size, int divisor, int offset)
+		{
 			int half = size / 2;
 			int a = 0, r = 0, g = 0, b = 0;
 			for (int ky = 0; ky < size; ky++)
@@ -103,8 +70,7 @@ namespace Bradanor.SA.Tools
 					b += k * (int)(p & 0xff);
 				}
 			}
-			uint* dst = (uint*)((byte*)d.Scan0 + y * d.Stride) + x;
-			*dst = (Clamp(a / divisor + offset) << 24) | (Clamp(r / divisor + offset) << 16) |
+			return (Clamp(a / divisor + offset) << 24) | (Clamp(r / divisor + offset) << 16) |
 				(Clamp(g / divisor + offset) << 8) | Clamp(b / divisor + offset);
 		}
 
