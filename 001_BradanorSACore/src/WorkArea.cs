@@ -254,10 +254,10 @@ namespace Bradanor.SA.Core
 			{
 				if(m_activeLayer != value)
 				{
-					Layer old = m_activeLayer;
 					m_activeLayer = value;
-					if(old != null)
-						old.Focused = false;
+					// Copying or saving focuses every selected layer (Layer.LayerInfo), so no
+					// layer but the new active one stays focused.
+					UnfocusInactiveLayers();
 					if(value != null)
 						value.Focused = true;
 
@@ -797,7 +797,17 @@ namespace Bradanor.SA.Core
 				layer.Selected = false;
 			}
 			m_capturedLayers.Clear();
+			UnfocusInactiveLayers();
 			Invalidate();
+		}
+
+		private void UnfocusInactiveLayers()
+		{
+			foreach(Layer layer in m_layers)
+			{
+				if(layer != m_activeLayer)
+					layer.Focused = false;
+			}
 		}
 
 		#endregion

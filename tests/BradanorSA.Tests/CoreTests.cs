@@ -201,7 +201,12 @@ public class CoreTests : IDisposable
 			Assert.Equal(0, flat.GetPixel(45, 2).A);
 		}
 
+		// Copying reads the selected layers' LayerInfo, which focuses them; once the selection is
+		// reset only the active layer is taken.
 		wa.ActiveLayer = wa.Layers[0];
+		wa.SelectAllLayers();
+		_ = wa.Layers[1].LayerInfo;
+		wa.ResetCapturedLayers();
 		using (Bitmap selected = (Bitmap)wa.CreateFlatImageFromSelectedLayers())
 			Assert.Equal(new Size(40, 40), selected.Size);
 	}
