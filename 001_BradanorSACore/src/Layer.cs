@@ -1258,12 +1258,13 @@ namespace Bradanor.SA.Core
 					ColorMatrixFlag.Default,
 					ColorAdjustType.Bitmap);
 
-				// draw the current image
+				// draw the current image, through destination points: libgdiplus does not scale in
+				// the destination-rectangle overload when one side keeps its size
 				g.DrawImage(originalImage,
-					new Rectangle(0, 0, ret.Width, ret.Height), 
-					0, 0,
+					new Point[] { Point.Empty, new Point(ret.Width, 0), new Point(0, ret.Height) },
+					new Rectangle(0, 0,
 					originalImage.Width,
-					originalImage.Height, GraphicsUnit.Pixel,
+					originalImage.Height), GraphicsUnit.Pixel,
 					ia);
 			}
             

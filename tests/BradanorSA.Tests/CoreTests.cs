@@ -133,6 +133,12 @@ public class CoreTests : IDisposable
 		Assert.Equal(moved, layer.Location);
 		Assert.Equal(new Size(80, 60), layer.PaintImage.Size);
 
+		// The right-hand grip stretches the picture with the frame, 40 wider.
+		Mouse("Down", grab.X + 62, grab.Y + 10);
+		Mouse("Move", grab.X + 102, grab.Y + 10);
+		Mouse("Up", grab.X + 102, grab.Y + 10);
+		Assert.Equal(255, ((Bitmap)layer.PaintImage).GetPixel(110, 30).A);
+
 		// A locked work area (a tool is active) leaves the layers alone.
 		wa.LockLayers = true;
 		Mouse("Down", grab.X + 25, grab.Y + 10);
