@@ -89,7 +89,10 @@ namespace Bradanor.SA.Gui
 			ArrangeItems();
 		}
 
-		/// <summary>The WorkAreaInfo of every item, read back from its file.</summary>
+		/// <summary>
+		/// The WorkAreaInfo of every item, read back from its file, with the item's image as its
+		/// preview (the file is written without it).
+		/// </summary>
 		public ArrayList GetSnapshots()
 		{
 			ArrayList list = new ArrayList();
@@ -97,7 +100,10 @@ namespace Bradanor.SA.Gui
 			{
 				WorkAreaInfo wai = item.WorkAreaInfo;
 				if (wai != null)
+				{
+					wai.m_previewImage = item.Image;
 					list.Add(wai);
+				}
 			}
 			return list;
 		}

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Bradanor.SA;
 using Bradanor.SA.Core;
+using Bradanor.SA.Gui;
 using Bradanor.SA.Panels;
 using Xunit;
 
@@ -79,7 +80,11 @@ public class MainWindowTests
 		{
 			WorkArea area = Field<WorkArea>(wnd, "workArea");
 			Assert.True(area.AddLayer(png, false));
-			Assert.True(area.SaveProject(hpr, false));
+			// Two snapshots, made as the work area's "Add to snap shot" menu item makes them.
+			MethodInfo addToSnapShot = typeof(SAWnd).GetMethod("addToSnapShot_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+			addToSnapShot.Invoke(wnd, new object[] { null, EventArgs.Empty });
+			addToSnapShot.Invoke(wnd, new object[] { null, EventArgs.Empty });
+			Assert.True(area.SaveProject(hpr, true));
 		});
 
 		StartMainWindow(delegate(SAWnd wnd)
@@ -87,6 +92,12 @@ public class MainWindowTests
 			WorkArea area = Field<WorkArea>(wnd, "workArea");
 			Assert.Single(area.Layers);
 			Assert.Equal(hpr, area.ProjectFileName);
+			// The snapshots come back with their previews, which the strip shows and hovering
+			// enlarges.
+			SnapShot strip = Field<SnapShot>(wnd, "snapShot");
+			Assert.Equal(2, strip.Items.Count);
+			foreach (SnapShotItem item in strip.Items)
+				Assert.NotNull(item.Image);
 			// Nothing changed since the project was opened, so closing asks nothing.
 			Assert.False(area.IsModified);
 		}, hpr);
