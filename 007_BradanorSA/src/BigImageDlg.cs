@@ -49,7 +49,6 @@ namespace Bradanor.SA
 			// 
 			// BigImageDlg
 			// 
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.Color.White;
 			this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
 			this.ClientSize = new System.Drawing.Size(256, 256);
