@@ -67,6 +67,18 @@ namespace Bradanor.SA.Core
 			return true;
 		}
 
+		public static bool ClientToScreen(IntPtr hWnd, ref POINT point)
+		{
+			Control ctrl = Control.FromHandle(hWnd);
+			if(ctrl == null)
+				return false;
+
+			Point screen = ctrl.PointToScreen(new Point(point.x, point.y));
+			point.x = screen.X;
+			point.y = screen.Y;
+			return true;
+		}
+
 		public static bool GetClientRect(IntPtr hWnd, ref RECT rect)
 		{
 			Control ctrl = Control.FromHandle(hWnd);

@@ -23,7 +23,7 @@ namespace Bradanor.SA.Gui
         private const int WM_LBUTTONDBLCLK = 0x0203;
 
         /// <summary>
-        /// -1 means no list item has been drawn yet.
+        /// -1 means no list item has been drawn highlighted yet.
         /// </summary>
         private int m_selIndex = -1;
         private string m_strCaption = "";
@@ -102,7 +102,7 @@ namespace Bradanor.SA.Gui
             // control.
             MousePoint.x = Convert.ToInt32(0xFFFF & m.LParam.ToInt32());
             MousePoint.y = m.LParam.ToInt32() >> 16;
-            ClientToScreen(m.HWnd, ref MousePoint);
+            NativeMethods.ClientToScreen(m.HWnd, ref MousePoint);
 
             return PointToClient(DrawHelper.POINTToPoint(MousePoint));
         }
@@ -163,13 +163,13 @@ namespace Bradanor.SA.Gui
                         return true;
                     }
 
-                    // DropSelectedIndex is the index of the item drawn last, which serves as the
-                    // item under the click.
+                    // DropSelectedIndex is the index of the list item drawn highlighted last, which
+                    // serves as the item under the click.
                     if (DropSelectedIndex == -1)
                         return false;
 
-                    base.BeginUpdate();
-
+                    // No BeginUpdate/EndUpdate: under Mono, EndUpdate on the open list shifts a
+                    // scrolling list by one item, and the button-up then selects the next item.
                     if (DropSelectedIndex < Items.Count)
                         ((CheckBox)Items[DropSelectedIndex]).Checked = !((CheckBox)Items[DropSelectedIndex]).Checked;
 
@@ -196,7 +196,6 @@ namespace Bradanor.SA.Gui
                     Caption = txt;
                     this.Text = txt;
 
-                    base.EndUpdate();
                     // Returning true consumes the click, so the list stays open for further ticks.
                     return true;
                 }
@@ -230,7 +229,9 @@ namespace Bradanor.SA.Gui
             if (DesignMode)
                 return;
 
-            m_selIndex = e.Index;
+            // Mono also redraws the item the mouse left, after the new one when it comes later.
+            if ((e.State & (DrawItemState.Selected | DrawItemState.ComboBoxEdit)) == DrawItemState.Selected)
+                m_selIndex = e.Index;
 
             // A square with the item height is placed at the right end of the row for the check
             // mark.
@@ -409,8 +410,26 @@ namespace Bradanor.SA.Gui
               base.WndProc(ref m);
         }
 
-        [DllImport("User32.dll", EntryPoint = "ClientToScreen")]
-        internal static extern bool ClientToScreen(IntPtr hWnd, ref POINT lpPoint);
+        /// <summary>
+        /// Mono reflects no WM_COMMAND and marks the list closed before this runs, so DropUp is
+        /// raised here, as in WndProc.
+        /// </summary>
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            if (null != this.DropUp && null == this.Tag)
+            {
+                this.Tag = 1;
+
+                DropUp(this, EventArgs.Empty);
+
+                this.Tag = null;
+
+                m_startList.Clear();
+            }
+
+            base.OnDropDownClosed(e);
+        }
+
         #region ISupportInitialize Members
 
         public void BeginInit()

@@ -189,11 +189,12 @@ namespace Bradanor.SA.Gui
 
 		/// <summary>
 		/// Adds the image file at path (a file that does not load is skipped); between BeginInit
-		/// and EndInit the files are loaded at EndInit.
+		/// and EndInit the files are loaded at EndInit. The item takes the part info of the .hmp
+		/// files in parts (of path itself when it is an .hmp), for the filter.
 		/// </summary>
-		public void AddImageInQueue(string path, string text, string tooltip)
+		public void AddImageInQueue(string path, string text, string tooltip, params string[] parts)
 		{
-			m_queue.Add(new string[] { path, text, tooltip });
+			m_queue.Add(new object[] { path, text, tooltip, HMFilePart.IsHMPFile(path) ? new string[] { path } : parts });
 			if (!m_bInitializing)
 				LoadQueue();
 		}
@@ -214,22 +215,22 @@ namespace Bradanor.SA.Gui
 
 		private void LoadQueue()
 		{
-			foreach (string[] entry in m_queue)
+			foreach (object[] entry in m_queue)
 			{
-				Image img = HMImageLoader.ImageFromFile(entry[0]);
+				Image img = HMImageLoader.ImageFromFile((string)entry[0]);
 				if (img == null)
 					continue;
-				SPartInfo info = null;
-				if (HMFilePart.IsHMPFile(entry[0]))
+				ArrayList infos = new ArrayList();
+				foreach (string path in (string[])entry[3])
 				{
 					HMFilePart part = new HMFilePart();
-					if (part.Open(entry[0], true))
+					if (part.Open(path, true))
 					{
-						info = part.PartInfo;
+						infos.Add(part.PartInfo);
 						part.Close();
 					}
 				}
-				AddThumb(CopyThumb(img, Size.Empty, entry[1]), entry[1], entry[2], entry[0], info);
+				AddThumb(CopyThumb(img, Size.Empty, (string)entry[1]), (string)entry[1], (string)entry[2], (string)entry[0], infos.Count > 0 ? infos : null);
 				img.Dispose();
 			}
 			m_queue.Clear();
@@ -248,12 +249,12 @@ namespace Bradanor.SA.Gui
 			return DrawHelper.GetResampleThumb(img, size);
 		}
 
-		private void AddThumb(Image img, string text, string tooltip, string path, SPartInfo info)
+		private void AddThumb(Image img, string text, string tooltip, string path, ArrayList infos)
 		{
 			ThumbItem item = new ThumbItem(img);
 			item.Text = text;
 			item.Path = path;
-			item.Tag = info;
+			item.Tag = infos;
 			item.ImageAlign = m_imageAlign;
 			item.TextAlign = m_thumbTextAlign;
 			item.BackgroundImage = ItemBackImage;
@@ -266,7 +267,7 @@ namespace Bradanor.SA.Gui
 				m_toolTip.SetToolTip(item, tooltip);
 			m_thumbs.Add(item);
 			Controls.Add(cell);
-			if (!Matches(info, m_filter))
+			if (!Matches(infos, m_filter))
 			{
 				m_items.Remove(cell);
 				cell.Visible = false;
@@ -297,9 +298,10 @@ namespace Bradanor.SA.Gui
 
 		#region Filter
 		/// <summary>
-		/// Shows only the items whose part info matches filter: the same type unless the filter's
-		/// type is 0, and for every subtype defined on both sides at least one common bit. Items
-		/// without part info always show.
+		/// Shows only the items with a part that matches filter, which holds bit masks as
+		/// PartInfoDlg builds them as a filter: bit k stands for list item k+1, and a mask of 0
+		/// lets every value pass, as does a subtype the part leaves undefined. Items without part
+		/// info always show.
 		/// </summary>
 		public void ApplyFilter(SPartInfo filter)
 		{
@@ -307,7 +309,7 @@ namespace Bradanor.SA.Gui
 			m_items.Clear();
 			foreach (ThumbItem item in m_thumbs)
 			{
-				bool show = Matches(item.Tag as SPartInfo, m_filter);
+				bool show = Matches(item.Tag as ArrayList, m_filter);
 				item.Parent.Visible = show;
 				if (show)
 					m_items.Add(item.Parent);
@@ -322,18 +324,39 @@ namespace Bradanor.SA.Gui
 			ApplyFilter(null);
 		}
 
+		private static bool Matches(ArrayList infos, SPartInfo filter)
+		{
+			if (infos == null)
+				return true;
+			foreach (SPartInfo info in infos)
+			{
+				if (Matches(info, filter))
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A part holds list indexes: its type is the index in the type list (from type 9 on,
+		/// the index plus one, as there is no type 8) and each subtype the index in its list;
+		/// only the styles of a hair (subtype 1) are bits already.
+		/// </summary>
 		private static bool Matches(SPartInfo info, SPartInfo filter)
 		{
-			if (info == null)
-				return true;
-			if (filter.type != 0 && info.type != filter.type)
+			if (filter.type != 0 && (filter.type & IndexToBit(info.type > 8 ? info.type - 1 : info.type)) == 0)
 				return false;
 			for (int i = 0; i < filter.subtype.Length && i < info.subtype.Length; i++)
 			{
-				if (filter.subtype[i] > 0 && info.subtype[i] > 0 && (filter.subtype[i] & info.subtype[i]) == 0)
+				int bits = info.IsHair() && i == 1 ? info.subtype[i] : IndexToBit(info.subtype[i]);
+				if (filter.subtype[i] > 0 && bits != 0 && (filter.subtype[i] & bits) == 0)
 					return false;
 			}
 			return true;
+		}
+
+		private static int IndexToBit(int index)
+		{
+			return index > 0 ? 1 << (index - 1) : 0;
 		}
 		#endregion
 

@@ -646,17 +646,25 @@ namespace Bradanor.SA.Panels
 
 					thumbView.BeginInit();
 
+					// The filter looks at the style's parts where thumbView_ThumbClick loads them
+					// from: every cell of its row that names a part file.
+					string dataLocation = HMFilePart.DataLocationInReg == null ? 
+						strAppLocation : HMFilePart.DataLocationInReg.ToString().TrimEnd( '\\' );
 					for ( int i = 0; i < m_selStyles.Length; ++i )
 					{
 						// A preview that fails to queue is logged and skipped, so one bad row does
 						// not stop the rest.
 						try
 						{
+							ArrayList parts = new ArrayList();
+							foreach( object cell in m_selStyles[i].ItemArray )
+								parts.Add( dataLocation + @"\Data\Parts\" + cell.ToString() );
 							thumbView.AddImageInQueue( 
 								strAppLocation + @"\Data\Styles\" + 
 								m_selStyles[i]["Preview"].ToString(), 
 								string.Empty, 
-								m_selStyles[i]["Name"].ToString() );
+								m_selStyles[i]["Name"].ToString(), 
+								(string[])parts.ToArray( typeof( string ) ) );
 						}
 						catch ( Exception ev )
 						{
@@ -853,6 +861,9 @@ namespace Bradanor.SA.Panels
 				{
 					parentForm.BringToFront();
 					parentForm.Activate();
+					// Windows keeps an owned form above its owner; without a window manager
+					// nothing does, and the dialog would be left under the main window.
+					dlgFilter.BringToFront();
 				}
 			}
 		}

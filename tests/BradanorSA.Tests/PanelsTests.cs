@@ -238,6 +238,20 @@ public class PanelsTests : IDisposable
 			Application.DoEvents();
 		Assert.Equal(2, thumbs.ThumbsCount);
 
+		// Advanced: the filter matches a style by its parts' .hmp headers. Female hair leaves
+		// "Business Lady" (bob.hmp) and hides "Business Man" (short.hmp, male); adding glasses
+		// (type 5, bit 16 of the dialog's mask) brings him back by his frames.hmp.
+		Click(groups, "applyFilterBtn");
+		Bradanor.SA.Tools.PartInfoDlg filter = form.OwnedForms.OfType<Bradanor.SA.Tools.PartInfoDlg>().Single();
+		CheckComboBox type = Find<CheckComboBox>(filter, "comboType");
+		Pick(type, 1);
+		Pick(Find<CheckComboBox>(filter, "comboSubType0"), 1);
+		Assert.Equal(new[] { true, false }, Shown(thumbs));
+		Pick(type, 5);
+		Assert.Equal(new[] { true, true }, Shown(thumbs));
+		Click(filter, "cancelBtn");
+		Assert.Equal(0, thumbs.Filter.type);
+
 		// The style "Business Lady" is female (templates_info) and has a hair and a glasses part.
 		ThumbItem first = thumbs.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())
 			.OfType<ThumbItem>().First(t => thumbs.GetItemIndex(t) == 0);
@@ -245,6 +259,29 @@ public class PanelsTests : IDisposable
 			ClickItem(first);
 		Assert.Equal(3, workArea.Layers.Count);
 		Assert.Equal(2, workArea.Layers.Cast<Layer>().Count(l => !l.PartInfo.IsUndefined()));
+	}
+
+	/// <summary>
+	/// Ticks item index of an open list as a click does: the list opens on the selected item, which
+	/// it draws highlighted, and the button-down reaches the box's message filter.
+	/// </summary>
+	static void Pick(CheckComboBox combo, int index)
+	{
+		combo.SelectedIndex = index;
+		combo.DroppedDown = true;
+		Stopwatch wait = Stopwatch.StartNew();
+		while (combo.DropSelectedIndex != index && wait.ElapsedMilliseconds < 5000)
+			Application.DoEvents();
+		Message down = Message.Create(combo.Handle, 0x0201, IntPtr.Zero, (IntPtr)(((combo.Height + 8) << 16) | 10));
+		Assert.True(combo.PreFilterMessage(ref down));
+		combo.DroppedDown = false;
+		Application.DoEvents();
+	}
+
+	static bool[] Shown(ThumbView thumbs)
+	{
+		return thumbs.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<ThumbItem>())
+			.OrderBy(t => thumbs.GetItemIndex(t)).Select(t => t.Parent.Visible).ToArray();
 	}
 
 	static void ClickItem(Control item)

@@ -471,7 +471,8 @@ namespace Bradanor.SA.Tools
 		}
 		private void cancelBtn_Click(object sender, System.EventArgs e)
 		{
-			DialogResult = DialogResult.None;
+			// Cancel is kept for the owner: GroupsPanel undoes the filter on it.
+			DialogResult = DialogResult.Cancel;
 			Close();
 		}
 		#endregion
