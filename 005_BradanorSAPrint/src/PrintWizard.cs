@@ -363,6 +363,9 @@ namespace Bradanor.SA.Print
 			{
 				cancelBtn.Hide();
 				finishBtn.Show();
+				// Mono lays out only visible anchored controls, so once shown Finish takes Cancel's
+				// slot as it is now.
+				finishBtn.Bounds = cancelBtn.Bounds;
 			}
 		}
 
@@ -476,6 +479,12 @@ namespace Bradanor.SA.Print
 
 		private void OnNextActivePageChanged()
 		{
+			// The template page is laid out at 968 x 512. While it is the current page, the main
+			// window's left panel that holds the wizard widens over the work area to give it that
+			// room; any other page (PrintPanel goes back to the first one when hidden) gives the
+			// panel back its 232 px.
+			Parent.Parent.Width = (NextActivePage == (int)PrintWizardPages.Templates) ? 968 : 232;
+			Parent.Parent.BringToFront();
 			if(NextActivePage >= 0 && NextActivePage < animationPanel.Controls.Count )
 			{
 				IWizardPage page = animationPanel.Controls[NextActivePage] as IWizardPage;

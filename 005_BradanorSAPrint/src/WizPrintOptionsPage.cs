@@ -538,9 +538,10 @@ namespace Bradanor.SA.Print
 				}
 				
 				// On metric regions the margins are converted from hundredths of an inch to
-				// hundredths of a millimetre before the dialog opens. For example, 39 becomes
-				// about 99, which the dialog shows as 9.9 mm.
-				if (RegionInfo.CurrentRegion.IsMetric)
+				// hundredths of a millimetre before the Windows dialog opens. For example, 39 becomes
+				// about 99, which the dialog shows as 9.9 mm. Mono's dialog takes and returns
+				// hundredths of an inch and converts for display itself, so there nothing is converted.
+				if (RegionInfo.CurrentRegion.IsMetric && System.Type.GetType("Mono.Runtime") == null)
 				{
 					Margins margins = PrinterUnitConvert.Convert(pageSetupDialog.PageSettings.Margins, PrinterUnit.Display, PrinterUnit.HundredthsOfAMillimeter);
 					pageSetupDialog.PageSettings.Margins = margins;
@@ -561,7 +562,7 @@ namespace Bradanor.SA.Print
 				{
 					// Only the cancel path converts the margins back, so the stored margins return
 					// to the units they had before the dialog opened.
-					if (RegionInfo.CurrentRegion.IsMetric)
+					if (RegionInfo.CurrentRegion.IsMetric && System.Type.GetType("Mono.Runtime") == null)
 					{
 						Margins margins = PrinterUnitConvert.Convert(pageSetupDialog.PageSettings.Margins, PrinterUnit.HundredthsOfAMillimeter, PrinterUnit.Display);
 						pageSetupDialog.PageSettings.Margins = margins;

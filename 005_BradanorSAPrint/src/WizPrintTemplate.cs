@@ -420,10 +420,19 @@ namespace Bradanor.SA.Print
 				sf.Alignment = StringAlignment.Center;
 				System.Drawing.Font footerFont = new Font("Tahoma", 14, System.Drawing.GraphicsUnit.Point);
 				// The footer is measured first so its rectangle is exactly one line high, 10 units
-				// above MarginBounds.Height.
+				// above MarginBounds.Height. libgdiplus places text at its coordinates taken in the
+				// device's own unit whatever the page unit: pixels in the preview, which are display
+				// units there, but points on paper. So on paper the footer is laid out in points (a
+				// hundredth of an inch is 0.72 points); in display units it fell off the page.
+				float toUnit = 1;
+				if(!((PrintDocument)sender).PrintController.IsPreview)
+				{
+					e.Graphics.PageUnit = GraphicsUnit.Point;
+					toUnit = 0.72f;
+				}
 				SizeF footerSize = e.Graphics.MeasureString(footerString, footerFont);
-				RectangleF footerRect = new RectangleF(e.MarginBounds.Left,e.MarginBounds.Height - footerSize.Height - 10,
-					e.MarginBounds.Width, footerSize.Height);
+				RectangleF footerRect = new RectangleF(e.MarginBounds.Left * toUnit, (e.MarginBounds.Height - 10) * toUnit - footerSize.Height,
+					e.MarginBounds.Width * toUnit, footerSize.Height);
 				e.Graphics.DrawString(footerString, 
 					footerFont,System.Drawing.Brushes.Black, footerRect, sf);
 			}

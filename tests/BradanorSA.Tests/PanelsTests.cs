@@ -343,14 +343,19 @@ public class PanelsTests : IDisposable
 		Control print = Add(new PrintPanel(workArea));
 		workArea.AddLayer(Picture(Color.Red));
 		print.Visible = true;
-		using (User user = new User("OK", null))
+		// Page setup is left with OK on the way, as a user may; the page must still print.
+		using (User user = new User("OK", f => { ((Button)f.AcceptButton).PerformClick(); return true; }))
 		{
 			Click(print, "nextBtn");
+			Click(print, "prnOptionsBtn");
+			Assert.True(user.DialogAnswered);
 			Click(print, "nextBtn");
 			WizPrintTemplate template = Find<WizPrintTemplate>(print, "wizPrintTemplatePage");
 			form.Refresh();
 			Application.DoEvents();
 			Assert.True(template.PagesCount > 0);
+			// The page has the room it was laid out for, so its Print button is on it.
+			Assert.True(template.ClientRectangle.Contains(Find<SkinButton>(template, "printBtn").Bounds));
 			Click(print, "printBtn");
 			Assert.Empty(user.Boxes);
 		}
@@ -408,13 +413,17 @@ public class PanelsTests : IDisposable
 		string png = Path.Combine(Path.GetTempPath(), "panels-print");
 		File.Delete(png + ".png");
 		Stopwatch wait = Stopwatch.StartNew();
+		string pdf = null;
 		while (!File.Exists(png + ".png") && wait.ElapsedMilliseconds < 20000)
 		{
 			System.Threading.Thread.Sleep(200);
-			string pdf = Directory.GetFiles(pdfDir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) > start);
+			pdf = Directory.GetFiles(pdfDir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) > start);
 			if (pdf != null)
 				Process.Start("pdftoppm", "-png -r 20 -singlefile \"" + pdf + "\" " + png).WaitForExit();
 		}
+		// The footer is printed as text under the image.
+		ProcessStartInfo text = new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false };
+		Assert.Contains(Localizer.Instance.GetString(XmlNodes.FooterForPrintString), Process.Start(text).StandardOutput.ReadToEnd());
 		using (Bitmap page = new Bitmap(png + ".png"))
 		{
 			int red = 0;
