@@ -464,10 +464,12 @@ namespace Bradanor.SA.Gui
                     // PositionChanged is raised here only when the cursor is over an arrow button.
                     // A thumb drag or track click reports its final position from OnMouseUp
                     // instead.
-                    Point po = PointToClient(Cursor.Position);
+                    // A bar without a window has no cursor over it. PointToClient would make the
+                    // window now, before the bar has a parent, and Mono then leaves it outside.
+                    Point po = IsHandleCreated ? PointToClient(Cursor.Position) : Point.Empty;
                     // Uses the live cursor position, not a mouse event, so calls from code or the
                     // timer follow the same rule.
-                    if (LeftButtonRect.Contains(po) || RightButtonRect.Contains(po))
+                    if (IsHandleCreated && (LeftButtonRect.Contains(po) || RightButtonRect.Contains(po)))
                         OnPositionChangedEvent(new PosChangedEventArgs(value));
                     Invalidate();
                 }

@@ -113,10 +113,14 @@ namespace Bradanor.SA.Gui
 			downBtn.Bounds = new Rectangle(Width - w, h, w, Height - h);
 		}
 
-		protected override void OnSizeChanged(EventArgs e)
+		/// <summary>
+		/// Layout runs after a resize and after automatic scaling has moved the buttons, so they
+		/// always sit at the right edge of the current size.
+		/// </summary>
+		protected override void OnLayout(LayoutEventArgs e)
 		{
 			LayoutButtons();
-			base.OnSizeChanged(e);
+			base.OnLayout(e);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

@@ -93,6 +93,9 @@ public class GuiControlsTests
 			spin.ValueChanged += new SkinSpinEdit.ValueChangedHandler(delegate { changes++; });
 			form.Controls.Add(spin);
 			form.Show();
+			// Automatic scaling widens the box; its buttons stay at its right edge.
+			form.Scale(new SizeF(1.3f, 1f));
+			Assert.Equal(spin.Width, spin.upBtn.Right);
 
 			for (int i = 0; i < 4; i++)
 				spin.upBtn.PerformClick();

@@ -95,6 +95,12 @@ public class ToolsTests : IDisposable
 	{
 		NewLayer(100, 100, (x, y) => Color.Gray);
 		BrushSlider slider = new BrushSlider();
+		slider.Visible = false;	// held hidden in its place, as the Tools panel holds it
+		form.Controls.Add(slider);
+		form.Show();
+		// Its bars are inside it on screen, not in Mono's holding window.
+		foreach (Control c in slider.Controls)
+			Assert.Equal(slider.PointToScreen(c.Location), c.PointToScreen(Point.Empty));
 		slider.PenWidth = 10;
 		slider.Intensivity = 80;
 		slider.PenTransparency = 255;
