@@ -259,6 +259,10 @@ public class PanelsTests : IDisposable
 			ClickItem(first);
 		Assert.Equal(3, workArea.Layers.Count);
 		Assert.Equal(2, workArea.Layers.Cast<Layer>().Count(l => !l.PartInfo.IsUndefined()));
+		// A part is opaque inside, so the eyedropper picks the colour seen there and the brush
+		// paints it back unchanged.
+		foreach (Layer part in workArea.Layers.Cast<Layer>().Where(l => !l.PartInfo.IsUndefined()))
+			Assert.Equal(255, ((Bitmap)part.PaintImage).GetPixel(part.PaintImage.Width / 2, part.PaintImage.Height / 2).A);
 	}
 
 	/// <summary>
