@@ -56,6 +56,10 @@ public class PanelsTests : IDisposable
 	{
 		form.Dispose();
 		CommandLine.Restore(hostArgs);
+		// The panels leave many fonts to the finalizer; libgdiplus can free a font twice when the
+		// finalizer thread deletes fonts while the next test makes new ones, so they go here.
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
 	}
 
 	Control Add(Control panel)
