@@ -392,19 +392,8 @@ namespace Bradanor.SA.Gui
             // Reflected WM_COMMAND
             if (m.Msg == 0x2111)
             {
-                // Tag is used as a re-entry guard, so it must be null for DropUp to fire and is
-                // cleared after; the snapshot is then dropped so IsChanged reads false.
-                if (this.DroppedDown && null != this.DropUp && null == this.Tag)
-                {
-                    // Prevent re-enter
-                    this.Tag = 1;
-                    
-                    DropUp(this, EventArgs.Empty);
-
-                    this.Tag = null;
-
-                    m_startList.Clear();
-                }
+                if (this.DroppedDown)
+                    OnDropUp();
             }
 
               base.WndProc(ref m);
@@ -416,18 +405,25 @@ namespace Bradanor.SA.Gui
         /// </summary>
         protected override void OnDropDownClosed(EventArgs e)
         {
+            OnDropUp();
+            base.OnDropDownClosed(e);
+        }
+
+        private void OnDropUp()
+        {
+            // Tag is used as a re-entry guard, so it must be null for DropUp to fire and is
+            // cleared after; the snapshot is then dropped so IsChanged reads false.
             if (null != this.DropUp && null == this.Tag)
             {
+                // Prevent re-enter
                 this.Tag = 1;
-
+                
                 DropUp(this, EventArgs.Empty);
 
                 this.Tag = null;
 
                 m_startList.Clear();
             }
-
-            base.OnDropDownClosed(e);
         }
 
         #region ISupportInitialize Members
