@@ -423,7 +423,9 @@ namespace Bradanor.SA.Print
 				// above MarginBounds.Height. libgdiplus places text at its coordinates taken in the
 				// device's own unit whatever the page unit: pixels in the preview, which are display
 				// units there, but points on paper. So on paper the footer is laid out in points (a
-				// hundredth of an inch is 0.72 points); in display units it fell off the page.
+				// hundredth of an inch is 0.72 points); in display units it fell off the page. The
+				// unit is set back after the footer, since the next page gets the same Graphics.
+				GraphicsUnit pageUnit = e.Graphics.PageUnit;
 				float toUnit = 1;
 				if(!((PrintDocument)sender).PrintController.IsPreview)
 				{
@@ -435,6 +437,7 @@ namespace Bradanor.SA.Print
 					e.MarginBounds.Width * toUnit, footerSize.Height);
 				e.Graphics.DrawString(footerString, 
 					footerFont,System.Drawing.Brushes.Black, footerRect, sf);
+				e.Graphics.PageUnit = pageUnit;
 			}
 			catch(Exception exc)
 			{

@@ -343,7 +343,7 @@ public class PanelsTests : IDisposable
 	}
 
 	[Fact]
-	public void PrintWizardPreviewsTheCurrentImageAndPrintsItToPdf()
+	public void PrintWizardPreviewsTheCurrentImageAndPrintsTwoCopiesToPdf()
 	{
 		string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
 		Directory.CreateDirectory(pdfDir);
@@ -364,10 +364,12 @@ public class PanelsTests : IDisposable
 			Assert.True(template.PagesCount > 0);
 			// The page has the room it was laid out for, so its Print button is on it.
 			Assert.True(template.ClientRectangle.Contains(Find<SkinButton>(template, "printBtn").Bounds));
+			// Without a chosen template each copy has a page of its own, so two copies print two pages.
+			Find<SkinSpinEdit>(template, "numOfCopies").Value = 2;
 			Click(print, "printBtn");
 			Assert.Empty(user.Boxes);
 		}
-		AssertRedPage(pdfDir, start);
+		AssertRedPages(pdfDir, start, 2);
 	}
 
 	[Fact]
@@ -415,34 +417,45 @@ public class PanelsTests : IDisposable
 		Assert.Equal("PDF", printers.SelectedItem);
 	}
 
-	static void AssertRedPage(string pdfDir, DateTime start)
+	static void AssertRedPages(string pdfDir, DateTime start, int pages)
 	{
-		// cups-pdf writes the job into ~/PDF; it can be read once pdftoppm renders it.
+		// cups-pdf writes the job into ~/PDF; it can be read once pdftoppm renders its last page.
 		string png = Path.Combine(Path.GetTempPath(), "panels-print");
-		File.Delete(png + ".png");
+		for (int n = 1; n <= pages; n++)
+			File.Delete(png + "-" + n + ".png");
 		Stopwatch wait = Stopwatch.StartNew();
 		string pdf = null;
-		while (!File.Exists(png + ".png") && wait.ElapsedMilliseconds < 20000)
+		while (!File.Exists(png + "-" + pages + ".png") && wait.ElapsedMilliseconds < 20000)
 		{
 			System.Threading.Thread.Sleep(200);
 			pdf = Directory.GetFiles(pdfDir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) > start);
 			if (pdf != null)
-				Process.Start("pdftoppm", "-png -r 20 -singlefile \"" + pdf + "\" " + png).WaitForExit();
+				Process.Start("pdftoppm", "-png -r 20 \"" + pdf + "\" " + png).WaitForExit();
 		}
 		// The footer is printed as text under the image.
 		ProcessStartInfo text = new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false };
 		Assert.Contains(Localizer.Instance.GetString(XmlNodes.FooterForPrintString), Process.Start(text).StandardOutput.ReadToEnd());
-		using (Bitmap page = new Bitmap(png + ".png"))
-		{
-			int red = 0;
-			for (int y = 0; y < page.Height; y++)
-				for (int x = 0; x < page.Width; x++)
-				{
-					Color c = page.GetPixel(x, y);
-					if (c.R > 200 && c.G < 60 && c.B < 60)
-						red++;
-				}
-			Assert.True(red > page.Width * page.Height / 20);
-		}
+		// Every page is laid out as the first: the red image has the same place and size.
+		Rectangle first = Rectangle.Empty;
+		for (int n = 1; n <= pages; n++)
+			using (Bitmap page = new Bitmap(png + "-" + n + ".png"))
+			{
+				int red = 0;
+				Rectangle box = Rectangle.Empty;
+				for (int y = 0; y < page.Height; y++)
+					for (int x = 0; x < page.Width; x++)
+					{
+						Color c = page.GetPixel(x, y);
+						if (c.R > 200 && c.G < 60 && c.B < 60)
+						{
+							red++;
+							box = box.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(box, new Rectangle(x, y, 1, 1));
+						}
+					}
+				Assert.True(red > page.Width * page.Height / 20);
+				if (n == 1)
+					first = box;
+				Assert.Equal(first, box);
+			}
 	}
 }
