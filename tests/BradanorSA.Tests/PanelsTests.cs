@@ -381,7 +381,10 @@ public class PanelsTests : IDisposable
 		Click(print, "nextBtn");
 		Click(print, "nextBtn");
 		WizPrintTemplate template = Find<WizPrintTemplate>(print, "wizPrintTemplatePage");
-		GroupsItem passport = Find<GroupsView>(template, "templatesView").Controls.OfType<GroupsItem>().ElementAt(2);
+		GroupsItem[] items = Find<GroupsView>(template, "templatesView").Controls.OfType<GroupsItem>().ToArray();
+		// Each template's name fits in its item, so the names stand apart.
+		Assert.All(items, item => Assert.True(TextRenderer.MeasureText(item.Text, item.Font).Width <= item.Width));
+		GroupsItem passport = items[2];
 		ClickItem(passport);
 		// The passport template is 35 x 45 mm; a page takes as many whole rows and columns of it
 		// as fit in the margins.
