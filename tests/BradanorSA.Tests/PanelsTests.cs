@@ -205,10 +205,18 @@ public class PanelsTests : IDisposable
 		Control project = Add(new ProjectPanel(workArea));
 		string file = Path.Combine(Path.GetTempPath(), "panels-export.bmp");
 		File.Delete(file);
+		string missing = Path.Combine(Path.GetTempPath(), "panels-missing", "export.bmp");
 		workArea.AddLayer(Picture(Color.Red));
-		// The fifth type of the flat image filter is BMP, flattened on white.
-		using (User user = new User("OK", FileDialogAnswer(file, 4)))
+		// The fifth type of the flat image filter is BMP, flattened on white. A name in a missing
+		// folder is refused with a message (answered by a second timer, as Mono does not re-enter
+		// a busy one) and the dialog stays open for the next name.
+		using (User box = new User("OK", null))
+		using (User user = new User("OK", f => FileDialogAnswer(missing, 4)(f) && f.DialogResult == DialogResult.None && FileDialogAnswer(file, 4)(f)))
+		{
 			Click(project, "exportToFileBtn");
+			Assert.Equal(new[] { Path.GetDirectoryName(missing) + "\nFolder not found." }, box.Boxes);
+		}
+		Assert.False(File.Exists(missing));
 		using (Image image = Image.FromFile(file))
 		{
 			Assert.Equal(ImageFormat.Bmp, image.RawFormat);

@@ -280,7 +280,7 @@ namespace Bradanor.SA.MarshalDialogs
 
 		/// <summary>
 		/// A folder name opens the folder. A save adds the type's extension to a name without one;
-		/// an open accepts only an existing file.
+		/// an open accepts only an existing file, a save only a name in an existing folder.
 		/// </summary>
 		private void okBtn_Click(object sender, EventArgs e)
 		{
@@ -301,6 +301,11 @@ namespace Bradanor.SA.MarshalDialogs
 			if (!m_save && !File.Exists(path))
 			{
 				MessageBox.Show(this, path + "\nFile not found.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			if (m_save && !Directory.Exists(Path.GetDirectoryName(path)))
+			{
+				MessageBox.Show(this, Path.GetDirectoryName(path) + "\nFolder not found.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			m_fileName = path;
