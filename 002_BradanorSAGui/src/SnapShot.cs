@@ -136,6 +136,7 @@ namespace Bradanor.SA.Gui
 			SnapShotItem item = m_menu.SourceControl as SnapShotItem;
 			if (item == null || !m_items.Contains(item))
 				return;
+			item_HideBigImage(item, EventArgs.Empty);
 			m_items.Remove(item);
 			Controls.Remove(item);
 			ArrangeItems();
