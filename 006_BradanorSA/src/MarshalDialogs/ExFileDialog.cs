@@ -303,9 +303,10 @@ namespace Bradanor.SA.MarshalDialogs
 				MessageBox.Show(this, path + "\nFile not found.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			if (m_save && !Directory.Exists(Path.GetDirectoryName(path)))
+			string folder = Path.GetDirectoryName(path);
+			if (m_save && !Directory.Exists(folder))
 			{
-				MessageBox.Show(this, Path.GetDirectoryName(path) + "\nFolder not found.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show(this, folder + "\nFolder not found.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			m_fileName = path;
