@@ -315,7 +315,7 @@ namespace Bradanor.SA.Core
 		TTM_WINDOWFROMPOINT = (0x0400 + 21),
 		ICC_WIN95_CLASSES   =  0x000000FF,
 		SWP_NOSIZE = 0x0001, 
-		SWP_NOMOVE = 0x0000, 
+		SWP_NOMOVE = 0x0002, 
 		SWP_NOACTIVATE = 0x0010, 
 		TTF_TRACK = 0x0020,		//Indicates that the ToolTip is a track ToolTip; that is, it is always associated with a particular tool rather than being displayed when the cursor passes over any tool that lies under it. Because track ToolTips are not associated with tools, only the TTM_TRACKACTIVATE, TTM_TRACKPOSITION, and TTM_UPDATETIPTEXT messages can be used.
 		TTM_TRACKACTIVATE	= (0x0400 + 17),  // wParam = TRUE/FALSE start end  lparam = LPTOOLINFO 
