@@ -592,7 +592,7 @@ namespace Bradanor.SA.Core
 				{
 					float dy = (float)(value - this.Location.Y);
                     
-					Location = new PointF(this.Location.X, value);
+					m_ptLocation = new PointF(this.Location.X, value);
 					this.OnLocationChanged(new PointF(0, dy));
 				}
 			}
@@ -613,7 +613,7 @@ namespace Bradanor.SA.Core
 				if(this.Location.X != value)
 				{
 					float dx = (float)(value - this.Location.X);
-					Location = new PointF(value, this.Location.Y);
+					m_ptLocation = new PointF(value, this.Location.Y);
 					this.OnLocationChanged(new PointF(dx, 0));
 				}
 			}
@@ -640,7 +640,7 @@ namespace Bradanor.SA.Core
             
 			set
 			{
-				if(Parent.Cursor != null)
+				if(Parent != null && Parent.Cursor != null)
 					if(value != Parent.Cursor)
 					{
 						Parent.Cursor = value;
