@@ -236,14 +236,14 @@ namespace Bradanor.SA.Gui
             // A square with the item height is placed at the right end of the row for the check
             // mark.
             Rectangle rt = new Rectangle(e.Bounds.Right - e.Bounds.Height, e.Bounds.Top, e.Bounds.Height, e.Bounds.Height);
-            CheckBox checkBox = ((CheckBox)Items[e.Index]);
+            CheckBox checkBox = e.Index < 0 ? null : ((CheckBox)Items[e.Index]);
             if (!this.Enabled)
             {
                 e.Graphics.FillRectangle(new SolidBrush(Color.FromKnownColor(KnownColor.Control)), e.Bounds);
             }
 
             // The edit portion is skipped here; its text is drawn by OnPaint.
-            if ((e.State & DrawItemState.ComboBoxEdit) != DrawItemState.ComboBoxEdit)
+            if (checkBox != null && (e.State & DrawItemState.ComboBoxEdit) != DrawItemState.ComboBoxEdit)
             {
                 e.DrawBackground();
                 using (StringFormat sf = new StringFormat())
