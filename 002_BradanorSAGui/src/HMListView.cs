@@ -132,9 +132,9 @@ namespace Bradanor.SA.Gui
 			set
 			{
 				m_downSkinGroup = value;
-				m_downBtn.NormalSkin=value.NormalImage;
-				m_downBtn.ActiveSkin=value.ActiveImage;
-				m_downBtn.PressedSkin=value.PressedImage;
+				m_downBtn.NormalSkin=(value == null) ? null : value.NormalImage;
+				m_downBtn.ActiveSkin=(value == null) ? null : value.ActiveImage;
+				m_downBtn.PressedSkin=(value == null) ? null : value.PressedImage;
 			}
 		}
 
@@ -148,9 +148,9 @@ namespace Bradanor.SA.Gui
 			set 
 			{
 				m_upSkinGroup = value;
-				m_upBtn.NormalSkin=value.NormalImage;
-				m_upBtn.ActiveSkin=value.ActiveImage;
-				m_upBtn.PressedSkin=value.PressedImage;
+				m_upBtn.NormalSkin=(value == null) ? null : value.NormalImage;
+				m_upBtn.ActiveSkin=(value == null) ? null : value.ActiveImage;
+				m_upBtn.PressedSkin=(value == null) ? null : value.PressedImage;
 			}
 		}
 
