@@ -87,7 +87,7 @@ namespace Bradanor.SA.Gui
 		/// Overrides the ForeColor property.
 		/// </summary>
 		/// <remarks>
-		/// The requested color is stored and the base color is kept transparent.
+		/// The requested color is applied to the base, and a visible color is stored for the expand animation.
 		/// </remarks>
 		public override Color ForeColor
 		{
@@ -99,11 +99,11 @@ namespace Bradanor.SA.Gui
 			{
 				if (base.ForeColor != value)
 				{
-					// The base colour is kept transparent so the caption is hidden while the
-					// height changes; the requested colour is held in m_foreColor and shown again
-					// when the expand animation finishes.
-					base.ForeColor = Color.Transparent;
-					m_foreColor = value;
+					// The base colour takes the requested value; a visible colour is also held in
+					// m_foreColor and shown again when the expand animation finishes.
+					base.ForeColor = value;
+					if (value != Color.Transparent)
+						m_foreColor = value;
 					OnStateChanged();
 				}
 			}
@@ -291,7 +291,8 @@ namespace Bradanor.SA.Gui
 			if (Expanded)
 			{
 				// When already expanded, the showCloseTimer is started with the display period.
-				this.showCloseTimer.Interval = activeInterval;
+				m_nActiveInterval = (activeInterval == 0) ? 4000 : activeInterval;
+				this.showCloseTimer.Interval = m_nActiveInterval;
 				this.showCloseTimer.Start();
 			}
 			else
@@ -339,6 +340,11 @@ namespace Bradanor.SA.Gui
 
 			showCloseTimer.Stop();
             Expanded = m_bToExpand;
+            if (m_bToExpand && !Animation)
+            {
+                this.showCloseTimer.Interval = m_nActiveInterval;
+                this.showCloseTimer.Start();
+            }
         }
 
 		/// <summary>
