@@ -544,7 +544,7 @@ namespace Bradanor.SA.Gui
         public ScrollbarSkinGroups SkinGroup
         {
             get { return m_skinGroup; }
-            set { m_skinGroup = value; }
+            set { m_skinGroup = value ?? new ScrollbarSkinGroups(); }
         }
 
         /// <summary>
