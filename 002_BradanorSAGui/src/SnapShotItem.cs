@@ -220,6 +220,8 @@ namespace Bradanor.SA.Gui
                 e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
                 e.Graphics.DrawImage(pvwImage, offsetX, offsetY);
+                if (!object.ReferenceEquals(pvwImage, this.Image))
+                    pvwImage.Dispose();
             }
             else
             {
