@@ -185,8 +185,8 @@ namespace Bradanor.SA.Gui
             rectangle = new Rectangle(6,6,rectangle.Width-12,rectangle.Height-12);
             if(Image!=null)
              DrawImage(pe.Graphics,Image,rectangle,ImageAlign);
-            // This cast assumes the grandparent is a ThumbView, unlike OnClick which checks first.
-            if((Parent.Parent as Bradanor.SA.Gui.ThumbView).Checkboxes)
+            // Like OnClick, this checks that the grandparent is a ThumbView before reading it.
+            if(Parent.Parent is Bradanor.SA.Gui.ThumbView && (Parent.Parent as Bradanor.SA.Gui.ThumbView).Checkboxes)
             {
              if(m_bChecked)
               ControlPaint.DrawCheckBox(pe.Graphics,3,3,15,15,ButtonState.Checked|ButtonState.Flat);
