@@ -44,6 +44,16 @@ namespace Bradanor.SA.Core
 			}
 		}
 
+		/// <summary>
+		/// The handles given out here are regions from Region.GetHrgn, which Region.ReleaseHrgn frees.
+		/// </summary>
+		public static bool DeleteObject(IntPtr hObject)
+		{
+			using(Region region = new Region())
+				region.ReleaseHrgn(hObject);
+			return true;
+		}
+
 		public static int SendMessage(IntPtr hWnd, int msg, int wParam, int lParam)
 		{
 			return 0;

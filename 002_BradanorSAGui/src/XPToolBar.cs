@@ -624,6 +624,7 @@ namespace Bradanor.SA.Gui
 						pe.ClipRectangle.Bottom, ButtonCornerRadius, ButtonCornerRadius);
 
 					Region r = System.Drawing.Region.FromHrgn(hrgn);
+					NativeMethods.DeleteObject(hrgn);
 					if (r != null) 
 					{
 						pe.Graphics.FillRegion(b, r);
