@@ -47,7 +47,7 @@ namespace Bradanor.SA.IO
 					}
 					if(obj_xml_value!=null)
 					{
-						RegistryKey skey = Registry.LocalMachine.OpenSubKey(obj_xml_value.ToString(), true);
+						RegistryKey skey = Registry.LocalMachine.OpenSubKey(obj_xml_value.ToString(), false);
 						return skey.GetValue("Location");
 					}
 				}
@@ -72,8 +72,14 @@ namespace Bradanor.SA.IO
 					}
 					if(obj_xml_value!=null)
 					{
-						RegistryKey skey = Registry.LocalMachine.OpenSubKey(obj_xml_value.ToString(), true);
-						skey.SetValue("Location", value);
+						try
+						{
+							RegistryKey skey = Registry.LocalMachine.OpenSubKey(obj_xml_value.ToString(), true);
+							skey.SetValue("Location", value);
+						}
+						catch
+						{
+						}
 					}
 				}
 			}
@@ -513,6 +519,7 @@ namespace Bradanor.SA.IO
 						System.Drawing.Imaging.Encoder.Quality, quality);
 				encoderParameters.Param[0] = myEncoderParameter;
 					bitmap.Save(ms, imageCodecInfo, encoderParameters);
+			ms.Position = 0;
 
 			return System.Drawing.Image.FromStream(ms);
 			}
