@@ -48,33 +48,33 @@ namespace Bradanor.SA.Print
                         for (int i = 0; i < cReturned; i++)
                         {
                             rslt[i].pServerName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pPrinterName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pShareName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pPortName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pDriverName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pComment = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pLocation = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             // pDevMode and pSecurityDescriptor are kept as raw pointers, not
                             // marshalled into managed objects.
                             rslt[i].pDevMode = Marshal.ReadIntPtr((IntPtr)offset);
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pSepFile = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pPrintProcessor = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pDatatype = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pParameters = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr)offset));
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].pSecurityDescriptor = Marshal.ReadIntPtr((IntPtr)offset);
-                            offset += 4;
+                            offset += IntPtr.Size;
                             rslt[i].Attributes = (uint)Marshal.ReadInt32((IntPtr)offset);
                             offset += 4;
                             rslt[i].Priority = (uint)Marshal.ReadInt32((IntPtr)offset);
