@@ -729,6 +729,8 @@ namespace Bradanor.SA.Print
 		private void IniListViewFromCatalog()
 		{
 			string strCatalog = catalogTextBox.Text;
+			if (strCatalog.Trim().Length == 0)
+				return;
 			DirectoryInfo dirFolder =	new DirectoryInfo(strCatalog);
 			// A folder that does not exist leaves both the thumbnails and DrawImages as they were.
 			if (!dirFolder.Exists)
@@ -824,6 +826,20 @@ namespace Bradanor.SA.Print
 			}
 			m_bInstallPrnStarted = false;
 
+			// The combo is refilled on the UI thread.
+			try
+			{
+				if (!IsDisposed && IsHandleCreated)
+					BeginInvoke(new MethodInvoker(this.RefreshPrintersCombo));
+			}
+			catch (InvalidOperationException)
+			{
+				// The page was closed while the tool was running.
+			}
+		}
+
+		private void RefreshPrintersCombo()
+		{
 			printersCombo.Items.Clear();
 			// The combo is disabled when no printer remains after the install tool exits.
 			printersCombo.Enabled = (PrinterSettings.InstalledPrinters.Count > 0);

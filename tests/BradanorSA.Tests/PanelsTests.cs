@@ -365,6 +365,10 @@ public class PanelsTests : IDisposable
 			Click(print, "nextBtn");
 			Click(print, "prnOptionsBtn");
 			Assert.True(user.DialogAnswered);
+			// The folder mode with an emptied folder box lists nothing, and the page goes on.
+			Find<TextBox>(print, "catalogTextBox").Text = "";
+			Find<RadioButton>(print, "selCatalogBtn").Checked = true;
+			Find<RadioButton>(print, "curImageBtn").Checked = true;
 			Click(print, "nextBtn");
 			WizPrintTemplate template = Find<WizPrintTemplate>(print, "wizPrintTemplatePage");
 			form.Refresh();
