@@ -17,8 +17,9 @@ namespace Bradanor.SA.Effects
 		public Blur(WorkArea workArea)
 		{
 			m_workArea = workArea;
-			// Intensity is not set here, so it stays 0 and Transform runs no passes until it is
-			// assigned.
+			// Intensity starts at the smallest value its setter allows, so Transform runs one pass
+			// until it is assigned.
+			this.Intensity = 1;
 			this.Weight = 4;
 		}
 
