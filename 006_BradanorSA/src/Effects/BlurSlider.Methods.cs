@@ -240,6 +240,17 @@ namespace Bradanor.SA.Effects
 		/// <param name="workArea"></param>
 		public void SetWorkArea(WorkArea workArea)
 		{
+			if (this.m_workArea != null)
+			{
+				this.m_workArea.ActiveLayerChanged -=
+					new WorkArea.ActiveLayerChangedHandler(
+					this.workArea_ActiveLayerChanged);
+				this.m_workArea.MouseUp -=
+					new MouseEventHandler(this.workArea_MouseUp);
+				this.m_workArea.LayerDisplayRectChanged -=
+					new WorkArea.LayerDisplayRectChangedHandler(
+					this.workArea_LayerDisplayRectChanged);
+			}
 			this.m_workArea = workArea;
 			if (workArea != null)
 			{
