@@ -211,7 +211,7 @@ namespace Bradanor.SA.Effects
 
 		protected void UpdatePreview()
 		{
-			if (JitterObject == null)
+			if (JitterObject == null || m_workArea == null)
 				return;
 			// The current Degree is copied into the jitter before every transform, so the preview
 			// matches the scroll.
@@ -240,6 +240,12 @@ namespace Bradanor.SA.Effects
 
 		public void SetWorkArea(WorkArea workArea)
 		{
+			if (m_workArea != null)
+			{
+				m_workArea.ActiveLayerChanged -= new WorkArea.ActiveLayerChangedHandler(this.workArea_ActiveLayerChanged);
+				m_workArea.MouseUp -= new MouseEventHandler(m_workArea_MouseUp);
+				m_workArea.LayerDisplayRectChanged -= new WorkArea.LayerDisplayRectChangedHandler(this.workArea_LayerDisplayRectChanged);
+			}
 			m_workArea = workArea;
 
 			if (workArea != null)
