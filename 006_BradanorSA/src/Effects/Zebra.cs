@@ -86,7 +86,9 @@ namespace Bradanor.SA.Effects
 
 		public unsafe Bitmap Transform(Bitmap bmp)
 		{
-			BitmapData data = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadWrite, bmp.PixelFormat);
+			if ((bmp.PixelFormat & PixelFormat.Indexed) != 0)
+				bmp = new Bitmap(bmp);
+			BitmapData data = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			byte val_red = 0, val_green = 0, val_blue = 0;
 			float len_width = (float)bmp.Width / (float)this.CyclesCount;
 			float lenh_height = (float)bmp.Height / (float)this.CyclesCount;
