@@ -249,7 +249,7 @@ namespace Bradanor.SA.Tools
 								else if (shiftInt < 0)
 									shiftInt = 0;
 
-								cTemp2 = ToolHelper.HSLtoRGB(cTemp.R, cTemp.G, (byte)shiftInt);
+								cTemp2 = ToolHelper.HSLtoRGB(curColorHSL.R, curColorHSL.G, (byte)shiftInt);
 								pPixel[ins] = (((uint)pPixel[ins]) & 0xff000000) | (((uint)cTemp2.R) << 16) | ((uint)cTemp2.G << 8) | cTemp2.B;
 							}
 
