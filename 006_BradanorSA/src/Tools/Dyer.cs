@@ -130,7 +130,7 @@ namespace Bradanor.SA.Tools
 
 
                 // The same bitmap is returned, changed in place; on any exception null is returned
-                // instead, and Update then stores null as the layer's original image.
+                // instead, and Update then leaves the layer's original image as it was.
                 return bmp;
             }
             catch (Exception e)
@@ -146,7 +146,11 @@ namespace Bradanor.SA.Tools
 		{
 			if (m_workArea!=null)
 				if (m_workArea.HasActiveLayer)
-					m_workArea.ActiveLayer.OriginalImage = Transform((Bitmap)m_workArea.ActiveLayer.OriginalImage);
+				{
+					Bitmap dyed = Transform((Bitmap)m_workArea.ActiveLayer.OriginalImage);
+					if (dyed != null)
+						m_workArea.ActiveLayer.OriginalImage = dyed;
+				}
 
 		}
 		public void Dispose()
