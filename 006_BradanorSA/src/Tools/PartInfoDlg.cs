@@ -882,10 +882,16 @@ namespace Bradanor.SA.Tools
 						if (saveDlg.ShowDialog() == DialogResult.OK)
 							workArea.ActiveLayer.SaveAsPart(saveDlg.FileName);
 						else 
+						{
+							DialogResult = DialogResult.None;
 							return;
+						}
 					}
 					else
+					{
+						DialogResult = DialogResult.None;
 						return;
+					}
 				}
 				workArea.ActiveLayer.PartInfo = PartInfo;
 				UpdateDB(partName);
@@ -944,7 +950,7 @@ namespace Bradanor.SA.Tools
 		{
 			try 
 			{
-				string name = System.IO.Path.GetFileNameWithoutExtension(fileName);
+				string name = fileName;
 				string path = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
 				if (path.EndsWith("\\")) 
 					path = path.Substring(0, path.Length - 1);
