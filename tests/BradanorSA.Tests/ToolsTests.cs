@@ -320,6 +320,14 @@ public class ToolsTests : IDisposable
 		Assert.True(Near((int)t.Width, (int)r.Height, 1) && Near((int)t.Height, (int)r.Width, 1), "rotated " + t);
 		Bitmap img = (Bitmap)layer.OriginalImage;
 		Assert.Equal(Color.Red.ToArgb(), img.GetPixel(img.Width / 2, 5).ToArgb());
+		// A layer added while the rotate dialog stays open is left as it is.
+		wa.AddLayer((Image)new Bitmap(20, 20));
+		Layer added = wa.ActiveLayer;
+		Assert.NotSame(layer, added);
+		RectangleF a = added.DisplayRectangle;
+		rotator.Update();
+		Assert.Equal(a, added.DisplayRectangle);
+		wa.ActiveLayer = layer;
 
 		tm.CurrentTool = Tool.None;
 		float w = layer.DisplayRectangle.Width;

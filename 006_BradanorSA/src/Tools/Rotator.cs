@@ -49,7 +49,7 @@ namespace Bradanor.SA.Tools
 			RectangleF r;
 			foreach(Layer lay in WA.Layers) 
 			{
-				if(this.AllLayers || lay.Selected || lay.Focused) 
+				if((this.AllLayers || lay.Selected || lay.Focused) && this.m_layRects.ContainsKey(lay.GetHashCode())) 
 				{
 					r = (RectangleF)this.m_layRects[lay.GetHashCode()];
 					if(this.m_bound.IsEmpty) 
@@ -107,6 +107,7 @@ namespace Bradanor.SA.Tools
 				}
 			}
 			this.m_layRects.Clear();
+			WA.LockLayers = false;
 		}
 
 		#endregion // IToolApplicator Members
