@@ -182,7 +182,13 @@ namespace Bradanor.SA.Tools
 			{
 				IntPtr hRegion = NativeMethods.CreateRoundRectRgn(0, 0,
 					this.Width, this.Height, this.CornerRadius, this.CornerRadius);
+				Region oldRegion = this.Region;
 				this.Region = Region.FromHrgn(hRegion);
+				NativeMethods.DeleteObject(hRegion);
+				if (oldRegion != null)
+				{
+					oldRegion.Dispose();
+				}
 			}
 		}
 
