@@ -144,6 +144,12 @@ namespace Bradanor.SA.Effects
 		/// A null effect object falls back to a new Sharpen on this work area.
 		/// </summary>
 		public void SetWorkArea( WorkArea workArea, IEffectApplictator effectObject ) {
+			if ( this.m_workArea != null )
+				{
+				m_workArea.ActiveLayerChanged -= new WorkArea.ActiveLayerChangedHandler(workArea_ActiveLayerChanged);
+				m_workArea.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.workArea_MouseUp);
+				m_workArea.LayerDisplayRectChanged -= new WorkArea.LayerDisplayRectChangedHandler(this.workArea_LayerDisplayRectChanged);
+				}
 			this.m_workArea = workArea;
 
 			if ( workArea != null )
