@@ -950,6 +950,7 @@ namespace Bradanor.SA
 			{
 				IntPtr rgn = Bradanor.SA.Core.NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
 				this.Region = System.Drawing.Region.FromHrgn(rgn);
+				Bradanor.SA.Core.NativeMethods.DeleteObject(rgn);
 			}
             base.OnResize(e);
         }     
