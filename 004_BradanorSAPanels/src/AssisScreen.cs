@@ -92,6 +92,7 @@ namespace Bradanor.SA.Panels
 				IntPtr rgn = NativeMethods.CreateRoundRectRgn(0,0,Width,Height,10,10);
 
 				this.Region = System.Drawing.Region.FromHrgn(rgn);
+				NativeMethods.DeleteObject(rgn);
 				// Setting Width or Height below raises SizeChanged again; a non-null Tag makes
 				// that nested call do nothing.
 				this.Tag = "";
