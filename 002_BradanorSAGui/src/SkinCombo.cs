@@ -100,6 +100,7 @@ namespace Bradanor.SA.Gui
             // Create round region
             IntPtr hRgn = NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, 5, 5);
             Region = Region.FromHrgn(hRgn);
+            NativeMethods.DeleteObject(hRgn);
         }
 
         protected override void OnPaintBackground(PaintEventArgs pe)
