@@ -152,7 +152,9 @@ namespace Bradanor.SA.Gui
 		{	 
 		  // The window is clipped to a rounded rectangle of its current size, so the clip must be
 		  // rebuilt on every resize or the corners would stay cut at the old size.
-		  Region = Region.FromHrgn(NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10));
+		  IntPtr hRgn = NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
+		  Region = Region.FromHrgn(hRgn);
+		  NativeMethods.DeleteObject(hRgn);
 		}
 
 		public int Progress
