@@ -1136,6 +1136,7 @@ namespace Bradanor.SA.Tools
 			{
 				System.IntPtr rgn = Bradanor.SA.Core.NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, 10, 10);			
 				this.Region = System.Drawing.Region.FromHrgn(rgn);
+				Bradanor.SA.Core.NativeMethods.DeleteObject(rgn);
 			}
 			base.OnResize(e);
 		}
