@@ -682,10 +682,10 @@ namespace Bradanor.SA.Print
 		{
 			customListView.ClearItems();
 			ClearDrawImages();
-			WaitDlg wWizaitDlg = new WaitDlg();
-			wWizaitDlg.Owner = FindForm();
-			wWizaitDlg.InfoText = m_localizer.GetString(XmlNodes.WaitDlg_dlgCounterText);
-			wWizaitDlg.Show();
+			WaitDlg waitDlg = new WaitDlg();
+			waitDlg.Owner = FindForm();
+			waitDlg.InfoText = m_localizer.GetString(XmlNodes.WaitDlg_dlgCounterText);
+			waitDlg.Show();
 			// The flattened image takes thumbnail index 0 only when the work area has layers.
 			// Otherwise the snapshot images start at 0, so the indexes stored at Next shift with
 			// HasLayers.
@@ -705,7 +705,7 @@ namespace Bradanor.SA.Print
 					}
 				}
 			}
-			wWizaitDlg.Close();
+			waitDlg.Close();
 		}
         
         protected override void OnPaintBackground(PaintEventArgs pe)
@@ -738,10 +738,10 @@ namespace Bradanor.SA.Print
 			customListView.ClearItems();
 			ClearDrawImages();
 			FileInfo[] arrFiles = dirFolder.GetFiles();
-			WaitDlg wWizaitDlg = new WaitDlg();
-			wWizaitDlg.Owner = FindForm();
-			wWizaitDlg.InfoText = m_localizer.GetString(XmlNodes.WaitDlg_dlgCounterText);
-			wWizaitDlg.Show();
+			WaitDlg waitDlg = new WaitDlg();
+			waitDlg.Owner = FindForm();
+			waitDlg.InfoText = m_localizer.GetString(XmlNodes.WaitDlg_dlgCounterText);
+			waitDlg.Show();
 			foreach (FileInfo fInfo in arrFiles)
 			{
 				// The image is disposed right after AddItem returns, so the thumb view must not
@@ -759,7 +759,7 @@ namespace Bradanor.SA.Print
 						image.Dispose();
 				}
 			}
-			wWizaitDlg.Close();
+			waitDlg.Close();
 		}
 
 		public Bradanor.SA.Core.WorkArea WorkArea
@@ -860,8 +860,8 @@ namespace Bradanor.SA.Print
 			{
 				// The add-printer tool runs on a separate thread so that WaitForExit does not
 				// block the page. The flag stops a second launch while one is running.
-				Thread thLoadBackup = new Thread(new ThreadStart(this.RunPrinterInstallProc));
-				thLoadBackup.Start();
+				Thread installThread = new Thread(new ThreadStart(this.RunPrinterInstallProc));
+				installThread.Start();
 			}	
 		}
 
