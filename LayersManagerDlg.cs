@@ -187,7 +187,7 @@ namespace Bradanor.SA
 			this.layerFrontBtn.TextOffset = -15;
 			this.toolTip.SetToolTip(this.layerFrontBtn, "Bring layer to front");
 			this.layerFrontBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.layerFrontBtn.Click += new System.EventHandler(this.layerUpBtn_Click);
+			this.layerFrontBtn.Click += new System.EventHandler(this.layerFrontBtn_Click);
 			this.layerFrontBtn.MouseEnter += new System.EventHandler(this.closeBtn_MouseEnter);
 			this.layerFrontBtn.MouseLeave += new System.EventHandler(this.closeBtn_MouseLeave);
 			this.layerFrontBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.closeBtn_MouseDown);
@@ -211,7 +211,7 @@ namespace Bradanor.SA
 			this.layerBackBtn.TextOffset = 15;
 			this.toolTip.SetToolTip(this.layerBackBtn, "Send layer to back");
 			this.layerBackBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.layerBackBtn.Click += new System.EventHandler(this.layerDownBtn_Click);
+			this.layerBackBtn.Click += new System.EventHandler(this.layerBackBtn_Click);
 			this.layerBackBtn.MouseEnter += new System.EventHandler(this.closeBtn_MouseEnter);
 			this.layerBackBtn.MouseLeave += new System.EventHandler(this.closeBtn_MouseLeave);
 			this.layerBackBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.closeBtn_MouseDown);
@@ -235,7 +235,7 @@ namespace Bradanor.SA
 			this.layerUpBtn.TextOffset = -15;
 			this.toolTip.SetToolTip(this.layerUpBtn, "Bring layer up at one position");
 			this.layerUpBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.layerUpBtn.Click += new System.EventHandler(this.layerFrontBtn_Click);
+			this.layerUpBtn.Click += new System.EventHandler(this.layerUpBtn_Click);
 			this.layerUpBtn.MouseEnter += new System.EventHandler(this.closeBtn_MouseEnter);
 			this.layerUpBtn.MouseLeave += new System.EventHandler(this.closeBtn_MouseLeave);
 			this.layerUpBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.closeBtn_MouseDown);
@@ -259,7 +259,7 @@ namespace Bradanor.SA
 			this.layerDownBtn.TextOffset = 15;
 			this.toolTip.SetToolTip(this.layerDownBtn, "Send layer down at one position");
 			this.layerDownBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.layerDownBtn.Click += new System.EventHandler(this.layerBackBtn_Click);
+			this.layerDownBtn.Click += new System.EventHandler(this.layerDownBtn_Click);
 			this.layerDownBtn.MouseEnter += new System.EventHandler(this.closeBtn_MouseEnter);
 			this.layerDownBtn.MouseLeave += new System.EventHandler(this.closeBtn_MouseLeave);
 			this.layerDownBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.closeBtn_MouseDown);
@@ -699,12 +699,11 @@ namespace Bradanor.SA
 		}
 
 		/// <summary>
-		/// Layer up button handler
+		/// Bring to front button handler
 		/// </summary>
-		private void layerUpBtn_Click(object sender, System.EventArgs e)
+		private void layerFrontBtn_Click(object sender, System.EventArgs e)
 		{
-			// Wired to the Front button. It brings every selected or focused layer to the front in
-			// bottom-to-top order.
+			// Brings every selected or focused layer to the front in bottom-to-top order.
 			if (m_workArea != null) 
 			{
 				// Enumerate layers
@@ -748,12 +747,11 @@ namespace Bradanor.SA
 		}
 
 		/// <summary>
-		/// Layer down button handler
+		/// Send to back button handler
 		/// </summary>
-		private void layerDownBtn_Click(object sender, System.EventArgs e)
+		private void layerBackBtn_Click(object sender, System.EventArgs e)
 		{
-			// Wired to the Back button. Layers are collected from the top down and then sent to
-			// the back in that order.
+			// Layers are collected from the top down and then sent to the back in that order.
 			if (m_workArea != null) 
 			{
 				// Enumerate layers
@@ -796,9 +794,9 @@ namespace Bradanor.SA
 		}
 
 		/// <summary>
-		/// Bring to front button handler
+		/// Layer up button handler
 		/// </summary>
-		private void layerFrontBtn_Click(object sender, System.EventArgs e)
+		private void layerUpBtn_Click(object sender, System.EventArgs e)
 		{
 			if (m_workArea != null) 
 			{
@@ -842,9 +840,9 @@ namespace Bradanor.SA
 		}
 
 		/// <summary>
-		/// Send to back button handler
+		/// Layer down button handler
 		/// </summary>
-		private void layerBackBtn_Click(object sender, System.EventArgs e)
+		private void layerDownBtn_Click(object sender, System.EventArgs e)
 		{
 			if (m_workArea != null) 
 			{
