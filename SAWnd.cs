@@ -1769,20 +1769,20 @@ namespace Bradanor.SA
 
 		private void openDlg_SelectionChanged(object sender, EventArgs e)
 		{
-			Bradanor.SA.Gui.PreviewPane prt = openDlg.RightControl as Bradanor.SA.Gui.PreviewPane;
+			Bradanor.SA.Gui.PreviewPane preview = openDlg.RightControl as Bradanor.SA.Gui.PreviewPane;
 			// A file that cannot be loaded or resampled clears the preview instead of leaving the
 			// previous one.
-			if (openDlg.FileName.Trim() != String.Empty && prt != null)
+			if (openDlg.FileName.Trim() != String.Empty && preview != null)
 			{
 				try
 				{
-					Image img = Bradanor.SA.Core.DrawHelper.GetResampleThumb(Bradanor.SA.IO.HMImageLoader.ImageFromFile(openDlg.FileName), prt.Size);
-					prt.pictureBox.Image = img;
+					Image img = Bradanor.SA.Core.DrawHelper.GetResampleThumb(Bradanor.SA.IO.HMImageLoader.ImageFromFile(openDlg.FileName), preview.Size);
+					preview.pictureBox.Image = img;
 				}
 				catch(Exception exc)
 				{
 					Console.WriteLine(exc.Message);
-					prt.pictureBox.Image = null;
+					preview.pictureBox.Image = null;
 				}
 			}
 		}
