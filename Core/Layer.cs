@@ -590,7 +590,7 @@ namespace Bradanor.SA.Core
 			{
 				if(this.Location.Y != value)
 				{
-					float dy = (float)(value - this.Location.Y);
+					float dy = value - this.Location.Y;
                     
 					m_ptLocation = new PointF(this.Location.X, value);
 					this.OnLocationChanged(new PointF(0, dy));
@@ -612,7 +612,7 @@ namespace Bradanor.SA.Core
 			{
 				if(this.Location.X != value)
 				{
-					float dx = (float)(value - this.Location.X);
+					float dx = value - this.Location.X;
 					m_ptLocation = new PointF(value, this.Location.Y);
 					this.OnLocationChanged(new PointF(dx, 0));
 				}
@@ -764,8 +764,8 @@ namespace Bradanor.SA.Core
 			if(img != null)
 			{
 				// automatically move the part to the center
-				int nLeft = (int)(img.Width / -2);
-				int nTop = (int)(img.Height / -2);
+				int nLeft = img.Width / -2;
+				int nTop = img.Height / -2;
 				int nRight = nLeft + img.Width;
 				int nBottom = nTop + img.Height;
 
@@ -1027,7 +1027,7 @@ namespace Bradanor.SA.Core
 			if(layInfo == null || workArea == null)			
 				return null;
             
-			Layer layer = new Layer((Control)workArea);
+			Layer layer = new Layer(workArea);
 			layer.Size = new SizeF(layInfo.m_Rect.Width,
 				layInfo.m_Rect.Height);
             
@@ -1288,7 +1288,7 @@ namespace Bradanor.SA.Core
 				// leaves both deltas unchanged.
 				if(Math.Abs(dx) > 0)
 				{
-					float ratio = (float)this.Width / (float)this.Height;
+					float ratio = this.Width / this.Height;
 					if(this.Width < this.Height)
 					{
 						dx = dy;
@@ -1312,7 +1312,7 @@ namespace Bradanor.SA.Core
 				// so the delta is negated before scaling.
 				if(Math.Abs(dx) > 0)
 				{
-					float ratio = (float)this.Width / (float)this.Height;
+					float ratio = this.Width / this.Height;
 					if(this.Width < this.Height)
 					{
 						dx = -dy;
@@ -1530,7 +1530,7 @@ namespace Bradanor.SA.Core
 					infoToSave.m_strFileName = strFileName;
 
 					// treat it as a part file for mainlayers
-					serializer.Serialize(stream, (object)infoToSave);
+					serializer.Serialize(stream, infoToSave);
                     
 					// The file name is updated only after serialization succeeds. On any exception
 					// a warning is shown and false is returned.
