@@ -75,7 +75,7 @@ namespace Bradanor.SA.IO
 						// When Open fails the result is null and Close is not called.
 						if (hmPart.Open(path, true))
 						{
-							img = (Image)hmPart.LoadHMImage();
+							img = hmPart.LoadHMImage();
 							hmPart.Close();
 						}
 						else
@@ -83,10 +83,10 @@ namespace Bradanor.SA.IO
 					}
 					break;
 				case ".hpr":
-					img = (Image)GetProjectPreview(path);
+					img = GetProjectPreview(path);
 					break;
                 case ".tga":
-                    img = (Image)TgaCodec.LoadImage(path);
+                    img = TgaCodec.LoadImage(path);
                     break;
 				// Every other accepted extension goes to GDI+, and any decoding failure becomes
 				// null.
