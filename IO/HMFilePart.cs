@@ -682,26 +682,26 @@ namespace Bradanor.SA.IO
 							int type = (int)stp.GetField("type").GetValue(refPartInfo);
 							int[] subtype = (int[])stp.GetField("subtype").GetValue(refPartInfo);
 							int level_type = (int)stp.GetField("level_type").GetValue(refPartInfo);
-							int level_y3 = (int)stp.GetField("level_y").GetValue(refPartInfo);
-							int level_x3 = (int)stp.GetField("level_x1").GetValue(refPartInfo);
-							int level_w = (int)stp.GetField("level_x2").GetValue(refPartInfo);
+							int level_y = (int)stp.GetField("level_y").GetValue(refPartInfo);
+							int level_x1 = (int)stp.GetField("level_x1").GetValue(refPartInfo);
+							int level_x2 = (int)stp.GetField("level_x2").GetValue(refPartInfo);
 							m_FileHeader100.part_info.subtype = subtype;
 							m_FileHeader100.part_info.level_type = level_type;
 							m_FileHeader100.part_info.type = type;
 							if(level_type==1)
 							{
-                                m_FileHeader100.part_info.level_y1 = level_y3;
-                                m_FileHeader100.part_info.level_y2 = level_y3 + 105;
-                                m_FileHeader100.part_info.level_x1 = level_x3 - 95;
-                                m_FileHeader100.part_info.level_x2 = level_w + 95;
+                                m_FileHeader100.part_info.level_y1 = level_y;
+                                m_FileHeader100.part_info.level_y2 = level_y + 105;
+                                m_FileHeader100.part_info.level_x1 = level_x1 - 95;
+                                m_FileHeader100.part_info.level_x2 = level_x2 + 95;
 
 							}
 							else if(level_type==2)
 							{
-                                m_FileHeader100.part_info.level_y2 = level_y3;
-								m_FileHeader100.part_info.level_y1 = level_y3 - 100;
-								m_FileHeader100.part_info.level_x1 = level_x3 - 120;
-								m_FileHeader100.part_info.level_x2 = level_w + 105;
+                                m_FileHeader100.part_info.level_y2 = level_y;
+								m_FileHeader100.part_info.level_y1 = level_y - 100;
+								m_FileHeader100.part_info.level_x1 = level_x1 - 120;
+								m_FileHeader100.part_info.level_x2 = level_x2 + 105;
 
 							}
 						}
@@ -784,8 +784,8 @@ namespace Bradanor.SA.IO
 								else if(layerInfo!=null)
 								{
 									System.Type tp = layerInfo.GetType();
-									FieldInfo reflectionPartInfo = tp.GetField("m_pPaintImage");
-									img = (Image)reflectionPartInfo.GetValue(layerInfo);
+									FieldInfo reflectionPaintImage = tp.GetField("m_pPaintImage");
+									img = (Image)reflectionPaintImage.GetValue(layerInfo);
 								}
 								
 								fs.Flush();
