@@ -352,8 +352,8 @@ namespace Bradanor.SA.IO
 				BitmapData dstdata = newimg.LockBits(new Rectangle(0, 0, newimg.Width, newimg.Height), ImageLockMode.ReadWrite, newimg.PixelFormat);   
 
 				uint * srcptr, dstptr;
-				srcptr	= (uint *)((System.IntPtr)srcdata.Scan0).ToPointer();
-				dstptr	= (uint *)((System.IntPtr)dstdata.Scan0).ToPointer();
+				srcptr	= (uint *)srcdata.Scan0.ToPointer();
+				dstptr	= (uint *)dstdata.Scan0.ToPointer();
 
 				for(int i=0;i<srcdata.Height*srcdata.Width;i++)
 				{
@@ -419,8 +419,8 @@ namespace Bradanor.SA.IO
 				BitmapData origData = orig.LockBits(new Rectangle(0, 0, orig.Width, orig.Height), ImageLockMode.ReadWrite, orig.PixelFormat);
 				BitmapData alphaData = alpha.LockBits(new Rectangle(0, 0, alpha.Width, alpha.Height), ImageLockMode.ReadWrite, alpha.PixelFormat);
 
-				uint * origPtr	= (uint *)((System.IntPtr)origData.Scan0).ToPointer();
-				uint * alphaPtr	= (uint *)((System.IntPtr)alphaData.Scan0).ToPointer();
+				uint * origPtr	= (uint *)origData.Scan0.ToPointer();
+				uint * alphaPtr	= (uint *)alphaData.Scan0.ToPointer();
 				for(int i=0;i<origData.Height*origData.Width;i++)
 				{
 					origPtr[i] &= (0x00ffffff | alphaPtr[i]);
@@ -446,8 +446,8 @@ namespace Bradanor.SA.IO
 				BitmapData origData = orig.LockBits(new Rectangle(0, 0, orig.Width, orig.Height), ImageLockMode.ReadWrite, orig.PixelFormat);
 				BitmapData alphaData = alpha.LockBits(new Rectangle(0, 0, alpha.Width, alpha.Height), ImageLockMode.ReadWrite, alpha.PixelFormat);
 
-				uint * origPtr	= (uint *)((System.IntPtr)origData.Scan0).ToPointer();
-				uint * alphaPtr	= (uint *)((System.IntPtr)alphaData.Scan0).ToPointer();
+				uint * origPtr	= (uint *)origData.Scan0.ToPointer();
+				uint * alphaPtr	= (uint *)alphaData.Scan0.ToPointer();
 				for(int i=0;i<origData.Height*origData.Width;i++)
 				{
 					origPtr[i] &= (0x00ffffff | alphaPtr[i]);
@@ -855,8 +855,8 @@ namespace Bradanor.SA.IO
 								BitmapData origData = ((Bitmap)img).LockBits(new Rectangle(0, 0, img.Width, img.Height), ImageLockMode.ReadWrite, img.PixelFormat);
 								BitmapData alphaData = ((Bitmap)alpha).LockBits(new Rectangle(0, 0, alpha.Width, alpha.Height), ImageLockMode.ReadOnly, alpha.PixelFormat);
 
-								int * origPtr	= (int *)((System.IntPtr)origData.Scan0).ToPointer();
-								int * alphaPtr	= (int *)((System.IntPtr)alphaData.Scan0).ToPointer();
+								int * origPtr	= (int *)origData.Scan0.ToPointer();
+								int * alphaPtr	= (int *)alphaData.Scan0.ToPointer();
 								for(int i=0;i<origData.Height*origData.Width;i++)
 								{
 									origPtr[i] = (origPtr[i]&0xFFFFFF)|(alphaPtr[i] << 24);
