@@ -106,9 +106,9 @@ namespace Bradanor.SA.IO
 			
 			if( m_arrSnapShots != null )
 			{
-				foreach( WorkAreaInfo li in m_arrSnapShots )
+				foreach( WorkAreaInfo snapShot in m_arrSnapShots )
 				{
-					li.Dispose();
+					snapShot.Dispose();
 				}
 			}
 
