@@ -349,7 +349,7 @@ namespace Bradanor.SA.IO
 			m_nShiftHue = info.GetInt32("ShiftHue");
 			
 			if (FindValueFromInfo(info, "StyleName"))
-				m_strFileName = (string)info.GetString("StyleName");
+				m_strFileName = info.GetString("StyleName");
 
 			m_PartInfo = (SPartInfo)info.GetValue("PartInfo", typeof(Bradanor.SA.IO.SPartInfo));
 
