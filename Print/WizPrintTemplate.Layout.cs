@@ -14,7 +14,7 @@ namespace Bradanor.SA.Print
 		private bool DrawIfPossible(PrintPageEventArgs e, Image image, ref Rectangle rect, Size size)
 		{
 			Rectangle bounds = e.MarginBounds;
-			while(m_nCurCopy < (int)numOfCopies.Value)
+			while(m_nCurCopy < numOfCopies.Value)
 			{
 				// A cell larger than the page still gets a page of its own, clipped; otherwise
 				// the pages would never end.

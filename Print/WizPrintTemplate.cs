@@ -321,7 +321,7 @@ namespace Bradanor.SA.Print
 					e.MarginBounds.Top, size.Width, size.Height);
 				// Once every requested copy of the current image is out, printing moves on to the
 				// next image.
-				if(m_nCurCopy == (int)numOfCopies.Value)
+				if(m_nCurCopy == numOfCopies.Value)
 				{
 					m_nCurImage++;
 					m_nCurCopy=0;
@@ -380,7 +380,7 @@ namespace Bradanor.SA.Print
 					{
 						
 						drawImage = DrawHelper.GetResampleThumb(drawImage, size);
-						if(m_nCurCopy == (int)numOfCopies.Value)
+						if(m_nCurCopy == numOfCopies.Value)
 						{
 							m_nCurCopy=0;
 						}
@@ -509,7 +509,7 @@ namespace Bradanor.SA.Print
 			System.Drawing.Size size = System.Drawing.Size.Empty;
 			try
 			{
-				if((int)args.ItemIndex < templatesWidth.Length)
+				if(args.ItemIndex < templatesWidth.Length)
 				{
 					size.Width = Convert.ToInt32(templatesWidth[args.ItemIndex]);
 				}
@@ -517,7 +517,7 @@ namespace Bradanor.SA.Print
 				{
 					size.Width = 100;
 				}
-				if((int)args.ItemIndex < templatesHeight.Length)
+				if(args.ItemIndex < templatesHeight.Length)
 				{
 					size.Height = Convert.ToInt32(templatesHeight[args.ItemIndex]);
 				}
