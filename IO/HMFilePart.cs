@@ -688,7 +688,7 @@ namespace Bradanor.SA.IO
 							m_FileHeader100.part_info.subtype = subtype;
 							m_FileHeader100.part_info.level_type = level_type;
 							m_FileHeader100.part_info.type = type;
-							if(level_type==1)
+							if(level_type==(int)EpiOriginLevels.PilFirst)
 							{
                                 m_FileHeader100.part_info.level_y1 = level_y;
                                 m_FileHeader100.part_info.level_y2 = level_y + 105;
@@ -696,7 +696,7 @@ namespace Bradanor.SA.IO
                                 m_FileHeader100.part_info.level_x2 = level_x2 + 95;
 
 							}
-							else if(level_type==2)
+							else if(level_type==(int)EpiOriginLevels.PilSecond)
 							{
                                 m_FileHeader100.part_info.level_y2 = level_y;
 								m_FileHeader100.part_info.level_y1 = level_y - 100;
@@ -727,13 +727,13 @@ namespace Bradanor.SA.IO
 				//Если старая верися
 				if(m_eVersionInfo==VersionInfo.OldVersion)
 				{
-					if(this.PartInfo.level_type == 1)
+					if(this.PartInfo.level_type == (int)EpiOriginLevels.PilFirst)
 					{
 						PartInfo.level_y2 = PartInfo.level_y1 + 95;
 						PartInfo.level_x1 -= 80;
 						PartInfo.level_x2 += 80;
 					}
-					else if(this.PartInfo.level_type == 2)
+					else if(this.PartInfo.level_type == (int)EpiOriginLevels.PilSecond)
 					{
 						PartInfo.level_y1 = PartInfo.level_y2 - 95;
 						PartInfo.level_x1 -= 110;

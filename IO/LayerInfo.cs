@@ -581,7 +581,7 @@ namespace Bradanor.SA.IO
 					int level_y = info.GetInt32("level_y");
 					m_PartInfo.reserved2 = 1;
 
-					if (m_PartInfo.level_type == 1)
+					if (m_PartInfo.level_type == (int)EpiOriginLevels.PilFirst)
 					{
 						m_PartInfo.level_y1 = level_y;
 						// For type 1 the range starts at level_y, e.g. level_y 200 gives 200..305,
@@ -591,7 +591,7 @@ namespace Bradanor.SA.IO
 						m_PartInfo.level_x1 -= 95;
 						m_PartInfo.level_x2 += 95;
 					}
-					else if (m_PartInfo.level_type == 2)
+					else if (m_PartInfo.level_type == (int)EpiOriginLevels.PilSecond)
 					{
 						m_PartInfo.level_y2 = level_y;
 						// For type 2 the range ends at level_y, e.g. level_y 200 gives 100..200,
