@@ -761,8 +761,7 @@ namespace Bradanor.SA
 				int width = (fontSizeAttr != null) ? Convert.ToInt32(fontSizeAttr) : this.hmToolBar.ButtonSize.Width;
 				object fontHeight = localizer.GetAttribute(IO.XmlNodes.CONTMT_HMToolBar, IO.XmlAttributes.CONTMT_FontHeight);
 				int height = (fontHeight != null) ? Convert.ToInt32(fontHeight) : this.hmToolBar.ButtonSize.Height;
-				Size s = new Size(width, height);
-				this.hmToolBar.ButtonSize = s;
+				this.hmToolBar.ButtonSize = new Size(width, height);
 				hmToolBar.LogoImage = localizer.GetImage(IO.XmlNodes.SkinBar_Logo);
 
 				hmToolBar.BackGroundImage = localizer.GetImage(XmlNodes.CONTMT_HMToolBar, XmlAttributes.CONTMT_BackGroundImage);
