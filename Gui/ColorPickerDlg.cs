@@ -1510,7 +1510,7 @@ namespace Bradanor.SA.Gui
 				// Setting the current color again is a no-op, so the edits are not rewritten.
 				// Color equality also compares the named state, so Color.Silver differs from
 				// FromArgb(192,192,192).
-				if (((Color)this.SelectedColor) != value)
+				if (this.SelectedColor != value)
 				{
 					// The HSL result is packed into a Color: R is hue, G is saturation and B is
 					// luminance, each 0..255.
@@ -1767,7 +1767,7 @@ namespace Bradanor.SA.Gui
 				Convert.ToInt32(this.greenEdit.Text),
 				Convert.ToInt32(this.blueEdit.Text));
 
-			int rem = (int)this.m_nCustIndex/16;
+			int rem = this.m_nCustIndex/16;
 			if (rem == 0)
 			{
 				this.m_arrCustomColors.Add(color);

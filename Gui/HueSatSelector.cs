@@ -189,7 +189,7 @@ namespace Bradanor.SA.Gui
 			for (int i=0 ; i< Width; i++)
 			{
 				Color col = ColorHelper.HSLtoRGB((byte)fSel,255,128);
-				RectangleF dstRect = new RectangleF(i ,0 ,fW, (float)Height);
+				RectangleF dstRect = new RectangleF(i ,0 ,fW, Height);
 				// Each column fades from the fully saturated hue at the top down to gray at the
 				// bottom.
 				using (LinearGradientBrush bShaded = new LinearGradientBrush(dstRect, col,Color.Gray,LinearGradientMode.Vertical))

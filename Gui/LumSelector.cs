@@ -156,7 +156,7 @@ namespace Bradanor.SA.Gui
 					for (int i=255 ; i>=0; i--)
 					{
 						Color colL = ColorHelper.HSLtoRGB(col.R ,col.G ,(byte)i);
-						gr.DrawLine(new Pen(colL),0f,fPos,(float)lum.Width,fPos);
+						gr.DrawLine(new Pen(colL),0f,fPos,lum.Width,fPos);
 						fPos += fUnit;
 					}
 					lum.BackgroundImage = colFullLum;

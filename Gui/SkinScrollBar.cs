@@ -384,7 +384,7 @@ namespace Bradanor.SA.Gui
                         // With Position 50 and Maximum 100, 157 * 50 / 100 = 78.5. Convert.ToInt32
                         // rounds half to even, giving 78, so x = 98 and the thumb's left edge ends
                         // at 91 after the -7 offset.
-                        var x = (int) m_skinGroup.LeftNormalSkin.Width +
+                        var x = m_skinGroup.LeftNormalSkin.Width +
                                 Convert.ToInt32(((float) posWidth*Position/Maximum));
                         thumbRect = new Rectangle(0, 0, m_skinGroup.ThumbNormalSkin.Width,
                                                   m_skinGroup.ThumbNormalSkin.Height);
@@ -396,7 +396,7 @@ namespace Bradanor.SA.Gui
                         // thumb width.
                         int posHeight = (Height + 10) - m_skinGroup.LeftNormalSkin.Height -
                                         m_skinGroup.RightNormalSkin.Height - m_skinGroup.ThumbNormalSkin.Width/2;
-                        var y = (int) m_skinGroup.LeftNormalSkin.Height +
+                        var y = m_skinGroup.LeftNormalSkin.Height +
                                 Convert.ToInt32(((float) posHeight*Position/Maximum));
                         thumbRect = new Rectangle(0, 0, m_skinGroup.ThumbNormalSkin.Width,
                                                   m_skinGroup.ThumbNormalSkin.Height);

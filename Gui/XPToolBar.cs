@@ -539,7 +539,7 @@ namespace Bradanor.SA.Gui
 			if( toolTip.Handle != IntPtr.Zero )
 			{
 				// A maximum width of 300 px lets long tip text wrap onto several lines.
-				NativeMethods.SendMessage( toolTip.Handle, TTM_SETMAXTIPWIDTH, 0, (int) 300);
+				NativeMethods.SendMessage( toolTip.Handle, TTM_SETMAXTIPWIDTH, 0, 300);
 				NativeMethods.SendMessage( toolTip.Handle, TTM_TRACKACTIVATE, 0, ref ti);
 				toolTip.DestroyHandle();
 				toolTip.AssignHandle( IntPtr.Zero );
@@ -572,7 +572,7 @@ namespace Bradanor.SA.Gui
 			NativeMethods.SendMessage( toolTip.Handle, TTM_SETTIPBKCOLOR, bkColor ,ref ti);
 			NativeMethods.SendMessage( toolTip.Handle, TTM_SETTIPTEXTCOLOR, fgColor ,ref ti);
 			NativeMethods.SendMessage( toolTip.Handle, TTM_TRACKPOSITION, 0 ,lpttp);
-			NativeMethods.SendMessage( toolTip.Handle, TTM_SETMAXTIPWIDTH, 0, (int) 300);
+			NativeMethods.SendMessage( toolTip.Handle, TTM_SETMAXTIPWIDTH, 0, 300);
 			NativeMethods.SendMessage( toolTip.Handle, TTM_TRACKACTIVATE, 1 ,ref ti);				
 		}
 
