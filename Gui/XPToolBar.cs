@@ -134,8 +134,7 @@ namespace Bradanor.SA.Gui
 					{
 						// Each added item is a picture picked from disk. Cancelling the dialog or
 						// failing to load the file yields null.
-						object obj = Image.FromFile(openfileDialog.FileName);
-						return obj;
+						return Image.FromFile(openfileDialog.FileName);
 					}
 					else
 						return null;
@@ -1034,8 +1033,7 @@ namespace Bradanor.SA.Gui
 					ToolBarButton b = Buttons[m_nCurrentPressedBtn];
 					if (!b.Pushed) 
 					{
-						ToolBarButtonClickEventArgs e1 = new ToolBarButtonClickEventArgs(b);
-						OnButtonClick(e1);
+						OnButtonClick(new ToolBarButtonClickEventArgs(b));
 					}
 				}
 			}
