@@ -1755,7 +1755,7 @@ namespace Bradanor.SA.Gui
 
 		/// <summary>
 		/// Custom colors fill a ring of sixteen slots. The first sixteen adds append, and after
-		/// that each add overwrites the oldest slot. With m_nCustIndex at 16 (the 17th add), rem is
+		/// that each add overwrites the oldest slot. With m_nCustIndex at 16 (the 17th add), wraps is
 		/// 1 and index is 0, so cust1 is replaced.
 		/// </summary>
 		private void addCustomBtn_Click(object sender, System.EventArgs e)
@@ -1767,8 +1767,8 @@ namespace Bradanor.SA.Gui
 				Convert.ToInt32(this.greenEdit.Text),
 				Convert.ToInt32(this.blueEdit.Text));
 
-			int rem = this.m_nCustIndex/16;
-			if (rem == 0)
+			int wraps = this.m_nCustIndex/16;
+			if (wraps == 0)
 			{
 				this.m_arrCustomColors.Add(color);
 				// customPanel.Controls keeps the order cust1..cust16 from InitializeComponent, so
