@@ -490,13 +490,13 @@ namespace Bradanor.SA.Gui
                 {
                     // Keeps the requested value so the position check compares against it rather
                     // than the substituted -1.
-                    int tmp = value;
+                    int requested = value;
                     if (value == 0)
                         value = -1;
                     m_nMaximum = value;
                     // Pulls the position back inside the new range. That assignment repaints, so
                     // Invalidate is only needed in the else branch.
-                    if (Position > tmp)
+                    if (Position > requested)
                         Position = value;
                     else
                         Invalidate();
