@@ -883,11 +883,11 @@ namespace Bradanor.SA.Gui
 					if (!b.Visible)
 						continue;
 
-					Rectangle nRect = b.Rectangle;
-					nRect.Offset(ButtonsOffset +( ButtonSpacing * i ), 0);
+					Rectangle bRect = b.Rectangle;
+					bRect.Offset(ButtonsOffset +( ButtonSpacing * i ), 0);
 
 					if (LogoImage != null)
-						nRect.Offset(LogoImage.Width, 0);
+						bRect.Offset(LogoImage.Width, 0);
                     
 					HMButtonState state = HMButtonState.Normal;
 					
@@ -910,8 +910,8 @@ namespace Bradanor.SA.Gui
 					// normal image when their collection has nothing at that index.
 					if( NormalImages != null && b.ImageIndex != -1)
 					{
-						int xPos = nRect.X;
-						int yPos = nRect.Y;
+						int xPos = bRect.X;
+						int yPos = bRect.Y;
 						if (b.Enabled) 
 						{
 							switch (state) 
@@ -938,25 +938,25 @@ namespace Bradanor.SA.Gui
 							StringFormat f = new StringFormat();
 							f.LineAlignment = StringAlignment.Far;
 							f.Alignment = StringAlignment.Center;
-							nRect.Offset(1, -3);
+							bRect.Offset(1, -3);
 							if (state == HMButtonState.Pressed)
-								DrawHelper.DrawHaloText(pe.Graphics, b.Text, Font, ControlPaint.Light(ForeColor), nRect, f);
+								DrawHelper.DrawHaloText(pe.Graphics, b.Text, Font, ControlPaint.Light(ForeColor), bRect, f);
 							else
-								pe.Graphics.DrawString(b.Text,this.Font,new SolidBrush(this.ForeColor),nRect,f);
+								pe.Graphics.DrawString(b.Text,this.Font,new SolidBrush(this.ForeColor),bRect,f);
 						}
 						else 
 						{
 							StringFormat f = new StringFormat();
 							f.LineAlignment = StringAlignment.Far;
 							f.Alignment = StringAlignment.Center;
-							nRect.Inflate(-2, -6);
-							nRect.Offset(-3, -2);
+							bRect.Inflate(-2, -6);
+							bRect.Offset(-3, -2);
 							// Disabled buttons take their picture from the base ImageList, not
 							// from NormalImages, so the ImageList must also hold an image at
 							// ImageIndex.
-							Image b1 = ImageList.Images[b.ImageIndex];
-							ControlPaint.DrawImageDisabled(pe.Graphics, b1, xPos, yPos,Color.Transparent);
-							ControlPaint.DrawStringDisabled(pe.Graphics, b.Text, this.Font, this.ForeColor, nRect, f);
+							Image buttonImage = ImageList.Images[b.ImageIndex];
+							ControlPaint.DrawImageDisabled(pe.Graphics, buttonImage, xPos, yPos,Color.Transparent);
+							ControlPaint.DrawStringDisabled(pe.Graphics, b.Text, this.Font, this.ForeColor, bRect, f);
 						}
 					}
 				}
