@@ -185,10 +185,10 @@ namespace Bradanor.SA.Gui
 			// fW is both the hue step per column and the column width. At width 176 it is about
 			// 1.45.
 			float fW = 255f / Width;
-			float fSel = 0f;
+			float fHue = 0f;
 			for (int i=0 ; i< Width; i++)
 			{
-				Color col = ColorHelper.HSLtoRGB((byte)fSel,255,128);
+				Color col = ColorHelper.HSLtoRGB((byte)fHue,255,128);
 				RectangleF dstRect = new RectangleF(i ,0 ,fW, Height);
 				// Each column fades from the fully saturated hue at the top down to gray at the
 				// bottom.
@@ -197,7 +197,7 @@ namespace Bradanor.SA.Gui
 					gr.FillRectangle(bShaded,dstRect);
 				}
 
-				fSel += fW;
+				fHue += fW;
 			}
 			gr.Dispose();
 		}
