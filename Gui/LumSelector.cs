@@ -266,11 +266,11 @@ namespace Bradanor.SA.Gui
 				selBtn.ActiveSkin = localizer.GetImage(XmlNodes.LumSelector, XmlAttributes.ActiveSkin);
 				selBtn.PressedSkin = localizer.GetImage(XmlNodes.LumSelector, XmlAttributes.PressedSkin);
 			}
-			catch (Exception o)
+			catch (Exception ex)
 			{
 				// A failed image lookup is reported as a warning, and any skins already assigned
 				// stay in place.
-				MessageShower.ShowWarningOK(o.Message);
+				MessageShower.ShowWarningOK(ex.Message);
 			}
 		}
 
