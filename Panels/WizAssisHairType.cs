@@ -729,7 +729,6 @@ namespace Bradanor.SA.Panels
         {
             CheckComboBox combo = sender as CheckComboBox;
 
-            // [Bug: 21]
             // As each combo BoxDrop varible use the same reference, we add an
             // event trigger (this method) to allow the user select as many
             // options in the combo's BoxDrops without wasting processor time.
