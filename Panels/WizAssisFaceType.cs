@@ -397,7 +397,7 @@ namespace Bradanor.SA.Panels
                 {
                     // Index 3 of the sheet's pages is read as the sex page. Returns false when the
                     // page is not hosted two levels below a wizard sheet.
-                    WizAssisSex wizSex = ((IWizardSheet)Parent.Parent).Pages[3] as WizAssisSex;
+                    WizAssisSex wizSex = ((IWizardSheet)Parent.Parent).Pages[(int)AssistantPages.SexPage] as WizAssisSex;
                     return wizSex.IsMale;
                 }
                 return false;
@@ -421,7 +421,7 @@ namespace Bradanor.SA.Panels
                 IWizardSheet wizSheet = (IWizardSheet)Parent.Parent;
                 // Relies on the sheet's page order: index 4 is read as the style type page, and
                 // its rows must have "Preview" and "Name" columns.
-                WizAssisStyleType wizStyles = wizSheet.Pages[4] as WizAssisStyleType;
+                WizAssisStyleType wizStyles = wizSheet.Pages[(int)AssistantPages.SelectStyle] as WizAssisStyleType;
                 DataTable dt = wizStyles.SelectedStyles;
                 if (dt == null) 
                     return false;
@@ -457,7 +457,7 @@ namespace Bradanor.SA.Panels
             get
             {
                 IWizardSheet wizSheet = (IWizardSheet)Parent.Parent;
-                WizAssisHairType wizHair  = wizSheet.Pages[5] as WizAssisHairType;
+                WizAssisHairType wizHair  = wizSheet.Pages[(int)AssistantPages.SelectHairType] as WizAssisHairType;
                 SPartInfo pi = wizHair.Filter;
                 // The shift drops bit 0 and moves the other bits down one place, e.g. 0b1010 (10)
                 // becomes 0b101 (5). The (int) cast keeps only the low 32 bits of the shifted
@@ -560,7 +560,7 @@ namespace Bradanor.SA.Panels
                 if (strAppPath.EndsWith("\\"))
                     strAppPath = strAppPath.Substring(0, strAppPath.Length - 1);
                 IWizardSheet wizSheet = (IWizardSheet)Parent.Parent;
-                WizAssisStyleType wizStyles = wizSheet.Pages[4] as WizAssisStyleType;
+                WizAssisStyleType wizStyles = wizSheet.Pages[(int)AssistantPages.SelectStyle] as WizAssisStyleType;
                 DataTable dt = wizStyles.SelectedStyles;
                 DataRow  selectedRow = null;
                 foreach (DataRow row in dt.Rows)

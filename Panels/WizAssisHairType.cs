@@ -448,7 +448,7 @@ namespace Bradanor.SA.Panels
                     0, appPath.Length -1);
 
                 IWizardSheet wizSheet = (IWizardSheet)this.Parent.Parent;
-                WizAssisStyleType styleType = wizSheet.Pages[4]
+                WizAssisStyleType styleType = wizSheet.Pages[(int)AssistantPages.SelectStyle]
                     as WizAssisStyleType;
 
                 // A null table leaves the view untouched and reports false.
@@ -563,7 +563,7 @@ namespace Bradanor.SA.Panels
             {
                 IWizardSheet wizSheet = (IWizardSheet)this.Parent.Parent;
                 WizAssisStyleType styleType =
-                    wizSheet.Pages[4] as WizAssisStyleType;
+                    wizSheet.Pages[(int)AssistantPages.SelectStyle] as WizAssisStyleType;
 
                 // Pages[4] must be a WizAssisStyleType; if it is not, the "as" cast gives null and
                 // this line throws.
@@ -612,7 +612,7 @@ namespace Bradanor.SA.Panels
                 0, appPath.Length -1);
 
             IWizardSheet wizSheet = (IWizardSheet)this.Parent.Parent;
-            WizAssisStyleType styleType = wizSheet.Pages[4]
+            WizAssisStyleType styleType = wizSheet.Pages[(int)AssistantPages.SelectStyle]
                 as WizAssisStyleType;
             
             DataTable styleData = styleType.SelectedStyles;

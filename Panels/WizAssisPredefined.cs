@@ -151,7 +151,7 @@ namespace Bradanor.SA.Panels
         public int OnWizardBack(IWizardSheet wizSheet)
         {
             // Back jumps straight to page 3, the gender page, rather than the previous page.
-            wizSheet.NextActivePage = 3; // to choose gender
+            wizSheet.NextActivePage = (int)AssistantPages.SexPage; // to choose gender
             return 0;
         }
 
@@ -175,7 +175,7 @@ namespace Bradanor.SA.Panels
 			wtDlg.Show();
 
 			// Page 3 must be a WizAssisSex, since IsMale is read from it without a null check.
-			WizAssisSex dlgSex = wizSheet.Pages[3] as WizAssisSex;           
+			WizAssisSex dlgSex = wizSheet.Pages[(int)AssistantPages.SexPage] as WizAssisSex;           
             string xmlFile = string.Empty;
             
             string path = System.IO.Path.GetDirectoryName(Application.ExecutablePath);

@@ -407,7 +407,7 @@ namespace Bradanor.SA.Panels
 		public int OnWizardBack(Bradanor.SA.Core.IWizardSheet wizSheet)
 		{
 			// Index 3 is the page that IsMale reads as WizAssisSex.
-			wizSheet.NextActivePage = 3;
+			wizSheet.NextActivePage = (int)AssistantPages.SexPage;
 			return 0;
 		}
 		
@@ -462,7 +462,7 @@ namespace Bradanor.SA.Panels
 				// 1 in Filter.
 				if (this.Parent.Parent is IWizardSheet)
 				{
-					WizAssisSex	sexPage = ((IWizardSheet)this.Parent.Parent).Pages[3] as WizAssisSex;
+					WizAssisSex	sexPage = ((IWizardSheet)this.Parent.Parent).Pages[(int)AssistantPages.SexPage] as WizAssisSex;
 					return sexPage.IsMale;
 				}
 				return false;
