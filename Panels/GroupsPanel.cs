@@ -726,11 +726,11 @@ namespace Bradanor.SA.Panels
 		protected override void OnVisibleChanged(System.EventArgs e)
 		{
 			// True only when the panel sits in an AnimationPanel that is not currently animating.
-			bool bAnimationMode = this.Parent is AnimationPanel &&
+			bool bAnimationIdle = this.Parent is AnimationPanel &&
 				!((AnimationPanel)this.Parent).IsAnimate;
 
 			// start non- first time actions
-			if ( bAnimationMode &&
+			if ( bAnimationIdle &&
 				this.workArea.HasLayers )
 			{
 				// Every time Delete, Undo or Redo actions are performed
@@ -756,7 +756,7 @@ namespace Bradanor.SA.Panels
 					workArea != null &&
 					workArea.HasLayers )
 				{
-					if ( bAnimationMode )
+					if ( bAnimationIdle )
 						styleBtn_Click( businessBtn, EventArgs.Empty );
 				}
 			} // stop non- first time actions

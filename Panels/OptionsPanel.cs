@@ -514,14 +514,14 @@ namespace Bradanor.SA.Panels
 		private void OptionsPanel_VisibleChanged(object sender, EventArgs e)
 		{
 			// Preferences are reloaded on show only when the parent is an AnimationPanel that is
-			// not mid-animation. Under any other parent, curState is false and showing the panel
+			// not mid-animation. Under any other parent, animationIdle is false and showing the panel
 			// does not reload.
-			bool curState = (Parent is AnimationPanel) ? 
+			bool animationIdle = (Parent is AnimationPanel) ? 
 				!((AnimationPanel)Parent).IsAnimate : false;
 
 			if (this.Visible) 
 			{
-				if (curState)
+				if (animationIdle)
 				{
 					if (!DesignMode)
 						LoadPreferences();

@@ -373,11 +373,11 @@ namespace Bradanor.SA.Panels
 			// This is true only when the parent is an AnimationPanel that is not currently
 			// animating. The labels are refreshed only then, and not while the panel is
 			// mid-animation.
-			bool isAnimating =(Parent is AnimationPanel) && !(Parent as AnimationPanel).IsAnimate;
+			bool animationIdle =(Parent is AnimationPanel) && !(Parent as AnimationPanel).IsAnimate;
 
 			if(Visible)
 			{
-				if( isAnimating && !DesignMode )
+				if( animationIdle && !DesignMode )
 				{
 					if(WorkArea.Instance.IsLipsPositionChanged)
 						lipsLabel.Text = Localizer.Instance.GetString(XmlNodes.LipsPositionChanged);
