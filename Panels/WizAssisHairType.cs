@@ -709,15 +709,15 @@ namespace Bradanor.SA.Panels
                 ((CheckBox)combo.Items[0]).Checked = false;
             
             // Check if we still have something checked...
-            bool noCheck = false;
+            bool anyChecked = false;
             // Only items from index 1 on are counted, so "none" itself never counts as a real
             // choice.
             for(int i = 1; i < combo.Items.Count; i++)
-                noCheck |= ((CheckBox)combo.Items[i]).Checked;
+                anyChecked |= ((CheckBox)combo.Items[i]).Checked;
 
             // if the user uncheckes the only one, we will check the "first (None)"
             // one back...
-            if(!noCheck)
+            if(!anyChecked)
                 ((CheckBox)combo.Items[0]).Checked = true;
         }
 

@@ -704,15 +704,15 @@ namespace Bradanor.SA.Panels
 			{
 				((CheckBox)combo.Items[0]).Checked	= false;
 			}
-			bool	undefined	= false;
+			bool	anyChecked	= false;
 			for (int i=1;i<combo.Items.Count;i++)
 			{
-				undefined	|= ((CheckBox)combo.Items[i]).Checked;
+				anyChecked	|= ((CheckBox)combo.Items[i]).Checked;
 			}
 			
 			// If no item from 1 up is checked, item 0 is checked again, so the combo never ends
 			// with nothing checked.
-			if (!undefined)
+			if (!anyChecked)
 			{
 				((CheckBox)combo.Items[0]).Checked	= true;
 			}
