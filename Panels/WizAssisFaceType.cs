@@ -474,13 +474,13 @@ namespace Bradanor.SA.Panels
         }
 
         /// <summary>
-        /// doEvents only decides whether this method shows and closes a wait dialog around
+        /// showWaitDialog only decides whether this method shows and closes a wait dialog around
         /// ApplyFilter.
         /// </summary>
-        private void OnFilterChnaged(bool doEvents)
+        private void OnFilterChnaged(bool showWaitDialog)
         {
             WaitDlg dlgWait = null;
-            if (doEvents)
+            if (showWaitDialog)
             {
                 dlgWait = new WaitDlg();
                 dlgWait.Owner = this.FindForm();
@@ -488,7 +488,7 @@ namespace Bradanor.SA.Panels
                 dlgWait.Show();
             }
             thumbView.ApplyFilter(this.Filter);
-            if (doEvents)
+            if (showWaitDialog)
                 dlgWait.Close();
         }
 

@@ -495,11 +495,11 @@ namespace Bradanor.SA.Panels
             OnFilterChnaged(true);
         }
 
-        private void OnFilterChnaged(bool doEvents)
+        private void OnFilterChnaged(bool showWaitDialog)
         {
             WaitDlg dlg = null;
             // The wait box is only shown when asked for; OnPageSetActive already shows its own.
-            if(doEvents)
+            if(showWaitDialog)
             {
                 dlg = new WaitDlg();
                 dlg.Owner = this.FindForm();
@@ -510,7 +510,7 @@ namespace Bradanor.SA.Panels
 
             this.thumbView.ApplyFilter(this.Filter);
 
-            if(doEvents)
+            if(showWaitDialog)
                 dlg.Close();
         }
 

@@ -549,10 +549,10 @@ namespace Bradanor.SA.Panels
 			OnFilterChnaged(true);
 		}
 
-		void OnFilterChnaged(bool doEvents)
+		void OnFilterChnaged(bool showWaitDialog)
 		{
 			WaitDlg	dlg	= null;
-			if (doEvents) 
+			if (showWaitDialog) 
 			{
 				dlg			= new WaitDlg();
 				dlg.Owner	= this.FindForm();
@@ -560,7 +560,7 @@ namespace Bradanor.SA.Panels
 				dlg.Show();
 			}
 			this.thumbView.ApplyFilter(this.Filter);
-			if (doEvents) 
+			if (showWaitDialog) 
 				dlg.Close();
 		}
 
