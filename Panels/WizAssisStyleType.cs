@@ -475,24 +475,24 @@ namespace Bradanor.SA.Panels
 		{
 			try
 			{
-				string		dbPath	=	System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+				string		appPath	=	System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
 				// A root directory keeps its trailing separator. Trimming it avoids a doubled
 				// separator when "\\Data\\..." is appended.
-				if (dbPath.EndsWith("\\"))
+				if (appPath.EndsWith("\\"))
 				{
-					dbPath	= dbPath.Substring(0, dbPath.Length - 1);
+					appPath	= appPath.Substring(0, appPath.Length - 1);
 				}
 				
 				// preferences.dat only names the style database. That path is taken relative to
 				// the executable's directory.
-				object sFile = Bradanor.SA.IO.Localizer.GetAttributeFromXmlFile(dbPath+"\\Data\\preferences.dat", Bradanor.SA.IO.XmlNodes.database_source, Bradanor.SA.IO.XmlAttributes.href);
+				object sFile = Bradanor.SA.IO.Localizer.GetAttributeFromXmlFile(appPath+"\\Data\\preferences.dat", Bradanor.SA.IO.XmlNodes.database_source, Bradanor.SA.IO.XmlAttributes.href);
 				if (sFile == null)
 					return false;
 
 				DataSet dataSet	=	new DataSet();
 				try
 				{
-					dataSet.ReadXml(dbPath+"\\"+sFile.ToString());
+					dataSet.ReadXml(appPath+"\\"+sFile.ToString());
 					DataTable dataTable = dataSet.Tables[0];
 					
 					this.thumbView.BeginInit();
@@ -502,7 +502,7 @@ namespace Bradanor.SA.Panels
 					{
 						try
 						{
-							this.thumbView.AddImageInQueue(dbPath+"\\Data\\Styles\\"+dataTable.Rows[iCount]["Preview"].ToString(), string.Empty, dataTable.Rows[iCount]["Name"].ToString());
+							this.thumbView.AddImageInQueue(appPath+"\\Data\\Styles\\"+dataTable.Rows[iCount]["Preview"].ToString(), string.Empty, dataTable.Rows[iCount]["Name"].ToString());
 						}
 						catch (Exception ex)
 						{
@@ -619,10 +619,10 @@ namespace Bradanor.SA.Panels
 			}
 
 			// Working dir
-			string		dbPath	=	System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
-			if (dbPath.EndsWith("\\"))
+			string		appPath	=	System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+			if (appPath.EndsWith("\\"))
 			{
-				dbPath	= dbPath.Substring(0, dbPath.Length - 1);
+				appPath	= appPath.Substring(0, appPath.Length - 1);
 			}
 
 			
@@ -646,7 +646,7 @@ namespace Bradanor.SA.Panels
 			SortedList	lyrSorted	= new SortedList(new LayerComparer());
 			
 			// A data location taken from the registry overrides the executable's directory.
-			string dataLocation	= (HMFilePart.DataLocationInReg == null)?dbPath:HMFilePart.DataLocationInReg.ToString();
+			string dataLocation	= (HMFilePart.DataLocationInReg == null)?appPath:HMFilePart.DataLocationInReg.ToString();
 			if ( dataLocation.EndsWith("\\") )
 			{
 				dataLocation	= dataLocation.Substring(0, dataLocation.Length - 1);
