@@ -260,9 +260,9 @@ namespace Bradanor.SA.Panels
 			this.romanticBtn.TabIndex = 48;
 			this.romanticBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.romanticBtn.Click += new System.EventHandler(this.styleBtn_Click);
-			this.romanticBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.romanticBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.romanticBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.romanticBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.romanticBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.romanticBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// relaxBtn
 			// 
@@ -280,9 +280,9 @@ namespace Bradanor.SA.Panels
 			this.relaxBtn.TabIndex = 47;
 			this.relaxBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.relaxBtn.Click += new System.EventHandler(this.styleBtn_Click);
-			this.relaxBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.relaxBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.relaxBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.relaxBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.relaxBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.relaxBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// partyBtn
 			// 
@@ -300,9 +300,9 @@ namespace Bradanor.SA.Panels
 			this.partyBtn.TabIndex = 46;
 			this.partyBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.partyBtn.Click += new System.EventHandler(this.styleBtn_Click);
-			this.partyBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.partyBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.partyBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.partyBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.partyBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.partyBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// extremeBtn
 			// 
@@ -320,9 +320,9 @@ namespace Bradanor.SA.Panels
 			this.extremeBtn.TabIndex = 45;
 			this.extremeBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.extremeBtn.Click += new System.EventHandler(this.styleBtn_Click);
-			this.extremeBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.extremeBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.extremeBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.extremeBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.extremeBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.extremeBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// everyDayBtn
 			// 
@@ -340,9 +340,9 @@ namespace Bradanor.SA.Panels
 			this.everyDayBtn.TabIndex = 44;
 			this.everyDayBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.everyDayBtn.Click += new System.EventHandler(this.styleBtn_Click);
-			this.everyDayBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.everyDayBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.everyDayBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.everyDayBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.everyDayBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.everyDayBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// businessBtn
 			// 
@@ -359,9 +359,9 @@ namespace Bradanor.SA.Panels
 			this.businessBtn.TabIndex = 43;
 			this.businessBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.businessBtn.Click += new System.EventHandler(this.styleBtn_Click);
-			this.businessBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.businessBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.businessBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.businessBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.businessBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.businessBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// applyFilterBtn
 			// 
@@ -381,9 +381,9 @@ namespace Bradanor.SA.Panels
 			this.applyFilterBtn.Text = "Apply Filter";
 			this.applyFilterBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
 			this.applyFilterBtn.Click += new System.EventHandler(this.applyFilterBtn_Click);
-			this.applyFilterBtn.MouseEnter += new System.EventHandler(this.femaleHairItem_MouseEnter);
-			this.applyFilterBtn.MouseLeave += new System.EventHandler(this.femaleHairItem_MouseLeave);
-			this.applyFilterBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.femaleHairItem_MouseDown);
+			this.applyFilterBtn.MouseEnter += new System.EventHandler(this.button_MouseEnter);
+			this.applyFilterBtn.MouseLeave += new System.EventHandler(this.button_MouseLeave);
+			this.applyFilterBtn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.button_MouseDown);
 			// 
 			// thumbView
 			// 
@@ -784,7 +784,7 @@ namespace Bradanor.SA.Panels
 			base.OnVisibleChanged (e);
 		}
 
-		private void femaleHairItem_MouseEnter(object sender, System.EventArgs e)
+		private void button_MouseEnter(object sender, System.EventArgs e)
 		{
 			Form frm = this.FindForm();
 			if ( frm != null && frm is IActionNotify )
@@ -797,14 +797,14 @@ namespace Bradanor.SA.Panels
 			}
 		}
 
-		private void femaleHairItem_MouseLeave(object sender, System.EventArgs e)
+		private void button_MouseLeave(object sender, System.EventArgs e)
 		{
 			Form frm = this.FindForm();
 			if ( frm != null && frm is IActionNotify )
 				((IActionNotify)frm).HideHint();
 		}
 
-		private void femaleHairItem_MouseDown(object sender, MouseEventArgs e)
+		private void button_MouseDown(object sender, MouseEventArgs e)
 		{
 			Form frm = this.FindForm();
 			if ( frm != null && frm is IActionNotify )
