@@ -126,8 +126,8 @@ namespace Bradanor.SA.Panels
 			this.faceTypeCombo.Name = "faceTypeCombo";
 			this.faceTypeCombo.Size = new Size(200, 32);
 			this.faceTypeCombo.TabIndex = 11;
-			this.faceTypeCombo.ItemCheckChanged += new ControlEventHandler(this.occassionCombo_ItemCheckChanged);
-			this.faceTypeCombo.DropUp += new EventHandler(this.occassionCombo_DropUp);
+			this.faceTypeCombo.ItemCheckChanged += new ControlEventHandler(this.checkCombo_ItemCheckChanged);
+			this.faceTypeCombo.DropUp += new EventHandler(this.checkCombo_DropUp);
 			// 
 			// heightCombo
 			// 
@@ -144,8 +144,8 @@ namespace Bradanor.SA.Panels
 			this.heightCombo.Name = "heightCombo";
 			this.heightCombo.Size = new Size(200, 32);
 			this.heightCombo.TabIndex = 21;
-			this.heightCombo.ItemCheckChanged += new ControlEventHandler(this.occassionCombo_ItemCheckChanged);
-			this.heightCombo.DropUp += new EventHandler(this.occassionCombo_DropUp);
+			this.heightCombo.ItemCheckChanged += new ControlEventHandler(this.checkCombo_ItemCheckChanged);
+			this.heightCombo.DropUp += new EventHandler(this.checkCombo_DropUp);
 			// 
 			// fringeLabel
 			// 
@@ -611,7 +611,7 @@ namespace Bradanor.SA.Panels
         /// The filter is reapplied only when the list closes with a changed selection, not on every
         /// checkbox click. The Visible test skips work while the page is hidden.
         /// </summary>
-        private void occassionCombo_DropUp(object sender, EventArgs e)
+        private void checkCombo_DropUp(object sender, EventArgs e)
         {
             CheckComboBox  chkCombo = sender as CheckComboBox ;
             if (this.Visible && chkCombo.IsChanged)
@@ -624,7 +624,7 @@ namespace Bradanor.SA.Panels
         /// checking any other clears the first, and unchecking the last remaining item checks the
         /// first again.
         /// </summary>
-        private void occassionCombo_ItemCheckChanged(object sender, ControlEventArgs e)
+        private void checkCombo_ItemCheckChanged(object sender, ControlEventArgs e)
         {
             CheckComboBox chkCb = sender as CheckComboBox;
             if (chkCb.Items.IndexOf(e.Control) == 0)
