@@ -167,15 +167,15 @@ namespace Bradanor.SA.Panels
             thumbView.ClearItems();
             
 			//Wait Dialog
-			Bradanor.SA.Panels.WaitDlg wtDlg = new WaitDlg();
+			Bradanor.SA.Panels.WaitDlg waitDlg = new WaitDlg();
 			// The wait dialog is owned by the wizard form so it stays above it until closed after
 			// loading.
-			wtDlg.Owner = this.FindForm();
-			wtDlg.InfoText = Bradanor.SA.Core.WorkArea.Instance.Localizer.GetString(XmlNodes.PLEASE_WAIT);
-			wtDlg.Show();
+			waitDlg.Owner = this.FindForm();
+			waitDlg.InfoText = Bradanor.SA.Core.WorkArea.Instance.Localizer.GetString(XmlNodes.PLEASE_WAIT);
+			waitDlg.Show();
 
 			// Page 3 must be a WizAssisSex, since IsMale is read from it without a null check.
-			WizAssisSex dlgSex = wizSheet.Pages[(int)AssistantPages.SexPage] as WizAssisSex;           
+			WizAssisSex sexPage = wizSheet.Pages[(int)AssistantPages.SexPage] as WizAssisSex;           
             string xmlFile = string.Empty;
             
             string path = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
@@ -187,28 +187,28 @@ namespace Bradanor.SA.Panels
             // relative to the exe folder. For example, "Data\X\m.xml" becomes
             // "<exe>\Data\X\m.xml".
             Localizer localizer = new Localizer(path + "\\Data\\preferences.dat");
-            string nodeString = "\\Data\\MalePredefined\\male_info.xml";
-            if(dlgSex.IsMale)
+            string infoFile = "\\Data\\MalePredefined\\male_info.xml";
+            if(sexPage.IsMale)
             {
-                object str = localizer.GetAttribute(XmlNodes.MALE_SETTINGS, XmlAttributes.ModelPath);
-                if(str != null)
+                object modelPath = localizer.GetAttribute(XmlNodes.MALE_SETTINGS, XmlAttributes.ModelPath);
+                if(modelPath != null)
                 {
-                    nodeString = "\\" + str.ToString();
+                    infoFile = "\\" + modelPath.ToString();
                 }
                 m_bMale = true;
             }
             else
             {
-                nodeString = "\\Data\\FemalePredefined\\female_info.xml";
-                object str = localizer.GetAttribute(XmlNodes.FEMALE_SETTINGS, XmlAttributes.ModelPath);
-                if(str != null)
+                infoFile = "\\Data\\FemalePredefined\\female_info.xml";
+                object modelPath = localizer.GetAttribute(XmlNodes.FEMALE_SETTINGS, XmlAttributes.ModelPath);
+                if(modelPath != null)
                 {
-                    nodeString = "\\" + str.ToString();
+                    infoFile = "\\" + modelPath.ToString();
                 }
                 m_bMale = false;
             }
 
-            xmlFile = path + nodeString;
+            xmlFile = path + infoFile;
             predSymbol.Image = WorkArea.Instance.Localizer.GetImage(m_bMale ? XmlNodes.MALE_SYMBOL_IMG : XmlNodes.FEMALE_SYMBOL_IMG);
             // This must follow the m_bMale assignment above, because file lookup during parsing
             // depends on it.
@@ -222,7 +222,7 @@ namespace Bradanor.SA.Panels
                 thumbView.AddImageInQueue(pi.IllustrationFile, string.Empty, pi.Description);
             }
             thumbView.EndInit();
-			wtDlg.Close();
+			waitDlg.Close();
         }
 
         #endregion
