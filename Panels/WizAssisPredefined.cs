@@ -355,20 +355,20 @@ namespace Bradanor.SA.Panels
                     
                     if(!Directory.Exists(strPartDir))
                     {
-                        object o = HMFilePart.DataLocationInReg;
-                        string str = string.Empty;
-                        if(o != null)
+                        object lastLocation = HMFilePart.DataLocationInReg;
+                        string dataLocation = string.Empty;
+                        if(lastLocation != null)
                         {
-                            str = o.ToString();  
-                            if(str.EndsWith("\\"))
+                            dataLocation = lastLocation.ToString();  
+                            if(dataLocation.EndsWith("\\"))
                             {
-                                str = str.Substring(0, str.Length-1);
+                                dataLocation = dataLocation.Substring(0, dataLocation.Length-1);
                             }
                         }
                     
-                        if(o != null && strPartDir != string.Empty && Directory.Exists(str + "\\Data\\Parts\\"))
+                        if(lastLocation != null && strPartDir != string.Empty && Directory.Exists(dataLocation + "\\Data\\Parts\\"))
                         {
-                            strPartDir = str + "\\Data\\Parts\\";
+                            strPartDir = dataLocation + "\\Data\\Parts\\";
                         }
                         else
                         {
@@ -385,32 +385,32 @@ namespace Bradanor.SA.Panels
                                     // stored.
                                     message = "Parts location at given path {0} not found ! Press 'Yes' to point location.";
                                 }
-                                message = string.Format(message, o == null ? "" : str + "\\Data\\Parts\\");
+                                message = string.Format(message, lastLocation == null ? "" : dataLocation + "\\Data\\Parts\\");
                                 DialogResult ret = MessageBox.Show(message, Localizer.Instance.GetString(XmlNodes.MESSAGE), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
                                 if(ret == DialogResult.Yes)
                                 {
                                     FolderBrowserDialog dlg = new FolderBrowserDialog();
                                     if(dlg.ShowDialog() == DialogResult.OK)
                                     {
-                                        str = dlg.SelectedPath;
-                                        if(str.EndsWith("\\"))
+                                        dataLocation = dlg.SelectedPath;
+                                        if(dataLocation.EndsWith("\\"))
                                         {
-                                            str = str.Substring(0, str.Length-1);
+                                            dataLocation = dataLocation.Substring(0, dataLocation.Length-1);
                                         }
-                                        if(Directory.Exists(str + "\\Data\\Parts\\"))
+                                        if(Directory.Exists(dataLocation + "\\Data\\Parts\\"))
                                         {
                                             // The chosen folder is the parent of Data\Parts and is
                                             // stored for later runs. For example, picking "D:\Res"
                                             // needs "D:\Res\Data\Parts\" to exist.
-                                            HMFilePart.DataLocationInReg = str;
-                                            strPartDir = str + "\\Data\\Parts\\";
+                                            HMFilePart.DataLocationInReg = dataLocation;
+                                            strPartDir = dataLocation + "\\Data\\Parts\\";
                                             break;
                                         }
                                         else
                                         {
-                                            // Keeping the rejected folder in o makes the next
+                                            // Keeping the rejected folder in lastLocation makes the next
                                             // prompt show that path.
-                                            o = str;
+                                            lastLocation = dataLocation;
                                         }
                                     }
                                     else
