@@ -1128,7 +1128,7 @@ namespace Bradanor.SA.Panels
 							Image bmp = m_twain.TwainImageToGdiImage(bih);
 							if(bmp!=null)
 							{
-								workArea.AddLayer((Image) bmp);
+								workArea.AddLayer(bmp);
 							}
 						}
 					}
