@@ -527,8 +527,8 @@ namespace Bradanor.SA.Panels
 			Form parent = FindForm();
 			if(workArea.IsModified)
 			{
-				DialogResult result1 = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.saveWarning));
-				if(result1==DialogResult.Yes)
+				DialogResult answer = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.saveWarning));
+				if(answer==DialogResult.Yes)
 				{
 					// Save-as runs synchronously. The new project is created only if the project
 					// was saved, or if there is no parent form. Otherwise the command stops and
@@ -539,7 +539,7 @@ namespace Bradanor.SA.Panels
 						return;
 					}
 				}
-				else if(result1==DialogResult.Cancel)
+				else if(answer==DialogResult.Cancel)
 				{
 					return;
 				}
@@ -560,8 +560,8 @@ namespace Bradanor.SA.Panels
 		{
 			if(workArea.IsModified)
 			{
-				DialogResult result1 = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.saveWarning));
-				if(result1==DialogResult.Yes)
+				DialogResult answer = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.saveWarning));
+				if(answer==DialogResult.Yes)
 				{
 					// Same rule as for New: opening continues only if the project was saved.
 					SaveProject();
@@ -570,7 +570,7 @@ namespace Bradanor.SA.Panels
 						return;
 					}
 				}
-				else if(result1==DialogResult.Cancel)
+				else if(answer==DialogResult.Cancel)
 				{
 					return;
 				}
@@ -660,8 +660,8 @@ namespace Bradanor.SA.Panels
 		{
 			if(!workArea.IsEarsPositionChanged && !workArea.IsEyesPositionChanged && !workArea.IsLipsPositionChanged)
 			{
-				DialogResult result1 = MessageShower.ShowWarningYesNo1(m_localizer.GetString(XmlNodes.noPointsChangeWarning));
-				if(result1==DialogResult.Yes)
+				DialogResult answer = MessageShower.ShowWarningYesNo1(m_localizer.GetString(XmlNodes.noPointsChangeWarning));
+				if(answer==DialogResult.Yes)
 				{
 					return;
 				}
