@@ -269,7 +269,7 @@ namespace Bradanor.SA.Panels
                 if (localizer == null)
                     return;
 
-                Image img;
+                Image expandIcon;
 
                 // Parent.Parent is expected to be the wizard sheet; the page and panel use its
                 // background image.
@@ -317,23 +317,23 @@ namespace Bradanor.SA.Panels
 
                 // Images.
                 {
-                    img = localizer.GetImage(XmlNodes.DropCombo);
-                    Image img1 = localizer.GetImage(
+                    expandIcon = localizer.GetImage(XmlNodes.DropCombo);
+                    Image expandIconActive = localizer.GetImage(
                         XmlNodes.DropCombo, XmlAttributes.Active);
-                    Image img2 = localizer.GetImage(
+                    Image expandIconPressed = localizer.GetImage(
                         XmlNodes.DropCombo, XmlAttributes.Pressed);
 
                     this.typeCombo.ExpandButtonNormal =
                         this.legthCombo.ExpandButtonNormal =
-                        this.colourCombo.ExpandButtonNormal = img;
+                        this.colourCombo.ExpandButtonNormal = expandIcon;
 
                     this.typeCombo.ExpandButtonActive =
                         this.legthCombo.ExpandButtonActive =
-                        this.colourCombo.ExpandButtonActive = img1;
+                        this.colourCombo.ExpandButtonActive = expandIconActive;
 
                     this.typeCombo.ExpandButtonPressed =
                         this.legthCombo.ExpandButtonPressed =
-                        this.colourCombo.ExpandButtonPressed = img2;
+                        this.colourCombo.ExpandButtonPressed = expandIconPressed;
                 }
 
                 this.IniCombo(XmlNodes.HairTypeItems, this.typeCombo);
