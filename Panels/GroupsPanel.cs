@@ -711,14 +711,14 @@ namespace Bradanor.SA.Panels
 		{
 			// Every control in stylesPanel is cast to SkinButton here and in ResetPushButtons, so
 			// only SkinButtons may be placed in that panel.
-			foreach( SkinButton tx in this.stylesPanel.Controls )
+			foreach( SkinButton styleBtn in this.stylesPanel.Controls )
 			{
-				if ( tx.Pushed )
+				if ( styleBtn.Pushed )
 				{
 					// The style is cleared before the click is replayed; otherwise styleBtn_Click
 					// would see the same style, return early and never reload the previews.
 					m_eCurrentStyle = StyleType.Unknown;
-					tx.InvokeClick();
+					styleBtn.InvokeClick();
 				}
 			}
 		}

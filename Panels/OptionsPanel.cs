@@ -642,9 +642,9 @@ namespace Bradanor.SA.Panels
 
 			// Clamp draws the image once from the top-left instead of tiling it. The base call
 			// above has already filled the area outside it.
-			using (TextureBrush p = new TextureBrush(this.BackgroundImage, System.Drawing.Drawing2D.WrapMode.Clamp))
+			using (TextureBrush brush = new TextureBrush(this.BackgroundImage, System.Drawing.Drawing2D.WrapMode.Clamp))
 			{
-				pe.Graphics.FillRectangle(p, this.DisplayRectangle);
+				pe.Graphics.FillRectangle(brush, this.DisplayRectangle);
 			}
 		}
 

@@ -134,11 +134,11 @@ namespace Bradanor.SA.Panels
 				Color endColor = localizer.GetColor(XmlNodes.ToolsPanelPane, XmlAttributes.EndColor);
 				Image texture = localizer.GetImage(XmlNodes.ToolsPanelPane, XmlAttributes.TextureImage);
 				// Every control in toolsPanelPane must be a PanelBar, or this cast throws.
-				foreach (PanelBar g in toolsPanelPane.Controls)
+				foreach (PanelBar panelBar in toolsPanelPane.Controls)
 				{
-					g.HeaderStartColor = startColor;
-					g.HeaderEndColor = endColor;
-					g.BackgroundImage = texture;
+					panelBar.HeaderStartColor = startColor;
+					panelBar.HeaderEndColor = endColor;
+					panelBar.BackgroundImage = texture;
 				}
 				undoRedoPanel.TextureImage = texture;
 				thumbView.Localize(localizer);
