@@ -82,8 +82,8 @@ namespace Bradanor.SA.Tools
                     bmp.PixelFormat);
 
                 Color cRealColor = Color.Empty;
-                byte desiredG = 0;
                 byte desiredR = 0;
+                byte desiredG = 0;
                 byte desiredB = 0;
                 Color cTemp = Color.Empty;
                 // get the brightness*255 to shift the brightness of shading
@@ -99,30 +99,30 @@ namespace Bradanor.SA.Tools
                 {
                     if ((pPixel[index] >> 24) != 0)
                     {
-                        desiredG = (byte)(pPixel[index] >> 16);
-                        desiredR = (byte)(pPixel[index] >> 8);
+                        desiredR = (byte)(pPixel[index] >> 16);
+                        desiredG = (byte)(pPixel[index] >> 8);
                         desiredB = (byte)pPixel[index];
 
                         // Pixels with all three channels at 250 or above are treated as white
                         // highlights and left alone.
-                        if (desiredG >= 250)
-                            if (desiredR >= 250)
+                        if (desiredR >= 250)
+                            if (desiredG >= 250)
                                 if (desiredB >= 250)
                                     continue;
 
                         // achrome test ;)
-                        cTemp = ToolHelper.RGBtoHSL(desiredG, desiredR, desiredB);
+                        cTemp = ToolHelper.RGBtoHSL(desiredR, desiredG, desiredB);
                         // Hue and saturation come from the chosen colour while each pixel keeps
                         // its own lightness, so the shading survives the fill.
                         cTemp = ToolHelper.HSLtoRGB(cRealColor.R, cRealColor.G, cTemp.B);
 
                         // prevent Integer overflow
-                        desiredG = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.R + bitDepth - 128));
+                        desiredR = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.R + bitDepth - 128));
                         // Example: a channel of 90 with bitDepth 200 becomes 90 + 200 - 128 = 162.
-                        desiredR = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.G + bitDepth - 128));
+                        desiredG = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.G + bitDepth - 128));
                         desiredB = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.B + bitDepth - 128));
 
-                        pPixel[index] = (((uint)pPixel[index]) & 0xff000000) | (((uint)desiredG) << 16) | ((uint)desiredR << 8) | desiredB;
+                        pPixel[index] = (((uint)pPixel[index]) & 0xff000000) | (((uint)desiredR) << 16) | ((uint)desiredG << 8) | desiredB;
                     }
                 }
 
