@@ -87,7 +87,7 @@ namespace Bradanor.SA.Tools
                 byte desiredB = 0;
                 Color cTemp = Color.Empty;
                 // get the brightness*255 to shift the brightness of shading
-                byte bitDepth = System.Convert.ToByte(255 * CurrentColor.GetBrightness());
+                byte brightness = System.Convert.ToByte(255 * CurrentColor.GetBrightness());
                 // get the RGB Values of original color
                 uint* pPixel = (uint*)data.Scan0;
                 // get the HSL of the original color
@@ -117,10 +117,10 @@ namespace Bradanor.SA.Tools
                         cTemp = ToolHelper.HSLtoRGB(cRealColor.R, cRealColor.G, cTemp.B);
 
                         // prevent Integer overflow
-                        desiredR = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.R + bitDepth - 128));
-                        // Example: a channel of 90 with bitDepth 200 becomes 90 + 200 - 128 = 162.
-                        desiredG = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.G + bitDepth - 128));
-                        desiredB = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.B + bitDepth - 128));
+                        desiredR = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.R + brightness - 128));
+                        // Example: a channel of 90 with brightness 200 becomes 90 + 200 - 128 = 162.
+                        desiredG = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.G + brightness - 128));
+                        desiredB = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.B + brightness - 128));
 
                         pPixel[index] = (((uint)pPixel[index]) & 0xff000000) | (((uint)desiredR) << 16) | ((uint)desiredG << 8) | desiredB;
                     }
