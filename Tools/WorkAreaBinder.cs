@@ -27,7 +27,7 @@ namespace Bradanor.SA.Tools
 		private PointF m_rightPoint;
 
 		private bool m_bToolStarted;
-		private BindLevel m_curBinder;
+		private BindLevel m_curBindLevel;
 		private ToolsManager m_toolOwner;
 
 		// constructor for this tool
@@ -240,14 +240,14 @@ namespace Bradanor.SA.Tools
 		/// </summary>
 		public BindLevel CurrentBindLevel
 		{
-			get{return m_curBinder;}
+			get{return m_curBindLevel;}
 			set
 			{
 				// Repeated assignment of the same level neither notifies the owner nor reloads the
 				// points.
-				if(m_curBinder!=value)
+				if(m_curBindLevel!=value)
 				{
-					m_curBinder = value;
+					m_curBindLevel = value;
 					if (m_toolOwner != null)
 						m_toolOwner.OnToolPropertyChangedEvent(new ToolChangedEventArgs(Tool.WorkAreaBinder, this));
 
