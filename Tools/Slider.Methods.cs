@@ -235,7 +235,7 @@ namespace Bradanor.SA.Tools
 		/// control</param>
 		protected void DrawSymbolImage(PaintEventArgs e)
 		{
-			Rectangle gradientRect = this.ClientRectangle;
+			Rectangle imageRect = this.ClientRectangle;
 			if (this.SymbolImage != null)
 			{
 				ImageAttributes imageAttr = new ImageAttributes();
@@ -246,7 +246,7 @@ namespace Bradanor.SA.Tools
 				// image 48 gives x = 76. Otherwise it is scaled and pinned at (10,10).
 				if (this.Controls.Count == 0)
 				{
-					gradientRect = new Rectangle(xPos, yPos, SymbolImage.Width,
+					imageRect = new Rectangle(xPos, yPos, SymbolImage.Width,
 						SymbolImage.Height);
 				}
 				else
@@ -256,9 +256,9 @@ namespace Bradanor.SA.Tools
 						this.SymbolImage.Width);
 					int newHeight = Convert.ToInt32(
 						this.SymbolImage.Height * this.SymbolImageScaling);
-					gradientRect = new Rectangle(10, 10, newWidth, newHeight);
+					imageRect = new Rectangle(10, 10, newWidth, newHeight);
 				}
-				e.Graphics.DrawImage(this.SymbolImage, gradientRect, 0, 0,
+				e.Graphics.DrawImage(this.SymbolImage, imageRect, 0, 0,
 					this.SymbolImage.Width, this.SymbolImage.Height,
 					GraphicsUnit.Pixel, imageAttr);
 			}
