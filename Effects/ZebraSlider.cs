@@ -249,12 +249,12 @@ namespace Bradanor.SA.Effects
 			{
 				// True when a layer is active or layers are captured; when neither holds, every
 				// layer is drawn into the preview.
-				bool multiSelect = WorkArea.Instance.HasActiveLayer ||
-								   WorkArea.Instance.HasCapturedLayers;
+				bool haveSelected = WorkArea.Instance.HasActiveLayer ||
+								    WorkArea.Instance.HasCapturedLayers;
 
 				// Captured layers, or no selection at all, build a composite of the whole draw
 				// area; otherwise only the active layer is shown.
-				if (WorkArea.Instance.HasCapturedLayers || !multiSelect)
+				if (WorkArea.Instance.HasCapturedLayers || !haveSelected)
 				{
 					Rectangle draw = WorkArea.Instance.DrawBoundaries;
 
@@ -283,7 +283,7 @@ namespace Bradanor.SA.Effects
 
 						foreach (Layer ly in WorkArea.Instance.Layers)
 						{
-							if (ly.Focused || ly.Selected || !multiSelect)
+							if (ly.Focused || ly.Selected || !haveSelected)
 							{
 								RectangleF rect = ly.DisplayRectangle;
 								// Layer rectangles are shifted by the draw-area origin before
