@@ -376,7 +376,7 @@ namespace Bradanor.SA.Tools
 					System.Drawing.Imaging.ImageLockMode.ReadWrite,
 					bmp.PixelFormat);
 		
-				byte alphED = 0;
+				byte origAlpha = 0;
 				byte newRed = 0;
 				byte newGreen = 0;
 				byte newBlue = 0;
@@ -393,10 +393,10 @@ namespace Bradanor.SA.Tools
 
 				for (int index = 0; index < bmp.Height * bmp.Width; index++)
 				{
-					alphED = (byte)((pPixel[index] & 0xff000000) >> 24);
+					origAlpha = (byte)((pPixel[index] & 0xff000000) >> 24);
 
 					// Want to avoid changing the transparent parts.
-					if (alphED != 0)
+					if (origAlpha != 0)
 					{
 						// Grab colors. 
 						newRed = (byte)((pPixel[index] & 0x00ff0000) >> 16);
@@ -437,7 +437,7 @@ namespace Bradanor.SA.Tools
 						newColor = ToolHelper.HSLtoRGB(newRed, newGreen, newColor.B);
 
 						// alpha change.
-						tmp = alphED - (255 - alpha);
+						tmp = origAlpha - (255 - alpha);
 						if (tmp < 0)
 							tmp = 0;
 
