@@ -230,14 +230,14 @@ namespace Bradanor.SA.Tools
 		{
 			get
 			{
-				GraphicsPath pathCube = new GraphicsPath();
+				GraphicsPath teethPath = new GraphicsPath();
 				RectangleF oneRect = new RectangleF(0, 0, 3, pictureBox.Height);
 				for (int x = 0; x < pictureBox.Width; x++)
 				{
 					// Teeth are 3 pixels wide and start every Thickness + 4 pixels, e.g. Thickness
 					// 4 puts teeth at x = 0, 8, 16.
 					if (x % (Thickness + oneRect.Width + 1) == 0)
-						pathCube.AddRectangle(new RectangleF(x, 0, oneRect.Width, oneRect.Height));
+						teethPath.AddRectangle(new RectangleF(x, 0, oneRect.Width, oneRect.Height));
 				}
 				GraphicsPath gp = new GraphicsPath();
 				int height = 0;
@@ -251,7 +251,7 @@ namespace Bradanor.SA.Tools
 
 				gp.AddEllipse(0, 0, this.Length, height);
 				Region region = new Region(gp);
-				region.Intersect(pathCube);
+				region.Intersect(teethPath);
 				// The bitmap is Length by the capped height, so teeth beyond Length fall outside
 				// it and are not drawn.
 				Image img = new Bitmap(this.Length, height);
@@ -260,7 +260,7 @@ namespace Bradanor.SA.Tools
 
 				gp = null;
 				region = null;
-				pathCube = null;
+				teethPath = null;
 				return img;
 			}
 		}
