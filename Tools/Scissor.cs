@@ -134,12 +134,12 @@ namespace Bradanor.SA.Tools
 			// Each dash is 2 points, and dashes begin every thickness plus 3 pixels; with
 			// thickness 1 and length 60 they begin at 0, 4, ..., 56, so there are 15 dashes and 30
 			// points.
-			int ww = Thickness + 3;
+			int dashSpacing = Thickness + 3;
 
 			System.Collections.ArrayList pointList = new System.Collections.ArrayList();
 			for(int i = 0; i < Length; i++)
 			{
-				if (i % ww == 0)
+				if (i % dashSpacing == 0)
 				{
 					pointList.Add(new Point(i, 0));
 					pointList.Add(new Point(i+1, 0));
