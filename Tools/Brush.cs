@@ -15,7 +15,7 @@ namespace Bradanor.SA.Tools
 		private Color m_curColor; 
 		private Bitmap m_rgbBrush;
 		private int m_nRadius;
-		private float m_nSolidRadius;
+		private float m_fSolidRadius;
 		private Graphics m_imgGraphics;
 
         public int Radius
@@ -40,14 +40,14 @@ namespace Bradanor.SA.Tools
 		{
 			get
 			{
-				return m_nSolidRadius;
+				return m_fSolidRadius;
 			}
 			set
 			{
 				// Only values from 0 to 1 are accepted; any other value is ignored.
-				if(m_nSolidRadius != value && value >= 0 && value <= 1.0) 
+				if(m_fSolidRadius != value && value >= 0 && value <= 1.0) 
 				{
-					m_nSolidRadius = value;
+					m_fSolidRadius = value;
 					Initialize();
 				}
 			}

@@ -19,7 +19,7 @@ namespace Bradanor.SA.Tools
 		/// <summary>
 		/// 
 		/// </summary>
-		private float m_nSolidRadius;
+		private float m_fSolidRadius;
 		/// <summary>
 		/// 
 		/// </summary>
@@ -69,14 +69,14 @@ namespace Bradanor.SA.Tools
 		{
 			get
 			{
-				return m_nSolidRadius;
+				return m_fSolidRadius;
 			}
 			set
 			{
 				// Values outside 0..1 are ignored and the old value stays.
-				if (m_nSolidRadius != value && value >= 0 && value <= 1)
+				if (m_fSolidRadius != value && value >= 0 && value <= 1)
 				{
-					m_nSolidRadius = value;
+					m_fSolidRadius = value;
 					Initialize();
 				}
 			}
