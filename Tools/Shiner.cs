@@ -136,7 +136,7 @@ namespace Bradanor.SA.Tools
 				new int[]{ 0, 1, 0 }, 
 			};
 			// Initialize with default values												
-			int radius = (int)(this.Size + 10) / 2; // Controls brush size				
+			int radius = (this.Size + 10) / 2; // Controls brush size				
 			// With Size 10 the radius is (10 + 10) / 2 = 10, so the copied patch is 2 * (10 + 1) =
 			// 22 pixels square.
 			int destX = 0, destY = 0;
@@ -155,7 +155,7 @@ namespace Bradanor.SA.Tools
 			}
 			// The +2 margin lets the 2 * (radius + 1) clone rectangle fit. For example, mX 100
 			// with radius 10 needs a width of at least 112.
-			if (((int)mX + radius + 2) > (int)bmp.Width || ((int)mY + radius + 2) > (int)bmp.Height) 
+			if ((mX + radius + 2) > bmp.Width || (mY + radius + 2) > bmp.Height) 
 			{
 				return; 
 			}
@@ -167,8 +167,8 @@ namespace Bradanor.SA.Tools
 			for (int i = 0; i < destPoints.Length; i++) 
 			{		  
 				// Check brush technical limitations
-				widthBound = ((int)(radius + destPoints[i].X));
-				heightBound = ((int)(radius + destPoints[i].Y)); 
+				widthBound = (radius + destPoints[i].X);
+				heightBound = (radius + destPoints[i].Y); 
 				// ... If point is inside region then set it
 				if (widthBound >= 0 && heightBound >= 0 && widthBound < bmpCopy.Width && heightBound < bmpCopy.Height) 
 				{
@@ -209,10 +209,10 @@ namespace Bradanor.SA.Tools
 								// Save normalized color
 								srcClr = Color.FromArgb(srcClr.A, accumR, accumG, accumB);
 								// Write processed pixel
-								destX = (int)mX - (int)radius + (int)widthBound + (int)k - 1;
+								destX = mX - radius + widthBound + k - 1;
 								// Turns patch coordinates back into bitmap coordinates. The patch
 								// origin is (mX - radius, mY - radius).
-								destY = (int)mY - (int)radius + (int)heightBound + j - 1;				 
+								destY = mY - radius + heightBound + j - 1;				 
 								// check limitations
 								if (destX >= 0 && destX < bmp.Width && destY >= 0 && destY < bmp.Height) 
 								{
