@@ -94,8 +94,8 @@ namespace Bradanor.SA.Effects
 			float lenh_height = (float)bmp.Height / (float)this.CyclesCount;
 			// The stripe width is the cycle length divided by the number of palette colours, e.g.
 			// a 700-pixel width with 1 cycle and 7 colours gives 100-pixel stripes.
-			float step_w = (float)len_width / this.Palette.Length;
-			float step_h = (float)lenh_height / this.Palette.Length;
+			float step_w = len_width / this.Palette.Length;
+			float step_h = lenh_height / this.Palette.Length;
 						
 			// Each pixel is read as a 32-bit value with alpha in the top byte, then red, green and
 			// blue, so this assumes a 32 bpp ARGB format.

@@ -212,7 +212,7 @@ namespace Bradanor.SA.Tools
 				curColorHSL = ToolHelper.RGBtoHSL(CurrentColor);
 
 				// This step value is computed but never read in the loop below.
-				float step = (float)(Radius * Fade) / 2.0f;
+				float step = (Radius * Fade) / 2.0f;
 				if (step == 0)
 					step = 0.001f;
 
@@ -231,7 +231,7 @@ namespace Bradanor.SA.Tools
 							Color cTemp = ToolHelper.RGBtoHSL((byte)(pPixel[ins] >> 16), (byte)(pPixel[ins] >> 8), (byte)pPixel[ins]);
 							Color cTemp2 = ToolHelper.HSLtoRGB(curColorHSL.R, curColorHSL.G, cTemp.B);
 
-							pPixel[ins] = (((uint)pPixel[ins]) & 0xff000000) | (((uint)cTemp2.R) << 16) | ((uint)cTemp2.G << 8) | cTemp2.B;
+							pPixel[ins] = (pPixel[ins] & 0xff000000) | (((uint)cTemp2.R) << 16) | ((uint)cTemp2.G << 8) | cTemp2.B;
 
 							// Lighten the the layer
 							// getting back the original lightness from original image
@@ -250,7 +250,7 @@ namespace Bradanor.SA.Tools
 									shiftInt = 0;
 
 								cTemp2 = ToolHelper.HSLtoRGB(curColorHSL.R, curColorHSL.G, (byte)shiftInt);
-								pPixel[ins] = (((uint)pPixel[ins]) & 0xff000000) | (((uint)cTemp2.R) << 16) | ((uint)cTemp2.G << 8) | cTemp2.B;
+								pPixel[ins] = (pPixel[ins] & 0xff000000) | (((uint)cTemp2.R) << 16) | ((uint)cTemp2.G << 8) | cTemp2.B;
 							}
 
 						}

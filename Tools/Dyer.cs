@@ -122,7 +122,7 @@ namespace Bradanor.SA.Tools
                         desiredG = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.G + brightness - 128));
                         desiredB = (byte)System.Math.Max(0, System.Math.Min(255, cTemp.B + brightness - 128));
 
-                        pPixel[index] = (((uint)pPixel[index]) & 0xff000000) | (((uint)desiredR) << 16) | ((uint)desiredG << 8) | desiredB;
+                        pPixel[index] = (pPixel[index] & 0xff000000) | (((uint)desiredR) << 16) | ((uint)desiredG << 8) | desiredB;
                     }
                 }
 

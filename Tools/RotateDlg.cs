@@ -174,7 +174,7 @@ namespace Bradanor.SA.Tools
 			// leaves this dialog open, because toolsManager_ToolChanged closes it only for other
 			// tools.
 			toolsManager.CurrentTool = Tool.Rotator;
-			Rotator rotateTool = (Rotator)(toolsManager.ToolObject as Rotator);
+			Rotator rotateTool = toolsManager.ToolObject as Rotator;
 			rotateTool.AllLayers = this.rotatorSlider.AllLayers;
 			// Left direction negates the slider angle, so 30 to the left becomes -30 and 30 to the
 			// right stays 30.
