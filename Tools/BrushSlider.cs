@@ -385,7 +385,7 @@ namespace Bradanor.SA.Tools
 		public int PenWidth
 		{
 			// Position 0 is reported as 1, so the host and the preview never get a zero width.
-			get { int penWidth = circleScroll.Position == 0 ? 1 : circleScroll.Position; return penWidth;}
+			get { return circleScroll.Position == 0 ? 1 : circleScroll.Position; }
 			set { circleScroll.Position = value; }
 		}
 
