@@ -59,8 +59,8 @@ namespace Bradanor.SA.Tools
 			{ 
 				// Position is a percentage, so 50 on a 48-pixel swatch gives a radius of 24
 				// pixels.
-				float returnValue = (sizeScroll.Position / 100.0f);
-				int pixSize = Convert.ToInt32(((float)pictureBox.Width) * returnValue);
+				float fraction = (sizeScroll.Position / 100.0f);
+				int pixSize = Convert.ToInt32(((float)pictureBox.Width) * fraction);
 				return pixSize; 
 			}
 			set {
