@@ -6,9 +6,15 @@ namespace Bradanor.SA.IO
 {
 	/// <summary>
 	/// Binds the types of files written by other builds (assembly names, versions) to this one.
+	/// A type that is neither this program's nor one that its projects and parts hold is refused.
 	/// </summary>
 	public class VersioningBinder : SerializationBinder
 	{
+		private static readonly System.Type[] s_fileTypes = new System.Type[] {
+			typeof(System.Drawing.Bitmap), typeof(System.Drawing.Color), typeof(System.Drawing.PointF),
+			typeof(System.Drawing.Rectangle), typeof(System.Drawing.RectangleF), typeof(Hashtable),
+			typeof(Comparer), typeof(System.Globalization.CompareInfo) };
+
 		public override System.Type BindToType(string assemblyName, string typeName)
 		{
 			System.Type type = typeof(VersioningBinder).Assembly.GetType(typeName);
@@ -16,6 +22,8 @@ namespace Bradanor.SA.IO
 				type = System.Type.GetType(typeName + ", " + assemblyName);
 			if (type == null)
 				type = System.Type.GetType(typeName + ", " + assemblyName.Split(',')[0]);
+			if (type == null || (type.Assembly != typeof(VersioningBinder).Assembly && Array.IndexOf(s_fileTypes, type) < 0))
+				throw new SerializationException("Not a type of a project or part: " + typeName);
 			return type;
 		}
 	}

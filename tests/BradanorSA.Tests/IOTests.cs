@@ -82,6 +82,14 @@ public class IOTests : IDisposable
 		layer = (LayerInfo)Assert.Single(snapshot.m_arrLayInfos);
 		Assert.Equal((int)EpiTypes.PitBeard, layer.m_PartInfo.type);
 		AssertSampleAlpha(layer.m_pPaintImage);
+
+		// A project that holds a type no project holds is refused.
+		WorkAreaInfo foreign = new WorkAreaInfo();
+		foreign.m_previewImage = Sample();
+		foreign.m_arrViews["view"] = new Version(1, 2);
+		string path = Path.Combine(dir, "foreign.hpr");
+		Assert.True(foreign.SaveProject102(path));
+		Assert.False(new WorkAreaInfo().LoadProject102(path));
 	}
 
 	[Fact]
