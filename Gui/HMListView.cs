@@ -356,9 +356,9 @@ namespace Bradanor.SA.Gui
 		{
 			if(ItemSize.IsEmpty)
 				return;
-			// Convert.ToInt32 rounds rather than truncates. With width 200, indent 5, item width
-			// 30 and spacing 5, 195 / 35 = 5.57 gives 6 columns.
-			m_nCols = Convert.ToInt32((double)(Width - m_nBorderIndent) / (double)(ItemSize.Width + ItemSpacing));
+			// Only columns that fit completely count. With width 200, indent 5, item width 30 and
+			// spacing 5, 195 / 35 = 5.57 gives 5 columns.
+			m_nCols = (int)((double)(Width - m_nBorderIndent) / (double)(ItemSize.Width + ItemSpacing));
 			if(m_nCols > 0)
 			{
 				m_nRows = (int)Math.Ceiling((float)m_items.Count / (float)m_nCols);

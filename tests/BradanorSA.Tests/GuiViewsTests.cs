@@ -52,6 +52,10 @@ public class GuiViewsTests
 			view.AddImageInQueue(WritePart(dir, "hairM", (int)EpiTypes.PitHair, 2), "", "male hair");
 			view.EndInit();
 			Assert.Equal(3, view.ThumbsCount);
+			// 195 / 69 = 2.8 columns: the third thumb goes to a second row, not past the edge.
+			foreach (Control cell in view.Controls)
+				if (cell.Controls.Count > 0 && cell.Controls[0] is ThumbItem)
+					Assert.True(cell.Right <= view.Width, cell.Right.ToString());
 
 			SPartInfo filter = new SPartInfo((int)EpiTypes.PitHair);
 			filter.subtype[0] = 1;
