@@ -876,6 +876,7 @@ namespace Bradanor.SA.IO
 		saveImageDlgTitle,
 		savepartdlgAttribs,
 		saveProjectDlgTitle,
+		saveProjectError,
 		saveWarning,
 		SaveWithSnapshots,
 		scrollbar_left,

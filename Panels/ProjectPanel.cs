@@ -716,7 +716,8 @@ namespace Bradanor.SA.Panels
 					progressDlg.Localize(m_localizer);
 					progressDlg.Closed += new EventHandler(progressDlg_Closed);
 					progressDlg.Show();
-					workArea.SaveProject(workArea.ProjectFileName, m_bSaveWithSnapshots);
+					if(!workArea.SaveProject(workArea.ProjectFileName, m_bSaveWithSnapshots))
+						MessageShower.ShowError(m_localizer.GetString(XmlNodes.saveProjectError));
 				}
 			}
 			else
@@ -758,8 +759,8 @@ namespace Bradanor.SA.Panels
 		/// </summary>
 		private void saveAsBtn_Click(object sender, EventArgs e)
 		{
-			// Exceptions are only written to the console. The finally block still closes any
-			// progress dialog, so none is left open after a failure.
+			// A failed save is written to the console and shown to the user. The finally block
+			// still closes any progress dialog, so none is left open after a failure.
 			try//avoid to leave crash progress form 
 			{
 				saveDlg.Title = m_localizer.GetString(XmlNodes.saveProjectDlgTitle);
@@ -808,7 +809,8 @@ namespace Bradanor.SA.Panels
 					}
 					else
 					{
-						workArea.SaveProject(workArea.ProjectFileName, m_bSaveWithSnapshots);
+						if(!workArea.SaveProject(workArea.ProjectFileName, m_bSaveWithSnapshots))
+							MessageShower.ShowError(m_localizer.GetString(XmlNodes.saveProjectError));
 					}
 					saveAsBtn.Tag = null;
 				}
@@ -820,6 +822,7 @@ namespace Bradanor.SA.Panels
 			catch(Exception ex)
 			{
 				System.Console.WriteLine(ex.Message);
+				MessageShower.ShowError(m_localizer.GetString(XmlNodes.saveProjectError));
 			}
 			finally
 			{

@@ -106,7 +106,7 @@ public class PanelsTests : IDisposable
 	/// Answers each message box with the button of the given text and records its text, and hands
 	/// the first other modal dialog to the given answer.
 	/// </summary>
-	sealed class User : IDisposable
+	internal sealed class User : IDisposable
 	{
 		readonly Timer timer = new Timer();
 		readonly string button;
@@ -180,6 +180,12 @@ public class PanelsTests : IDisposable
 		File.Delete(file);
 		workArea.AddLayer(Picture(Color.Red));
 		workArea.AddLayer(Picture(Color.Blue));
+		// /proc takes no new files: the failed save is reported.
+		using (User user = new User("OK", FileDialogAnswer("/proc/panels-test.hpr", -1)))
+		{
+			Click(project, "saveAsBtn");
+			Assert.Equal(new[] { localizer.GetString(XmlNodes.saveProjectError) }, user.Boxes);
+		}
 		using (User user = new User("OK", FileDialogAnswer(file, -1)))
 		{
 			Click(project, "saveAsBtn");
