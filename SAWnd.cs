@@ -121,7 +121,9 @@ namespace Bradanor.SA
 			catch(Exception exc)
 			{
 				MessageShower.ShowError(exc.Message);
-				Application.Exit();
+				// No message loop runs yet, so Application.Exit would leave Main to show this
+				// half-built form.
+				Environment.Exit(1);
 			}
 		}
         
@@ -603,12 +605,13 @@ namespace Bradanor.SA
 			{
 				DialogResult res = MessageShower.ShowWarningYesNoCancel(localizer.GetString(IO.XmlNodes.CONTMT_SaveProjQuestion));
 
-				// Yes saves and then lets the form close, since Cancel stays false. No closes
-				// without saving. Cancel keeps the form open.
+				// Yes saves and lets the form close only if the project was saved, as New and
+				// Open do. No closes without saving. Cancel keeps the form open.
 				switch(res)
 				{
 					case DialogResult.Yes:
 						projectPanel.SaveProject();
+						e.Cancel = workArea.IsModified;
 						break;
 					
 					case DialogResult.No:

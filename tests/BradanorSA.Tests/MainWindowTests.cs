@@ -80,6 +80,13 @@ public class MainWindowTests
 		{
 			WorkArea area = Field<WorkArea>(wnd, "workArea");
 			Assert.True(area.AddLayer(png, false));
+			// Closing, Yes to saving, then Yes to stop saving: the window stays open.
+			using (PanelsTests.User user = new PanelsTests.User("Yes", null))
+			{
+				wnd.Close();
+				Assert.Equal(2, user.Boxes.Count);
+			}
+			Assert.True(wnd.Visible);
 			// Two snapshots, made as the work area's "Add to snap shot" menu item makes them.
 			MethodInfo addToSnapShot = typeof(SAWnd).GetMethod("addToSnapShot_Click", BindingFlags.Instance | BindingFlags.NonPublic);
 			addToSnapShot.Invoke(wnd, new object[] { null, EventArgs.Empty });
