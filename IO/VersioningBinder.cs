@@ -10,7 +10,7 @@ namespace Bradanor.SA.IO
 	/// </summary>
 	public class VersioningBinder : SerializationBinder
 	{
-		private static readonly System.Type[] s_fileTypes = new System.Type[] {
+		private static readonly System.Type[] m_fileTypes = new System.Type[] {
 			typeof(System.Drawing.Bitmap), typeof(System.Drawing.Color), typeof(System.Drawing.PointF),
 			typeof(System.Drawing.Rectangle), typeof(System.Drawing.RectangleF), typeof(Hashtable),
 			typeof(Comparer), typeof(System.Globalization.CompareInfo) };
@@ -22,7 +22,7 @@ namespace Bradanor.SA.IO
 				type = System.Type.GetType(typeName + ", " + assemblyName);
 			if (type == null)
 				type = System.Type.GetType(typeName + ", " + assemblyName.Split(',')[0]);
-			if (type == null || (type.Assembly != typeof(VersioningBinder).Assembly && Array.IndexOf(s_fileTypes, type) < 0))
+			if (type == null || (type.Assembly != typeof(VersioningBinder).Assembly && Array.IndexOf(m_fileTypes, type) < 0))
 				throw new SerializationException("Not a type of a project or part: " + typeName);
 			return type;
 		}
